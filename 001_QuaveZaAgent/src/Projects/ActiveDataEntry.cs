@@ -3,9 +3,7 @@ using System.IO;
 using System.Text;
 
 using QuaveZa.Agent.Projects.Graphics;
-using QuaveZa.Agent.Include;
 using QuaveZa.Agent.Util.Math;
-using QuaveZa.Agent.Util.Text;
 using QuaveZa.Agent.Utilities;
 
 namespace QuaveZa.Agent.Projects

@@ -2,8 +2,6 @@ using System;
 using System.IO;
 
 using QuaveZa.Agent.Projects.Graphics;
-using QuaveZa.Agent.Include;
-using QuaveZa.Agent.Util.Text;
 using QuaveZa.Agent.Utilities;
 
 namespace QuaveZa.Agent.Projects

@@ -10,7 +10,6 @@ using QuaveZa.Agent.Devices;
 using Device = QuaveZa.Agent.Devices.Device;
 using QuaveZa.Agent.Utilities;
 using QuaveZa.Agent.Projects.Thumbnails;
-using QuaveZa.Agent.Utilities.FileSystem;
 using QuaveZa.Agent.Util.Math;
 using QuaveZa.Agent.Packaging;
 using QuaveZa.Agent.Util.FileSystem;
@@ -379,7 +378,7 @@ namespace QuaveZa.Agent.Projects {
 		public delegate void FilePackage_Failed_Delegate(Package ctvPackage, PackageFile pf);
 
 		// settings
-		public delegate void Encoding_Changed_Delegate(EncodingFormats encNewFormat);
+		public delegate void Encoding_Changed_Delegate(DataEncodings encNewFormat);
 
 		#endregion
 		#region Events
@@ -1673,7 +1672,7 @@ namespace QuaveZa.Agent.Projects {
 					setProject["DEVICE_TARGET"] = ((int) m_eTargetDevice).ToString ();
 
 					// save settings
-					if (setProject.SaveSettings () != ProjectSettings.SR_Results.Success) {
+					if (setProject.SaveSettings () != ProjectSettings.SaveSettings_Results.Success) {
 						resSave |= Save_Results.Failure_ConfigurationFileError;
 					}
 				}
@@ -2067,13 +2066,13 @@ namespace QuaveZa.Agent.Projects {
 			return GetActiveDataEntryCapacity (deviceModel, double.MaxValue);
 		}
 		public static int GetActiveDataEntryCapacity (Device.Models deviceModel, double miVersion) {
-			// Plus, IP, ELITE and SDI use the standard-definition capacity. Every other model
+			// Plus, IP, USB and SDI use the standard-definition capacity. Every other model
 			// falls through to high definition.
 			if (deviceModel == Device.Models.Plus) {
 				return StandardDefinitionDevice.GetActiveDataEntryCapacity (miVersion);
 			} else if (deviceModel == Device.Models.IP) {
 				return StandardDefinitionDevice.GetActiveDataEntryCapacity (miVersion);
-			} else if (deviceModel == Device.Models.ELITE) {
+			} else if (deviceModel == Device.Models.USB) {
 				return StandardDefinitionDevice.GetActiveDataEntryCapacity (miVersion);
 			} else if (deviceModel == Device.Models.SDI) {
 				return StandardDefinitionDevice.GetActiveDataEntryCapacity (miVersion);
@@ -2093,7 +2092,7 @@ namespace QuaveZa.Agent.Projects {
 				return StandardDefinitionDevice.GetActiveDataPageCapacity (miVersion);
 			} else if (deviceModel == Device.Models.IP) {
 				return StandardDefinitionDevice.GetActiveDataPageCapacity (miVersion);
-			} else if (deviceModel == Device.Models.ELITE) {
+			} else if (deviceModel == Device.Models.USB) {
 				return StandardDefinitionDevice.GetActiveDataPageCapacity (miVersion);
 			} else if (deviceModel == Device.Models.SDI) {
 				return StandardDefinitionDevice.GetActiveDataPageCapacity (miVersion);
@@ -4834,7 +4833,7 @@ namespace QuaveZa.Agent.Projects {
 
 			// load project settings
 			setProject = new ProjectSettings (this);
-			if (setProject.LoadSettings () == ProjectSettings.SR_Results.Success) {
+			if (setProject.LoadSettings () == ProjectSettings.LoadSettings_Results.Success) {
 				int iEncoding = 0;
 				int iTarget = 2;
 				// Defaults apply when a setting is missing or unparsable: ASCII encoding, device

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 
-using QuaveZa.Agent.Include;
 using QuaveZa.Agent.Utilities;
 
 namespace QuaveZa.Agent.Projects

@@ -14,8 +14,6 @@ using System.Windows.Forms;
 
 
 using QuaveZa.Agent;
-using QuaveZa.Agent.Annotations;
-using QuaveZa.Agent.Interfaces;
 using QuaveZa.Agent.Projects;
 using QuaveZa.Agent.Util.Data;
 using QuaveZa.Agent.Util.Graphical;

@@ -2,8 +2,6 @@ using System;
 
 using System.Drawing;
 
-using QuaveZa.Agent.Robot.Controllers;
-using QuaveZa.Agent.Settings;
 using QuaveZa.Agent.Utilities;
 
 namespace QuaveZa.Agent.Projects.Graphics

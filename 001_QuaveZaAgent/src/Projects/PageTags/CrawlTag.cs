@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Text;
 using System.Data;
 
-using QuaveZa.Agent.Graphics;
 using QuaveZa.Agent.Utilities;
 
 namespace QuaveZa.Agent.Projects.PageTags

@@ -4,9 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Data;
 using QuaveZa.Agent.Utilities;
-using QuaveZa.Agent.VideoDevices;
-using QuaveZa.Agent.Projects.Devices.GPIO;
-using QuaveZa.Agent.Projects.Devices.RS232;
 
 namespace QuaveZa.Agent.Projects.PageTags
 {

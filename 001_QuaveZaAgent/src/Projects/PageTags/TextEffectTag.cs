@@ -3,11 +3,8 @@ using System.Drawing.Design;
 using System.Drawing;
 using System.Data;
 
-using QuaveZa.Agent.Comm.XMResponses;
 using QuaveZa.Agent.Utilities;
 
-using QuaveZa.Agent.Util.Images;
-using QuaveZa.Agent.Util.WinForms.Fonts;
 using QuaveZa.Agent.Util.Math;
 
 namespace QuaveZa.Agent.Projects.PageTags
