@@ -15,6 +15,7 @@ using System.Windows.Forms;
 
 using QuaveZa.Agent;
 using QuaveZa.Agent.Projects;
+using QuaveZa.Agent.External;
 using QuaveZa.Agent.Util.Data;
 using QuaveZa.Agent.Util.Graphical;
 using QuaveZa.Agent.Utilities;

@@ -1124,7 +1124,7 @@ namespace QuaveZa.Agent.Projects.PageTags
             {
                 // Only AsyncStatus.OK counts as a successful load. Any other status clears the
                 // message to an empty string.
-                if (this.SourcePage.Project.LoadTextFile(out txfTemp, this.TextFile) == AsyncStatus.OK)
+                if (this.SourcePage.Project.LoadTextFile(out txfTemp, this.TextFile) == QuaveZa.Agent.Projects.TextFile.Load_Results.Success)
                 {
                     m_strMessage = txfTemp.Data;
                 }

@@ -50,7 +50,7 @@ namespace QuaveZa.Agent.Projects.Thumbnails
 			// No luck so far, attempt to open the bitmap for this file
 			using (Graphics.Logo imgLogo = new Graphics.Logo())
 			{
-				if (Graphics.Graphic.Return.Success == imgLogo.Load(info.FullName))
+				if (Graphics.Logo.Load_Results.Success == imgLogo.Load(info.FullName))
 				{
 					// Create the thumbnail and store it for later use
 					imgTemp = Util.Graphical.Imaging.CreateThumbnail((System.Drawing.Image)imgLogo.Image, THUMBNAILSIZE_WIDTH, THUMBNAILSIZE_HEIGHT, System.Drawing.Color.Transparent, true);
