@@ -370,12 +370,22 @@ namespace QuaveZa.Agent.Projects
 		}
 
 		/// <summary>
-		/// Every input currently gives String, so the type checks in the Parse methods never match.
+		/// The kind of data the value names: "|/name//" a text file, "^/name//" a logo,
+		/// "~/{n}/name//" a flip book, "~%[name]" or "~%{n}[name]" a video clip; anything else is
+		/// plain text.
 		/// </summary>
 		public static DataTypes DetermineDataType(string strData)
 		{
 			try
 			{
+				if (strData.StartsWith("|/") && strData.EndsWith("//"))
+					return DataTypes.TextFile;
+				if (strData.StartsWith("^/") && strData.EndsWith("//"))
+					return DataTypes.LogoFile;
+				if (strData.StartsWith("~/") && strData.EndsWith("//"))
+					return DataTypes.FlipBookFile;
+				if (strData.StartsWith("~%") && strData.EndsWith("]"))
+					return DataTypes.VideoClipFile;
                 return DataTypes.String;
 			}
 			catch (Exception exp)
@@ -405,7 +415,7 @@ namespace QuaveZa.Agent.Projects
 		}
 
 		/// <summary>
-		/// Writes this entry into its slot of the page file "AD_nnnnn.AD", where nnnnn is the
+		/// Writes this entry into its slot of the page file "ad_nnnnn.ad", where nnnnn is the
 		/// zero-based page number. Missing files and short files are padded with zeros first.
 		/// </summary>
 		internal void Save()
@@ -425,11 +435,11 @@ namespace QuaveZa.Agent.Projects
 					return;
 				}
 
-				// File names use zero-based page numbers, so entry 33 is written to AD_00001.AD.
+				// File names use zero-based page numbers, so entry 33 is written to ad_00001.ad.
 				iPageNum = DeterminePageNumber(this.m_iEntryNum) - 1;
 
 				fiFile = new FileInfo(this.m_prj.ActiveDataDirectory + Path.DirectorySeparatorChar 
-					+ "AD_" + iPageNum.ToString().PadLeft(5, '0') + ".AD");
+					+ "ad_" + iPageNum.ToString().PadLeft(5, '0') + ".ad");
 
 				// The byte offset uses the ASCII slot size for both encodings. Entry 34 lands at
 				// offset 1 times 512, which is 512.

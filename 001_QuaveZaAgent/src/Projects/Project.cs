@@ -90,15 +90,15 @@ namespace QuaveZa.Agent.Projects {
 		public const string PROJDIR_IMAGES		= "Images";
 		public const string PROJDIR_THUMBNAILS	= "Thumbnails";
 		public const string PROJDIR_CF			= "CF";
-		public const string PROJDIR_CF_AD			= "AD";
-		public const string PROJDIR_CF_AUDIO		= "AUDIO";
-		public const string PROJDIR_CF_FLIPBOOKS	= "FLIPBOOKS";
-		public const string PROJDIR_CF_FONTS		= "FONTS";
-		public const string PROJDIR_CF_LOGOS		= "LOGOS";
-		public const string PROJDIR_CF_PAGES		= "PAGES";
-		public const string PROJDIR_CF_PLAYLIST	= "PLAYLIST";
-		public const string PROJDIR_CF_TEXT		= "TEXT";
-		public const string PROJDIR_CF_VCLIPS		= "VCLIPS";
+		public const string PROJDIR_CF_AD			= "ad";
+		public const string PROJDIR_CF_AUDIO		= "audio";
+		public const string PROJDIR_CF_FLIPBOOKS	= "flipbooks";
+		public const string PROJDIR_CF_FONTS		= "fonts";
+		public const string PROJDIR_CF_LOGOS		= "logos";
+		public const string PROJDIR_CF_PAGES		= "pages";
+		public const string PROJDIR_CF_PLAYLIST	= "playlist";
+		public const string PROJDIR_CF_TEXT		= "text";
+		public const string PROJDIR_CF_VCLIPS		= "vclips";
 		public const string PROJDIR_CF_SECRETROOT	= "ROOT";
 
 		// project config constants
@@ -1233,6 +1233,7 @@ namespace QuaveZa.Agent.Projects {
 					return;
 				}
 
+				AddToContentCache (e.FullPath, ProjectContents.Audio);
 				if (AudioChanged != null) {
 					AudioChanged (this, e.Name);
 				}
@@ -1248,6 +1249,7 @@ namespace QuaveZa.Agent.Projects {
 					return;
 				}
 
+				AddToContentCache (e.FullPath, ProjectContents.Audio);
 				if (AudioCreated != null) {
 					AudioCreated (this, e.Name);
 				}
@@ -1263,6 +1265,7 @@ namespace QuaveZa.Agent.Projects {
 					return;
 				}
 
+				RemoveFromContentCache (e.FullPath, ProjectContents.Audio);
 				if (AudioDeleted != null) {
 					AudioDeleted (this, e.Name);
 				}
@@ -1278,6 +1281,8 @@ namespace QuaveZa.Agent.Projects {
 					return;
 				}
 
+				RemoveFromContentCache (e.OldFullPath, ProjectContents.Audio);
+				AddToContentCache (e.FullPath, ProjectContents.Audio);
 				if (AudioRenamed != null) {
 					AudioRenamed (this, e.OldName, e.Name);
 				}
@@ -1869,56 +1874,56 @@ namespace QuaveZa.Agent.Projects {
 				if ((eContent & ProjectContents.Pages) > 0) {
 					mPagesCache.Clear ();
 					foreach (string strFile in this.PageFiles) {
-						AddToContentCache (PagesDirectory + "\\" + strFile,
+						AddToContentCache (PagesDirectory + Path.DirectorySeparatorChar + strFile,
 							ProjectContents.Pages);
 					}
 				}
 				if ((eContent & ProjectContents.Playlist) > 0) {
 					mPlaylistsCache.Clear ();
 					foreach (string strFile in this.PlaylistFiles) {
-						AddToContentCache (PlaylistDirectory + "\\" + strFile,
+						AddToContentCache (PlaylistDirectory + Path.DirectorySeparatorChar + strFile,
 							ProjectContents.Playlist);
 					}
 				}
 				if ((eContent & ProjectContents.ActiveData) > 0) {
 					mActiveDataCache.Clear ();
 					foreach (string strFile in this.ActiveDataFiles) {
-						AddToContentCache (ActiveDataDirectory + "\\" + strFile,
+						AddToContentCache (ActiveDataDirectory + Path.DirectorySeparatorChar + strFile,
 							ProjectContents.ActiveData);
 					}
 				}
 				if ((eContent & ProjectContents.Text) > 0) {
 					mTextCache.Clear ();
 					foreach (string strFile in this.TextFiles) {
-						AddToContentCache (TextDirectory + "\\" + strFile,
+						AddToContentCache (TextDirectory + Path.DirectorySeparatorChar + strFile,
 							ProjectContents.Text);
 					}
 				}
 				if ((eContent & ProjectContents.Audio) > 0) {
 					mAudioCache.Clear ();
 					foreach (string strFile in this.AudioFiles) {
-						AddToContentCache (AudioDirectory + "\\" + strFile,
+						AddToContentCache (AudioDirectory + Path.DirectorySeparatorChar + strFile,
 							ProjectContents.Audio);
 					}
 				}
 				if ((eContent & ProjectContents.Logos) > 0) {
 					mLogosCache.Clear ();
 					foreach (string strFile in this.LogoFiles) {
-						AddToContentCache (LogosDirectory + "\\" + strFile,
+						AddToContentCache (LogosDirectory + Path.DirectorySeparatorChar + strFile,
 							ProjectContents.Logos);
 					}
 				}
 				if ((eContent & ProjectContents.FlipBooks) > 0) {
 					mFlipBookCache.Clear ();
 					foreach (string strFile in this.FlipBookFiles) {
-						AddToContentCache (FlipBookDirectory + "\\" + strFile,
+						AddToContentCache (FlipBookDirectory + Path.DirectorySeparatorChar + strFile,
 							ProjectContents.FlipBooks);
 					}
 				}
 				if ((eContent & ProjectContents.VideoClips) > 0) {
 					mVideoClipsCache.Clear ();
 					foreach (string strFile in this.VideoClipFiles) {
-						AddToContentCache (VideoClipDirectory + "\\" + strFile,
+						AddToContentCache (VideoClipDirectory + Path.DirectorySeparatorChar + strFile,
 							ProjectContents.VideoClips);
 					}
 				}
@@ -2221,7 +2226,7 @@ namespace QuaveZa.Agent.Projects {
 						datEntry = null;
 						bytes = readContent.ReadBytes (512);
 						strEntry = encoding.GetString (bytes).TrimEnd (new char [] {(char) 0x00});
-						datEntry = new ActiveDataEntry (this, nCellNumber, strEntry);
+						datEntry = ParseActiveData (nCellNumber, strEntry);
 
 						if (datEntry == null) {
 							datEntry = new ActiveDataEntry (this, nCellNumber, strEntry);
@@ -2307,14 +2312,11 @@ namespace QuaveZa.Agent.Projects {
 				 Utilities.Utilities.CaptureException (exc, "Project::ResetActiveData()");
 			 }
 		 }
-		 public void SetActiveData (int iEntryNum, string strValue) {
-			 ActiveDataEntry dat = null;
-			 ActiveDataEntry.DataTypes eType = ActiveDataEntry.DataTypes.String;
-			 try {
-				 // bind active data number
-				 if (iEntryNum < 1 || iEntryNum > 10000) {
-					 return;
-				 }
+		 // The entry of the kind its value names (text file, logo, flip book, video clip or
+		 // plain text); null when the value names a file but none can be read from it.
+		 private ActiveDataEntry ParseActiveData (int iEntryNum, string strValue) {
+				 ActiveDataEntry dat = null;
+				 ActiveDataEntry.DataTypes eType;
 
 				 // determine type
 				 eType = ActiveDataEntry.DetermineDataType (strValue);
@@ -2335,6 +2337,17 @@ namespace QuaveZa.Agent.Projects {
 				 else if (eType == ActiveDataEntry.DataTypes.VideoClipFile) {
 					 dat = VideoClipDataEntry.Parse (this, iEntryNum, strValue);
 				 }
+				 return dat;
+		 }
+		 public void SetActiveData (int iEntryNum, string strValue) {
+			 ActiveDataEntry dat = null;
+			 try {
+				 // bind active data number
+				 if (iEntryNum < 1 || iEntryNum > 10000) {
+					 return;
+				 }
+
+				 dat = ParseActiveData (iEntryNum, strValue);
 
 				 // store data in array
 				 if (m_datEntry[iEntryNum - 1] != null) {
@@ -2469,7 +2482,7 @@ namespace QuaveZa.Agent.Projects {
 			string[] arrSearch = null;
 			try {
 				// divide string
-				arrSearch = strFile.Split (new char [] {Path.DirectorySeparatorChar});
+				arrSearch = strFile.Split (new char [] {(char) 92, '/'});
 				if (arrSearch.Length == 0) {
 					return false;
 				}
@@ -2702,7 +2715,7 @@ namespace QuaveZa.Agent.Projects {
 			// execute
 			try {
 				// divide string
-				arrParse = strFile.Split (new char [] {(char) 92});
+				arrParse = strFile.Split (new char [] {(char) 92, '/'});
 				if (arrParse.Length == 0) {
 					return ProjectContents.None;
 				}
@@ -2811,8 +2824,8 @@ namespace QuaveZa.Agent.Projects {
 			try {
 				infInput = new FileInfo (strFile);
 				// The folder check below applies only when the path contains at least one
-				// backslash. A bare name is judged by extension alone.
-				arrParse = strFile.Split (new char [] {(char) 92});
+				// separator (\ or /). A bare name is judged by extension alone.
+				arrParse = strFile.Split (new char [] {(char) 92, '/'});
 				if (arrParse.Length == 0) {
 					return false;
 				}
@@ -2861,7 +2874,7 @@ namespace QuaveZa.Agent.Projects {
 			// execute
 			try {
 				infInput = new FileInfo (strFile);
-				arrParse = strFile.Split (new char [] {(char) 92});
+				arrParse = strFile.Split (new char [] {(char) 92, '/'});
 				if (arrParse.Length == 0) {
 					return false;
 				}
@@ -2910,7 +2923,7 @@ namespace QuaveZa.Agent.Projects {
 			// execute
 			try {
 				infInput = new FileInfo (strFile);
-				arrParse = strFile.Split (new char [] {(char) 92});
+				arrParse = strFile.Split (new char [] {(char) 92, '/'});
 				if (arrParse.Length == 0) {
 					return false;
 				}
@@ -2959,7 +2972,7 @@ namespace QuaveZa.Agent.Projects {
 			// execute
 			try {
 				infInput = new FileInfo (strFile);
-				arrParse = strFile.Split (new char [] {(char) 92});
+				arrParse = strFile.Split (new char [] {(char) 92, '/'});
 				if (arrParse.Length == 0) {
 					return false;
 				}
@@ -3008,7 +3021,7 @@ namespace QuaveZa.Agent.Projects {
 			// execute
 			try {
 				infInput = new FileInfo (strFile);
-				arrParse = strFile.Split (new char [] {(char) 92});
+				arrParse = strFile.Split (new char [] {(char) 92, '/'});
 				if (arrParse.Length == 0) {
 					return false;
 				}
@@ -3057,7 +3070,7 @@ namespace QuaveZa.Agent.Projects {
 			// execute
 			try {
 				infInput = new FileInfo (strFile);
-				arrParse = strFile.Split (new char [] {(char) 92});
+				arrParse = strFile.Split (new char [] {(char) 92, '/'});
 				if (arrParse.Length == 0) {
 					return false;
 				}
@@ -3106,7 +3119,7 @@ namespace QuaveZa.Agent.Projects {
 			// execute
 			try {
 				infInput = new FileInfo (strFile);
-				arrParse = strFile.Split (new char [] {(char) 92});
+				arrParse = strFile.Split (new char [] {(char) 92, '/'});
 				if (arrParse.Length == 0) {
 					return false;
 				}
@@ -3155,7 +3168,7 @@ namespace QuaveZa.Agent.Projects {
 			// execute
 			try {
 				infInput = new FileInfo (strFile);
-				arrParse = strFile.Split (new char [] {(char) 92});
+				arrParse = strFile.Split (new char [] {(char) 92, '/'});
 				if (arrParse.Length == 0) {
 					return false;
 				}
@@ -3451,8 +3464,9 @@ namespace QuaveZa.Agent.Projects {
 					// move to new destination
 					try {
 						// The event below passes full paths, while the watcher-driven rename
-						// events pass bare names.
-						infSource.MoveTo (infDest.FullName);
+						// events pass bare names. File.Move (unlike FileInfo.MoveTo) leaves
+						// infSource naming the old file for that event.
+						System.IO.File.Move (infSource.FullName, infDest.FullName);
 					}
 					catch (Exception exc) {
 						Utilities.Utilities.CaptureException (exc, "Project::RenameFile()-1");
@@ -4676,8 +4690,8 @@ namespace QuaveZa.Agent.Projects {
 
 			RemoveFromContentCache (e.OldFullPath, ProjectContents.Playlist);
 			AddToContentCache (e.FullPath, ProjectContents.Playlist);
-			if (PageRenamed != null) {
-				PageRenamed (this, e.OldName, e.Name);
+			if (PlaylistRenamed != null) {
+				PlaylistRenamed (this, e.OldName, e.Name);
 			}
 			if (FileRenamed != null) {
 				FileRenamed (this, ProjectContents.Playlist, e.OldName, e.Name);
@@ -4904,10 +4918,10 @@ namespace QuaveZa.Agent.Projects {
 					mTextWatcher.Dispose ();
 				}
 				mTextWatcher = new FileSystemWatcher(TextDirectory);
-				mTextWatcher.Changed += new FileSystemEventHandler(fswText_Changed);
-				mTextWatcher.Created += new FileSystemEventHandler(fswText_Created);
-				mTextWatcher.Deleted += new FileSystemEventHandler(fswText_Deleted);
-				mTextWatcher.Renamed += new RenamedEventHandler(fswText_Renamed);
+				mTextWatcher.Changed += new FileSystemEventHandler(m_fswText_Changed);
+				mTextWatcher.Created += new FileSystemEventHandler(m_fswText_Created);
+				mTextWatcher.Deleted += new FileSystemEventHandler(m_fswText_Deleted);
+				mTextWatcher.Renamed += new RenamedEventHandler(m_fswText_Renamed);
 				mTextWatcher.IncludeSubdirectories = false;
 				mTextWatcher.EnableRaisingEvents = true;
 			}

@@ -20,7 +20,7 @@ namespace QuaveZa.Agent.Projects
         /// Constructor.
         /// </summary>
         /// <param name="prj">A reference to the project.</param>
-        internal ProjectSettings(Project prj) : base(prj.RootDirectory + "\\" + CONFIGFILE_NAME)
+        internal ProjectSettings(Project prj) : base(System.IO.Path.Combine(prj.RootDirectory, CONFIGFILE_NAME))
         {
         }
     }
