@@ -293,7 +293,8 @@ namespace QuaveZa.Agent.Configuration
                                 {
                                     // A malformed version string throws and makes the whole load
                                     // return false, though settings read so far stay loaded.
-                                    mVersion = new Version(strValue);
+                                    // Build metadata after "+" (as in "1.0.0+commit") is not part of a Version.
+                                    mVersion = new Version(strValue.Split('+')[0]);
                                 }
                             }
                         }
@@ -344,7 +345,7 @@ namespace QuaveZa.Agent.Configuration
                                 {
                                     if (xmlReader.LocalName.Equals(MetaDataVersion))
                                     {
-                                        mVersion = new Version(xmlReader["value"]);
+                                        mVersion = new Version(xmlReader["value"].Split('+')[0]);
                                     }
                                 }
                                 else if (xmlReader.LocalName.Equals("MetaData"))
@@ -355,8 +356,9 @@ namespace QuaveZa.Agent.Configuration
                                 {
                                     EnumConstruct enmSetting = (EnumConstruct)Enum.Parse(typeof(EnumConstruct), xmlReader.LocalName);
 
-                                    // Store the XML data
-                                    string strData = xmlReader.ReadOuterXml();
+                                    // Store the XML data: the value attribute SaveXML writes for plain
+                                    // values, else the whole element for an IXmlTypeConverter.
+                                    string strData = xmlReader.IsEmptyElement && xmlReader["value"] != null ? xmlReader["value"] : xmlReader.ReadOuterXml();
 
                                     lock (mSyncLock)
                                     {

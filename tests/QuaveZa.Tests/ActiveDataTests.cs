@@ -1,0 +1,53 @@
+using System.IO;
+using System.Linq;
+using QuaveZa.Agent.Projects;
+using Xunit;
+
+namespace QuaveZa.Tests
+{
+    public class ActiveDataTests
+    {
+        [Fact]
+        public void SetValuesReadBackAlsoAfterReopening()
+        {
+            string strPath = ProjectTests.NewProjectPath();
+            new Project().Create(strPath);
+            Project prj = new Project(strPath);
+            ActiveDataEntry datChanged = null;
+            prj.ActiveDataFieldChanged += (p, dat) => datChanged = dat;
+
+            prj.SetActiveData(1, "Breaking news");
+            prj.SetActiveData(34, "|/news//");
+            prj.SetActiveData(35, "~/{2}/anim//");
+            prj.SetActiveData(36, "~%[intro.avi]");
+            Assert.Equal(36, datChanged.EntryNumber);
+            Assert.Equal("Breaking news", prj.GetActiveData(1).Value);
+            Assert.Equal(new[] { "ad_00000.ad", "ad_00001.ad" }, Directory.GetFiles(prj.ActiveDataDirectory).Select(Path.GetFileName).OrderBy(s => s).ToArray());
+
+            Project prjReopened = new Project(strPath);
+            Assert.Equal("Breaking news", prjReopened.GetActiveData(1).Value);
+            Assert.Equal(ActiveDataEntry.DataTypes.String, prjReopened.GetActiveData(1).DataType);
+            Assert.Equal("", prjReopened.GetActiveData(33).Value);
+            TextDataEntry datText = Assert.IsType<TextDataEntry>(prjReopened.GetActiveData(34));
+            Assert.Equal("news.txt", datText.FileName);
+            FlipBookDataEntry datFlip = Assert.IsType<FlipBookDataEntry>(prjReopened.GetActiveData(35));
+            Assert.Equal(2, datFlip.PlayCount);
+            Assert.Equal("anim.ctf", datFlip.FileName);
+            Assert.Equal(ActiveDataEntry.DataTypes.VideoClipFile, prjReopened.GetActiveData(36).DataType);
+            Assert.Equal("~%[intro.avi]", prjReopened.GetActiveData(36).Value);
+        }
+
+        [Theory]
+        [InlineData("|/news//", ActiveDataEntry.DataTypes.TextFile)]
+        [InlineData("^/logo1//", ActiveDataEntry.DataTypes.LogoFile)]
+        [InlineData("~/{3}/anim//", ActiveDataEntry.DataTypes.FlipBookFile)]
+        [InlineData("~% [clip.avi]", ActiveDataEntry.DataTypes.VideoClipFile)]
+        [InlineData("~%{2}[clip.avi]", ActiveDataEntry.DataTypes.VideoClipFile)]
+        [InlineData("|/ not a file", ActiveDataEntry.DataTypes.String)]
+        [InlineData("50% off [today]", ActiveDataEntry.DataTypes.String)]
+        public void ValueConventionsNameTheDataType(string strValue, ActiveDataEntry.DataTypes eExpected)
+        {
+            Assert.Equal(eExpected, ActiveDataEntry.DetermineDataType(strValue));
+        }
+    }
+}
