@@ -11,10 +11,6 @@ using System.Diagnostics;
 using System.Xml;
 using System.Linq;
 using System.Resources;
-using QuaveZa.Agent.Vclip;
-using QuaveZa.Author.Objects;
-using QuaveZa.Author.Controls;
-using DXTextureLib = Microsoft.DirectX.Direct3D.Texture;
 using Microsoft.Win32;
 
 namespace QuaveZa.Author

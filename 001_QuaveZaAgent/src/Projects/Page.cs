@@ -42,7 +42,7 @@ namespace QuaveZa.Agent.Projects
         #endregion
 
         #region Properties
-        public Project Project { get { return m_prj; } }
+        public Project Project { get { return m_prj; } set { m_prj = value; } }
         public int Length { get { return m_arrTags.Count; } }
         public PageTag this[int iIndex] { get { return m_arrTags[iIndex]; } }
         public bool Changed { get { return m_bChanged; } }

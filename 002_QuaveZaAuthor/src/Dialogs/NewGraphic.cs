@@ -4,7 +4,6 @@ using QuaveZa.Author.Documents;
 using QuaveZa.Author.Documents.Tags;
 using QuaveZa.Author.Properties;
 using QuaveZa.Author.Tools;
-using QuaveZa.Resources;
 
 namespace QuaveZa.Author.Dialogs
 {
@@ -48,7 +47,7 @@ namespace QuaveZa.Author.Dialogs
 			m_tag = tag;
 			// Dialog mode is set before the tag's properties are loaded and the first graphic is
 			// selected.
-			tlbGraphic.OptionMode = Options.OptionModes.Dialog;
+			tlbGraphic.OptionMode = Tools.Options.OptionModes.Dialog;
 			tlbGraphic.SetProperties(tag);
 			tlbGraphic.SelectFirstGraphic();
 		}

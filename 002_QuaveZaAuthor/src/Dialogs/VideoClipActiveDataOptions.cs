@@ -13,9 +13,7 @@ using System.Drawing.Imaging;
 
 using QuaveZa.Agent;
 using QuaveZa.Agent.Projects;
-using QuaveZa.Author.Controls;
 using QuaveZa.Author.Documents;
-using QuaveZa.Author.Extensions;
 using QuaveZa.Author.Documents.Tags;
 using QuaveZa.Author.Tools;
 using QuaveZa.Author.Properties;

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Microsoft.DirectX;
 using Microsoft.DirectX.Direct3D;
 
-using CT = QuaveZa;
+using CT = QuaveZa.Author;
 using CTA = QuaveZa.Agent;
 using CTA_P = QuaveZa.Agent.Projects;
 

@@ -2,19 +2,13 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
-using ATI.CSharp.UI;
 using Microsoft.DirectX.Direct3D;
 
 using Device = Microsoft.DirectX.Direct3D.Device;
 
 using QuaveZa.Agent;
 using QuaveZa.Agent.RS232;
-using QuaveZa.Author.Controls;
-using QuaveZa.Author.Controls.Components;
-using QuaveZa.Author.Controls.PageTags;
-using QuaveZa.Author.Documents.Overlays;
 using QuaveZa.Author.Documents.Tags;
-using QuaveZa.Author.Forms;
 
 namespace QuaveZa.Author.Documents
 {
@@ -25,29 +19,6 @@ namespace QuaveZa.Author.Documents
     /// </summary>
     public partial class Page : System.Windows.Forms.Form
     {
-        #region Nested type: TagAdded_Delegate
-
-        internal delegate void TagAdded_Delegate(Page p, PageTag t);
-
-        #endregion
-
-        #region Nested type: TagDeleted_Delegate
-
-        internal delegate void TagDeleted_Delegate(Page p, PageTag t);
-
-        #endregion
-
-        #region Nested type: TagReordered_Delegate
-
-        internal delegate void TagReordered_Delegate(Page p, PageTag t, bool bAfter);
-
-        #endregion
-
-        #region Nested type: TagSelected_Delegate
-
-        internal delegate void TagSelected_Delegate(Page p, PageTag t);
-        #endregion
-
         internal event TagAdded_Delegate TagAdded;
         internal event TagDeleted_Delegate TagDeleted;
         internal event TagReordered_Delegate TagReordered;
@@ -257,7 +228,7 @@ namespace QuaveZa.Author.Documents
             {
                 this.m_pg.TagRenderMode = value;
                 
-                if(value == QuaveZa.Agent.Projects.Page.TagRenderModes.RealTime)
+                if(value == QuaveZa.Agent.Projects.Page.TagRenderModes.Preview)
                 {
                     foreach (PageTag t in this.m_arrTags)
                     {

@@ -7,8 +7,6 @@ using QuaveZa.Author;
 using QuaveZa.Author.Documents.Tags;
 
 using QuaveZa.Agent;
-using QuaveZa.Agent.Documents.Pages;
-using QuaveZa.Agent.Documents.Pages.Tags;
 using QuaveZa.Agent.Projects.PageTags;
 using QuaveZa.Agent.Projects;
 using GridSizes = QuaveZa.Agent.Projects.Page.GridSizes;
@@ -17,13 +15,9 @@ using TagRenderModes = QuaveZa.Agent.Projects.Page.TagRenderModes;
 using PageTag = QuaveZa.Author.Documents.Tags.PageTag;
 using VideoTag = QuaveZa.Author.Documents.Tags.VideoTag;
 using MenuTag = QuaveZa.Author.Documents.Tags.MenuTag;
-using Utilities = QuaveZa.Agent.Util.Utilities;
+using Utilities = QuaveZa.Author.Utilities;
 using QuaveZa.Agent.Util;
-using QuaveZa.Agent.Util.Drawing;
-using QuaveZa.Agent.Util.Media;
 using QuaveZa.Agent.Util.Math;
-using QuaveZa.Agent.Util.Xml;
-using QuaveZa.Author.Windows.Views;
 
 namespace QuaveZa.Author.Documents
 {
@@ -112,7 +106,7 @@ namespace QuaveZa.Author.Documents
                                 bMissed = true;
                             }
                             else if (pgtTarget.GetType().Equals(typeof(VideoTag)) 
-                                && ((VideoTag)pgtTarget).AgentTag.VideoStyle == QuaveZa.Agent.Projects.PageTags.VideoTag.VideoStyles.Fullscreen)
+                                && ((VideoTag)pgtTarget).AgentTag.VideoStyle == QuaveZa.Agent.Projects.PageTags.VideoTag.VideoStyles.FullScreen)
                             {
                                 pgtTarget.MouseOver = false;
                                 bMissed = true;

@@ -63,18 +63,18 @@ namespace QuaveZa.Author.Documents
                 ActiveDataEntry entry = this.m_pg.Project.ActiveDataEntries[ddt.StartEntry - 1];
                 // The entry's data type, not the tag's own type, picks the author tag kind; data
                 // types other than these five add nothing.
-                if (entry.DataType == ActiveDataEntry.DataTypes.SimpleText ||
-                    entry.DataType == ActiveDataEntry.DataTypes.SimpleTextArray)
+                if (entry.DataType == ActiveDataEntry.DataTypes.String ||
+                    entry.DataType == ActiveDataEntry.DataTypes.TextFile)
                 {
                     this.AddTextTag(tag, false);
                     
                 }
-                else if (entry.DataType == ActiveDataEntry.DataTypes.Graphics ||
-                    entry.DataType == ActiveDataEntry.DataTypes.GraphicsArray)
+                else if (entry.DataType == ActiveDataEntry.DataTypes.LogoFile ||
+                    entry.DataType == ActiveDataEntry.DataTypes.FlipBookFile)
                 {
                     this.AddGraphicTag(tag, false);
                 }
-                else if (entry.DataType == ActiveDataEntry.DataTypes.VideoClip)
+                else if (entry.DataType == ActiveDataEntry.DataTypes.VideoClipFile)
                 {
                     this.AddVideoClipTag(tag, false);
                 }

@@ -9,7 +9,6 @@ using QuaveZa.Agent.Projects.PageTags;
 using QuaveZa.Agent.Utilities;
 using QuaveZa.Author.Documents.Tags;
 using QuaveZa.Author.Dialogs;
-using QuaveZa.Author.Utilities;
 using Exception = System.Exception;
 using ToolTip = System.Windows.Forms.ToolTip;
 using PageTag = QuaveZa.Author.Documents.Tags.PageTag;
@@ -68,7 +67,7 @@ namespace QuaveZa.Author.Documents
 			catch (Exception exc)
 			{
 				Debug.CaptureException(exc);
-				QuaveZa.Author.Utilities.Utilities.CaptureException(exc, "Page::RestoreViewport()");
+				QuaveZa.Author.Utilities.CaptureException(exc, "Page::RestoreViewport()");
 			}
 		}
 		/// <summary>
@@ -162,7 +161,7 @@ namespace QuaveZa.Author.Documents
 			}
 			catch (Exception exc)
 			{
-				QuaveZa.Author.Utilities.Utilities.CaptureException(exc, "Page::ZoomToFit()");
+				QuaveZa.Author.Utilities.CaptureException(exc, "Page::ZoomToFit()");
 			}
 		}
 
@@ -214,7 +213,7 @@ namespace QuaveZa.Author.Documents
 			}
 			catch(Exception exc)
 			{
-				QuaveZa.Author.Utilities.Utilities.CaptureException(exc, "Page::AddMenuTag()");
+				QuaveZa.Author.Utilities.CaptureException(exc, "Page::AddMenuTag()");
 			}
 		}
 		/// <summary>
@@ -239,7 +238,7 @@ namespace QuaveZa.Author.Documents
 			}
 			catch (Exception exc)
 			{
-				QuaveZa.Author.Utilities.Utilities.CaptureException(exc, "Page::AddMenuTag()-2");
+				QuaveZa.Author.Utilities.CaptureException(exc, "Page::AddMenuTag()-2");
 			}
 			finally
 			{
@@ -289,7 +288,7 @@ namespace QuaveZa.Author.Documents
 					}
 					catch (Exception exc)
 					{
-						QuaveZa.Author.Utilities.Utilities.CaptureException(exc, "Page::AddMenuTag()-3");
+						QuaveZa.Author.Utilities.CaptureException(exc, "Page::AddMenuTag()-3");
 						// The dialog failure is logged here and rethrown; the outer catch logs it
 						// again and the tag is not added.
 						throw exc;
@@ -314,7 +313,7 @@ namespace QuaveZa.Author.Documents
 			}
 			catch (Exception exc)
 			{
-				QuaveZa.Author.Utilities.Utilities.CaptureException(exc, "Page::AddMenuTag()-4");
+				QuaveZa.Author.Utilities.CaptureException(exc, "Page::AddMenuTag()-4");
 			}
 			finally
 			{
@@ -338,7 +337,7 @@ namespace QuaveZa.Author.Documents
 			}
 			catch (Exception exc)
 			{
-				QuaveZa.Author.Utilities.Utilities.CaptureException(exc, "Page::cmniInsertMenuTag_Click()");
+				QuaveZa.Author.Utilities.CaptureException(exc, "Page::cmniInsertMenuTag_Click()");
 			}
 		}
 
@@ -380,7 +379,7 @@ namespace QuaveZa.Author.Documents
 			}
 			catch (Exception exc)
 			{
-				QuaveZa.Author.Utilities.Utilities.CaptureException(exc, "Page::ClockTagCount()");
+				QuaveZa.Author.Utilities.CaptureException(exc, "Page::ClockTagCount()");
 				// -1 reports a failure during enumeration and is distinct from a real count of
 				// zero.
 				return -1;
@@ -404,7 +403,7 @@ namespace QuaveZa.Author.Documents
 			}
 			catch (Exception exc)
 			{
-				QuaveZa.Author.Utilities.Utilities.CaptureException(exc, "Page::AudioTagCount()");
+				QuaveZa.Author.Utilities.CaptureException(exc, "Page::AudioTagCount()");
 				return -1;
 			}
 
@@ -473,7 +472,7 @@ namespace QuaveZa.Author.Documents
 		}
 		private void PageTag_ButtonClicked_Help(PageTag tag)
 		{
-			QuaveZa.Author.Utilities.Utilities.ShowHelp(tag.HelpFile);
+			QuaveZa.Author.Utilities.ShowHelp(tag.HelpFile);
 		}
 	}
 }

@@ -17,7 +17,6 @@ using QuaveZa.Agent;
 using QuaveZa.Agent.Projects;
 using QuaveZa.Author;
 using QuaveZa.Author.Documents;
-using QuaveZa.Author.Layout;
 using QuaveZa.Author.History;
 using QuaveZa.Author.Documents.Tags;
 
@@ -231,13 +230,10 @@ namespace QuaveZa.Author.Documents
 		#endregion
 		#region Events
 
-		public delegate void FrameRendered_Delegate();
 		public event FrameRendered_Delegate FrameRendered;
 		
-		public delegate void PreviewFinished_Delegate();
 		public event PreviewFinished_Delegate PreviewFinished;
 
-		public delegate void SynchronizeToolbox_Delegate(MainForm.Toolboxes toolbox, Page page);
 		/// <summary>
 		///		Indicates that the user has made a change to a property that is normally observed by a 
 		///		<see cref="QuaveZa.Author.Layout.Toolbox"/>.
@@ -249,7 +245,6 @@ namespace QuaveZa.Author.Documents
 		///	</remarks>
 		public event SynchronizeToolbox_Delegate SynchronizeToolbox;
 
-		internal delegate void TagBoundsChanged_Delegate(QuaveZa.Author.Documents.Tags.PageTag tag, System.Drawing.Point position, System.Drawing.Size size);
 		/// <summary>
 		///		Indicates that the user has changed the location or size of a <see cref="QuaveZa.Author.Documents.Tags.PageTag"/>.
 		/// </summary>
@@ -290,7 +285,7 @@ namespace QuaveZa.Author.Documents
 				}
 				catch(Exception ex)
 				{
-					QuaveZa.Utilities.CaptureException(ex, "Page::SourcePage()");
+					QuaveZa.Author.Utilities.CaptureException(ex, "Page::SourcePage()");
 					return null;
 				}
 			}
@@ -320,7 +315,7 @@ namespace QuaveZa.Author.Documents
 				}
 				catch(Exception ex)
 				{
-					QuaveZa.Utilities.CaptureException(ex, "Page::Project()");
+					QuaveZa.Author.Utilities.CaptureException(ex, "Page::Project()");
 					return null;
 				}
 			}
@@ -343,7 +338,7 @@ namespace QuaveZa.Author.Documents
 				}
 				catch(Exception ex)
 				{
-					QuaveZa.Utilities.CaptureException(ex, "Page::Project() set");
+					QuaveZa.Author.Utilities.CaptureException(ex, "Page::Project() set");
 				}
 			}
 		}
@@ -465,7 +460,7 @@ namespace QuaveZa.Author.Documents
 						}
 						catch(Exception ex)
 						{
-							QuaveZa.Utilities.CaptureException(ex, "Page::pnlBackground_MouseUp()");
+							QuaveZa.Author.Utilities.CaptureException(ex, "Page::pnlBackground_MouseUp()");
 						}
 						HistoryItem his = new HistoryItem();
 						// The Before state is built from the location and size captured at
@@ -509,7 +504,7 @@ namespace QuaveZa.Author.Documents
 			}
 			catch(Exception ex)
 			{
-				QuaveZa.Utilities.CaptureException(ex, "Page::pnlBackground_MouseUp()");
+				QuaveZa.Author.Utilities.CaptureException(ex, "Page::pnlBackground_MouseUp()");
 			}
 		}
 
@@ -635,7 +630,7 @@ namespace QuaveZa.Author.Documents
 			}
 			catch(Exception ex)
 			{
-				QuaveZa.Utilities.CaptureException(ex, "Page::tmrUI_Tick()");
+				QuaveZa.Author.Utilities.CaptureException(ex, "Page::tmrUI_Tick()");
 			}
 		}
 
@@ -722,7 +717,7 @@ namespace QuaveZa.Author.Documents
 			}
 			catch(Exception ex)
 			{
-				QuaveZa.Utilities.CaptureException(ex, "Page::DeleteTag()");
+				QuaveZa.Author.Utilities.CaptureException(ex, "Page::DeleteTag()");
 			}
 		}
 
@@ -1078,7 +1073,7 @@ namespace QuaveZa.Author.Documents
 			}
 			catch(Exception ex)
 			{
-				QuaveZa.Utilities.CaptureException(ex, "Page::ResizeTag()");
+				QuaveZa.Author.Utilities.CaptureException(ex, "Page::ResizeTag()");
 			}
 		}
 
@@ -1196,7 +1191,7 @@ namespace QuaveZa.Author.Documents
 			}
 			catch(Exception x)
 			{
-				QuaveZa.Utilities.CaptureException(x, "Page::cmniDeleteGuide_Click()");
+				QuaveZa.Author.Utilities.CaptureException(x, "Page::cmniDeleteGuide_Click()");
 			}
 		}
 
@@ -1226,7 +1221,7 @@ namespace QuaveZa.Author.Documents
 			}
 			catch(Exception x)
 			{
-				QuaveZa.Utilities.CaptureException(x, "Page::DeleteGuide()");
+				QuaveZa.Author.Utilities.CaptureException(x, "Page::DeleteGuide()");
 			}
 		}
 
@@ -1245,7 +1240,7 @@ namespace QuaveZa.Author.Documents
 			}
 			catch(Exception x)
 			{
-				QuaveZa.Utilities.CaptureException(x, "Page::DeselectGuide()");
+				QuaveZa.Author.Utilities.CaptureException(x, "Page::DeselectGuide()");
 			}
 		}
 
@@ -1272,7 +1267,7 @@ namespace QuaveZa.Author.Documents
 			}
 			catch(Exception x)
 			{
-				QuaveZa.Utilities.CaptureException(x, "Page::SelectGuide()");
+				QuaveZa.Author.Utilities.CaptureException(x, "Page::SelectGuide()");
 			}
 		}
 
@@ -1296,7 +1291,7 @@ namespace QuaveZa.Author.Documents
 			}
 			catch(Exception x)
 			{
-				QuaveZa.Utilities.CaptureException(x, "Page::DeselectTag()");
+				QuaveZa.Author.Utilities.CaptureException(x, "Page::DeselectTag()");
 			}
 		}
 
@@ -1313,7 +1308,7 @@ namespace QuaveZa.Author.Documents
 			}
 			catch(Exception x)
 			{
-				QuaveZa.Utilities.CaptureException(x, "Page::DisposeSelectedTag()");
+				QuaveZa.Author.Utilities.CaptureException(x, "Page::DisposeSelectedTag()");
 			}
 		}
 
@@ -1328,7 +1323,7 @@ namespace QuaveZa.Author.Documents
 			}
 			catch(Exception ex)
 			{
-				QuaveZa.Utilities.CaptureException(ex, "Page::IsTagSelected()");
+				QuaveZa.Author.Utilities.CaptureException(ex, "Page::IsTagSelected()");
 				return false;
 			}
 		}

@@ -4,7 +4,7 @@ using System.Drawing;
 using Microsoft.DirectX;
 using Microsoft.DirectX.Direct3D;
 
-using CT = QuaveZa;
+using CT = QuaveZa.Author;
 using CTA = QuaveZa.Agent;
 using CTA_P = QuaveZa.Agent.Projects;
 using CTA_PP = QuaveZa.Agent.Projects.Page;
@@ -82,17 +82,17 @@ namespace QuaveZa.Author.History
 			// structs are ignored.
 			if (fromThis.BackgroundStyle == toThat.BackgroundStyle)
 			{
-				if (fromThis.BackgroundStyle == CTA_PP.BackgroundStyles.solid &&
+				if (fromThis.BackgroundStyle == CTA_PP.BackgroundStyles.Solid &&
 				    fromThis.Solid.Color.Equals(toThat.Solid.Color) == true)
 				    return true;
-				if (fromThis.BackgroundStyle == CTA_PP.BackgroundStyles.gradient &&
+				if (fromThis.BackgroundStyle == CTA_PP.BackgroundStyles.Gradient &&
 				    fromThis.Gradient.Color1.Equals(toThat.Gradient.Color1) == true &&
 				    fromThis.Gradient.Color2.Equals(toThat.Gradient.Color2) == true &&
 				    fromThis.Gradient.Angle == toThat.Gradient.Angle)
 				    return true;
 				// The bitmap is compared by Bitmap.Equals, which does not compare pixels, so two
 				// separately loaded copies of the same picture count as different.
-				if (fromThis.BackgroundStyle == CTA_PP.BackgroundStyles.image &&
+				if (fromThis.BackgroundStyle == CTA_PP.BackgroundStyles.Image &&
 				    fromThis.Image.Data.Equals(toThat.Image.Data) == true)
 				    return true;
 			}

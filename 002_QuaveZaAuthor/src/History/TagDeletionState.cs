@@ -1,9 +1,8 @@
 using System;
 
-using CT = QuaveZa;
+using CT = QuaveZa.Author;
 using CTA = QuaveZa.Agent;
 using CTA_P = QuaveZa.Agent.Projects;
-using CTA_PT = QuaveZa.Agent.Projects.Page.Tags;
 
 namespace QuaveZa.Author.History
 {

@@ -3,10 +3,9 @@ using System.Drawing;
 
 using WF = System.Windows.Forms;
 
-using CT = QuaveZa;
+using CT = QuaveZa.Author;
 using CTA = QuaveZa.Agent;
 using CTA_P = QuaveZa.Agent.Projects;
-using CTA_PT = QuaveZa.Agent.Projects.Page.Tags;
 
 namespace QuaveZa.Author.History
 {

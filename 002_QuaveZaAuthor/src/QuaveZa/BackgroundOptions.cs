@@ -49,7 +49,7 @@ namespace QuaveZa
                     // each other throughout this class. Events are suppressed here so that setting
                     // the index does not run RequestBackgroundStyle while no page has been
                     // assigned.
-                    cmbBackgroundStyle.SelectedIndex = (Int32)(QuaveZa.Agent.Projects.Page.BackgroundStyles.Bitmap);
+                    cmbBackgroundStyle.SelectedIndex = (Int32)(QuaveZa.Agent.Projects.Page.BackgroundStyles.Image);
                     IgnoreControlEvents = bBefore;
                 }
                 #endregion 
@@ -84,8 +84,8 @@ namespace QuaveZa
  
                     // Only the panel for the selected style is shown. The solid and gradient
                     // panels share the same location, so showing both would overlap them.
-                    pnlBitmap.Visible = (cmbBackgroundStyle.SelectedIndex == (Int32)(QuaveZa.Agent.Projects.Page.BackgroundStyles.Bitmap));
-                    pnlSolid.Visible = (cmbBackgroundStyle.SelectedIndex == (Int32)(QuaveZa.Agent.Projects.Page.BackgroundStyles.SolidColor));
+                    pnlBitmap.Visible = (cmbBackgroundStyle.SelectedIndex == (Int32)(QuaveZa.Agent.Projects.Page.BackgroundStyles.Image));
+                    pnlSolid.Visible = (cmbBackgroundStyle.SelectedIndex == (Int32)(QuaveZa.Agent.Projects.Page.BackgroundStyles.Solid));
                     pnlGradient.Visible = (cmbBackgroundStyle.SelectedIndex == (Int32)(QuaveZa.Agent.Projects.Page.BackgroundStyles.Gradient));
  
                     // record the change
@@ -100,7 +100,7 @@ namespace QuaveZa
                     // History is recorded only in Edit mode and only when the state really
                     // changed. In any other mode the change is applied to the page without an undo
                     // entry.
-                    if (OptionMode == QuaveZa.Author.Tools.Options.BaseOptions.OptionModeValues.Edit
+                    if (OptionMode == QuaveZa.Author.Tools.Options.OptionModes.Toolbox
                     && !hi.Before.Equals(hi.After))
                     {
                         m_pg.RecordHistoryAction(hi);
@@ -132,7 +132,7 @@ namespace QuaveZa
                         hi.After = m_pg.GetBackgroundHistoryState();
  
                         m_pg.RequestGraphicsRegeneration();
-                        if (OptionMode == QuaveZa.Author.Tools.Options.BaseOptions.OptionModeValues.Edit 
+                        if (OptionMode == QuaveZa.Author.Tools.Options.OptionModes.Toolbox 
                             && !hi.Before.Equals(hi.After))
                         {
                             m_pg.RecordHistoryAction(hi);
@@ -187,7 +187,7 @@ namespace QuaveZa
                         // defaults pick up this file.
                         m_strLastImage = dlgBitmapFile.FileName;
                         SaveDefaultSettings();
-                        if (OptionMode == QuaveZa.Author.Tools.Options.BaseOptions.OptionModeValues.Edit
+                        if (OptionMode == QuaveZa.Author.Tools.Options.OptionModes.Toolbox
                         && !hi.Before.Equals(hi.After))
                         {
                             m_pg.RecordHistoryAction(hi);
@@ -233,7 +233,7 @@ namespace QuaveZa
  
                     m_pg.RequestGraphicsRegeneration();
                     SaveDefaultSettings();
-                    if (OptionMode == QuaveZa.Author.Tools.Options.BaseOptions.OptionModeValues.Edit
+                    if (OptionMode == QuaveZa.Author.Tools.Options.OptionModes.Toolbox
                         && !hi.Before.Equals(hi.After))
                     {
                         // Disabling and re-enabling restarts the one-second interval, and the Tag
@@ -293,7 +293,7 @@ namespace QuaveZa
  
                         m_pg.RequestGraphicsRegeneration();
                         SaveDefaultSettings();
-                        if (OptionMode == QuaveZa.Author.Tools.Options.BaseOptions.OptionModeValues.Edit
+                        if (OptionMode == QuaveZa.Author.Tools.Options.OptionModes.Toolbox
                         && !hi.Before.Equals(hi.After))
                         {
                             m_pg.RecordHistoryAction(hi);
@@ -348,7 +348,7 @@ namespace QuaveZa
  
                         m_pg.RequestGraphicsRegeneration();
                         SaveDefaultSettings();
-                        if (OptionMode == QuaveZa.Author.Tools.Options.BaseOptions.OptionModeValues.Edit 
+                        if (OptionMode == QuaveZa.Author.Tools.Options.OptionModes.Toolbox 
                             && !hi.Before.Equals(hi.After))
                         {
                             m_pg.RecordHistoryAction(hi);
@@ -411,7 +411,7 @@ namespace QuaveZa
  
                         m_pg.RequestGraphicsRegeneration();
                         SaveDefaultSettings();
-                        if (OptionMode == QuaveZa.Author.Tools.Options.BaseOptions.OptionModeValues.Edit
+                        if (OptionMode == QuaveZa.Author.Tools.Options.OptionModes.Toolbox
                             && !hi.Before.Equals(hi.After))
                         {
                             m_pg.RecordHistoryAction(hi);
@@ -434,8 +434,8 @@ namespace QuaveZa
                     // the last image path.
                     switch (m_pg.SourcePage.BackgroundStyle)
                     {
-                        case QuaveZa.Agent.Projects.Page.BackgroundStyles.SolidColor:
-                            MainForm.Settings.NewPage_DefaultBackgroundStyle = QuaveZa.Agent.Projects.Page.BackgroundStyles.SolidColor;
+                        case QuaveZa.Agent.Projects.Page.BackgroundStyles.Solid:
+                            MainForm.Settings.NewPage_DefaultBackgroundStyle = QuaveZa.Agent.Projects.Page.BackgroundStyles.Solid;
                             MainForm.Settings.NewPage_DefaultBackgroundParameters = new object[1] { m_pg.SourcePage.BackgroundColor };
                             break;
                         case QuaveZa.Agent.Projects.Page.BackgroundStyles.Gradient:
@@ -445,8 +445,8 @@ namespace QuaveZa
                                                                                                       m_pg.SourcePage.BackgroundGradientAngle
                                                                                                     };
                             break;
-                        case QuaveZa.Agent.Projects.Page.BackgroundStyles.Bitmap:
-                            MainForm.Settings.NewPage_DefaultBackgroundStyle = QuaveZa.Agent.Projects.Page.BackgroundStyles.Bitmap;
+                        case QuaveZa.Agent.Projects.Page.BackgroundStyles.Image:
+                            MainForm.Settings.NewPage_DefaultBackgroundStyle = QuaveZa.Agent.Projects.Page.BackgroundStyles.Image;
                             // This stores only a file path. A clipboard image never updates
                             // m_strLastImage, so after a clipboard paste this keeps the previous
                             // file path, or the empty initial value.
@@ -456,7 +456,7 @@ namespace QuaveZa
                             // Any other style value falls back to a solid CornflowerBlue
                             // background, the same colour the designer gives the solid colour
                             // swatch.
-                            MainForm.Settings.NewPage_DefaultBackgroundStyle = QuaveZa.Agent.Projects.Page.BackgroundStyles.SolidColor;
+                            MainForm.Settings.NewPage_DefaultBackgroundStyle = QuaveZa.Agent.Projects.Page.BackgroundStyles.Solid;
                             MainForm.Settings.NewPage_DefaultBackgroundParameters = new object[1] { Color.CornflowerBlue };
                             break;
                     }
@@ -485,9 +485,9 @@ namespace QuaveZa
  
                     switch(m_pg.SourcePage.BackgroundStyle)
                     {
-                        case QuaveZa.Agent.Projects.Page.BackgroundStyles.Bitmap : cmbBackgroundStyle.SelectedIndex = (Int32)(QuaveZa.Agent.Projects.Page.BackgroundStyles.Bitmap); break;
+                        case QuaveZa.Agent.Projects.Page.BackgroundStyles.Image : cmbBackgroundStyle.SelectedIndex = (Int32)(QuaveZa.Agent.Projects.Page.BackgroundStyles.Image); break;
                         case QuaveZa.Agent.Projects.Page.BackgroundStyles.Gradient: cmbBackgroundStyle.SelectedIndex = (Int32)(QuaveZa.Agent.Projects.Page.BackgroundStyles.Gradient); break;
-                        case QuaveZa.Agent.Projects.Page.BackgroundStyles.SolidColor: cmbBackgroundStyle.SelectedIndex = (Int32)(QuaveZa.Agent.Projects.Page.BackgroundStyles.SolidColor); break;
+                        case QuaveZa.Agent.Projects.Page.BackgroundStyles.Solid: cmbBackgroundStyle.SelectedIndex = (Int32)(QuaveZa.Agent.Projects.Page.BackgroundStyles.Solid); break;
                     }
                     pnlSolidColor.BackColor = m_pg.SourcePage.BackgroundColor;
                     pnlColor1.BackColor = m_pg.SourcePage.BackgroundGradient1;
@@ -499,8 +499,8 @@ namespace QuaveZa
  
                     // Panel visibility is set here directly because RequestBackgroundStyle returns
                     // early while events are ignored.
-                    pnlBitmap.Visible = m_pg.SourcePage.BackgroundStyle == QuaveZa.Agent.Projects.Page.BackgroundStyles.Bitmap;
-                    pnlSolid.Visible = m_pg.SourcePage.BackgroundStyle == QuaveZa.Agent.Projects.Page.BackgroundStyles.SolidColor;
+                    pnlBitmap.Visible = m_pg.SourcePage.BackgroundStyle == QuaveZa.Agent.Projects.Page.BackgroundStyles.Image;
+                    pnlSolid.Visible = m_pg.SourcePage.BackgroundStyle == QuaveZa.Agent.Projects.Page.BackgroundStyles.Solid;
                     pnlGradient.Visible = m_pg.SourcePage.BackgroundStyle == QuaveZa.Agent.Projects.Page.BackgroundStyles.Gradient;
                     IgnoreControlEvents = bState;
                 }

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using QuaveZa.Agent;
 using QuaveZa.Agent.Projects;
-using QuaveZa.Agent.Schedules;
 using QuaveZa.Agent.Util.Graphical;
 
 namespace QuaveZa.Author.Tools
@@ -123,7 +122,7 @@ namespace QuaveZa.Author.Tools
 
                         // The image is added before the item because the item takes Images.Count-1
                         // as its index. If the thumbnail fails, no item is added.
-                        this.ilstFiles.Images.Add(Imaging.CreateThumbnail(page.BackgroundImage, this.ilstFiles.ImageSize.Width, this.ilstFiles.ImageSize.Height, Color.White, true));
+                        this.ilstFiles.Images.Add(Imaging.CreateThumbnail(page.BackgroundImage, this.ilstFiles.ImageSize.Width, this.ilstFiles.ImageSize.Height, System.Drawing.Color.White, true));
                         // The label drops only the last extension, so "Intro.v2.xml" shows as
                         // "Intro.v2".
                         this.lstFiles.Items.Add(strFilename.Substring(0, strFilename.LastIndexOf(".")), this.ilstFiles.Images.Count-1);

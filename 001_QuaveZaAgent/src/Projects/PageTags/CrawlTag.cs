@@ -28,6 +28,8 @@ namespace QuaveZa.Agent.Projects.PageTags
             TimePriority = 0x0100,
             Message = 0x0200,
             Priority = 0x0400,
+            Font = 0x0800,
+            Position = 0x1000,
         }
 
         /// <summary>

@@ -58,6 +58,7 @@ namespace QuaveZa.Agent.Projects.PageTags
             EffectSpeed = 4,
             StaggerOrder = 8,
             Stagger = 16,
+            Storage = 32,
         }
         #endregion Public Functions
 

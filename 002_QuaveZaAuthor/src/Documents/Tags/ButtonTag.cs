@@ -3,10 +3,6 @@ using System.Drawing;
 using Microsoft.DirectX.Direct3D;
 using Microsoft.DirectX.DirectSound;
 using QuaveZa.Agent.Projects.PageTags;
-using QuaveZa.Agent;
-using QuaveZa.Agent.Graphics;
-using QuaveZa.Agent.Graphics.Animation;
-using QuaveZa.Agent.Graphics.Fonts;
 using QuaveZa.Author.Properties;
 
 namespace QuaveZa.Author.Documents.Tags

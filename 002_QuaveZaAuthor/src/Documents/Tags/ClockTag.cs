@@ -84,7 +84,7 @@ namespace QuaveZa.Author.Documents.Tags
             try
             {
                 // Local copy of text
-                if (m_pg.TagRenderMode != agent_page.TagRenderModes.TextOnly)
+                if (m_pg.TagRenderMode != agent_page.TagRenderModes.Preview)
                 {
                     return;
                 }
@@ -247,7 +247,7 @@ namespace QuaveZa.Author.Documents.Tags
             try
             {
                 // If this tag is set to Iconic, don't continue.
-                if (m_pg.TagRenderMode != agent_page.TagRenderModes.TextOnly)
+                if (m_pg.TagRenderMode != agent_page.TagRenderModes.Preview)
                 {
                     return;
                 }

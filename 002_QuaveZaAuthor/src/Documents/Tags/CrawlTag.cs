@@ -338,7 +338,7 @@ namespace QuaveZa.Author.Documents.Tags
 
 			try
 			{
-				if (m_pg.TagRenderMode != ProjectAgent.Page.TagRenderModes.Graphic)
+				if (m_pg.TagRenderMode != ProjectAgent.Page.TagRenderModes.Preview)
 					return;
 
 				if ((AgentTag.DataSource == QuaveZa.Agent.Projects.PageTags.CrawlTag.DataSources.TextFile) &&
@@ -392,9 +392,9 @@ namespace QuaveZa.Author.Documents.Tags
 				iPixelsPerSecond = (int)((int)AgentTag.Speed * PREVIEW_MOVEMENT_BASEPIXELSPERSEC);
 				lMaxTime = (long)(((float)iMovementWidth / (float)iPixelsPerSecond) * 1000);
 
-				if (AgentTag.LoopStyle == QuaveZa.Agent.Projects.PageTags.CrawlTag.LoopStyles.Never)
+				if (AgentTag.LoopStyle == QuaveZa.Agent.Projects.PageTags.CrawlTag.LoopStyles.Disabled)
 					return lMaxTime + base.CalculateDisplayTime();
-				else if (AgentTag.LoopStyle == QuaveZa.Agent.Projects.PageTags.CrawlTag.LoopStyles.Count)
+				else if (AgentTag.LoopStyle == QuaveZa.Agent.Projects.PageTags.CrawlTag.LoopStyles.Variable)
 				{
 					lMaxTime = lMaxTime * AgentTag.LoopCount;
 					return lMaxTime + base.CalculateDisplayTime();
@@ -436,7 +436,7 @@ namespace QuaveZa.Author.Documents.Tags
 			try
 			{
 				// Short-circuit
-				if (m_pg.TagRenderMode != ProjectAgent.Page.TagRenderModes.Graphic)
+				if (m_pg.TagRenderMode != ProjectAgent.Page.TagRenderModes.Preview)
 					return;
 				if (m_tex == null)
 					return;
@@ -569,7 +569,7 @@ namespace QuaveZa.Author.Documents.Tags
 						{
 							#region Perform left-soft-mask
 
-							if ((AgentTag.SoftMaskStyle == QuaveZa.Agent.Projects.PageTags.CrawlTag.SoftMaskStyles.Mask) &&
+							if ((AgentTag.SoftMaskStyle == QuaveZa.Agent.Projects.PageTags.CrawlTag.SoftMaskStyles.Enabled) &&
 								(iLeftSoftMaskPixelCount < PREVIEW_SOFTMASK_PIXELDEPTH))
 							{
 								rcCommonSoftMask = RectangleF.Intersect(rcTile, rcLeftSoftMask);
@@ -604,7 +604,7 @@ namespace QuaveZa.Author.Documents.Tags
 
 							#region Perform right-soft-mask
 
-							if ((AgentTag.SoftMaskStyle == QuaveZa.Agent.Projects.PageTags.CrawlTag.SoftMaskStyles.Mask) &&
+							if ((AgentTag.SoftMaskStyle == QuaveZa.Agent.Projects.PageTags.CrawlTag.SoftMaskStyles.Enabled) &&
 								(iRightSoftMaskPixelCount < PREVIEW_SOFTMASK_PIXELDEPTH))
 							{
 								rcCommonSoftMask = RectangleF.Intersect(rcTile, rcRightSoftMask);
@@ -707,9 +707,9 @@ namespace QuaveZa.Author.Documents.Tags
 				fMovementTotal = (int)AgentTag.Speed * PREVIEW_MOVEMENT_BASEPIXELSPERSEC;
 				fMovementTotal *= (float)(dMilliElapsed / 1000.0);
 
-				if (AgentTag.LoopStyle == QuaveZa.Agent.Projects.PageTags.CrawlTag.LoopStyles.Never)
+				if (AgentTag.LoopStyle == QuaveZa.Agent.Projects.PageTags.CrawlTag.LoopStyles.Disabled)
 					bWrapText = false;
-				else if (AgentTag.LoopStyle == QuaveZa.Agent.Projects.PageTags.CrawlTag.LoopStyles.Count)
+				else if (AgentTag.LoopStyle == QuaveZa.Agent.Projects.PageTags.CrawlTag.LoopStyles.Variable)
 				{
 					// NOTE: The tag's internal loop iteration count is not the same as the LoopStyle
 					// NOTE: There is one extra scrolling-in that must be considered here
@@ -720,7 +720,7 @@ namespace QuaveZa.Author.Documents.Tags
 						m_iLoopIteration++;
 					}
 				}
-				else if (AgentTag.LoopStyle == QuaveZa.Agent.Projects.PageTags.CrawlTag.LoopStyles.Forever)
+				else if (AgentTag.LoopStyle == QuaveZa.Agent.Projects.PageTags.CrawlTag.LoopStyles.Indefinite)
 					bWrapText = true;
 
 				// Reduce the total movement in preview mode

@@ -68,7 +68,7 @@ namespace QuaveZa.Author.Documents.Tags
 		/// <param name="tagSource">
 		/// A <c>PageTag</c> defining the time code and duration for this page tag.
 		/// </param>
-		public GraphicTag(Device devGraphics, Microsoft.DirectX.DirectSound.Device devAudio, Page pg, QuaveZa.Agent.Projects.PageTags.PageTag tagSource)
+		public GraphicTag(Microsoft.DirectX.Direct3D.Device devGraphics, Microsoft.DirectX.DirectSound.Device devAudio, Page pg, QuaveZa.Agent.Projects.PageTags.PageTag tagSource)
 			: base(devGraphics, devAudio, pg, tagSource)
 		{
 			try
@@ -242,7 +242,7 @@ namespace QuaveZa.Author.Documents.Tags
 			int iXOff				= 0;
 			int iYOff				= 0;
 			try
-			{	if (m_pg.TagRenderMode != QuaveZa.Agent.Projects.Page.TagRenderModes.RealTimePreview) { return; }
+			{	if (m_pg.TagRenderMode != QuaveZa.Agent.Projects.Page.TagRenderModes.Preview) { return; }
 				m_iTexturesGenerated = 0;
 				m_bRegeneratingGraphics = true;
 				//get device limits
@@ -253,13 +253,13 @@ namespace QuaveZa.Author.Documents.Tags
 				{	prj = this.Page.Project;
 					adt = this.Page.Project.GetActiveData(this.Source_ActiveDataTag.StartEntry);
 					//just to protect from potential problems, if resource does not exist - return error message
-					if (adt.DataType == ActiveDataEntry.DataTypes.Logo)
+					if (adt.DataType == ActiveDataEntry.DataTypes.LogoFile)
 					{ctlLclTexture = prj.GetLogoFile(adt.FileName);
 					 if (ctlLclTexture != null) { szTexture = new SizeF(ctlLclTexture.Width, ctlLclTexture.Height); }
 					 else { szTexture = new SizeF(50.0f, 50.0f); }
 					 iFrameCount = 1;
 					}
-					else if (adt.DataType == ActiveDataEntry.DataTypes.FlipBook)
+					else if (adt.DataType == ActiveDataEntry.DataTypes.FlipBookFile)
 					{	ctfLclTexture = prj.GetFlipBookFile(adt.FileName);
 						if (ctfLclTexture != null)
 						{ szTexture = new SizeF(ctfLclTexture.Width, ctfLclTexture.Height);
@@ -514,7 +514,7 @@ namespace QuaveZa.Author.Documents.Tags
 				// While a flash is in its off phase, the graphic body is skipped, but the base
 				// class still renders in finally.
 				if (!m_bFlash) { return; }
-				if (m_pg.TagRenderMode != QuaveZa.Agent.Projects.Page.TagRenderModes.RealTimePreview) { return; }
+				if (m_pg.TagRenderMode != QuaveZa.Agent.Projects.Page.TagRenderModes.Preview) { return; }
 				if (m_texGraphic == null) { return; }
 				if (m_ctl != null) { iFrameNumber = 0; }
 				else if (m_ctf != null) { iFrameNumber = m_ctf.CurrentFrame; }
@@ -652,10 +652,10 @@ namespace QuaveZa.Author.Documents.Tags
 				if (this.Source_ActiveDataTag == null) { return; }
 				// calculate some useful things
 				switch (this.Source_ActiveDataTag.EffectType)
-				{ case QuaveZa.Agent.Projects.PageTags.PageTag.EffectTypes.MoveLeftRight:
-				  case QuaveZa.Agent.Projects.PageTags.PageTag.EffectTypes.MoveRightLeft:
-				  case QuaveZa.Agent.Projects.PageTags.PageTag.EffectTypes.MoveTopBottom:
-				  case QuaveZa.Agent.Projects.PageTags.PageTag.EffectTypes.MoveBottomTop:
+				{ case QuaveZa.Agent.Projects.PageTags.PageTag.EffectTypes.EnterRight_ExitLeft:
+				  case QuaveZa.Agent.Projects.PageTags.PageTag.EffectTypes.EnterLeft_ExitRight:
+				  case QuaveZa.Agent.Projects.PageTags.PageTag.EffectTypes.EnterBottom_ExitTop:
+				  case QuaveZa.Agent.Projects.PageTags.PageTag.EffectTypes.EnterTop_ExitBottom:
 						// PixelsPerSec = Speed * Base_PixelsPerSec
 						// PixelsPerMillisec = PixelsPerSec / 1000
 						dPixelsPerFrame = ((int)this.Source_ActiveDataTag.EffectSpeed * PREVIEW_MOVEMENT_BASEPIXELSPERSEC) * (dMilliElapsed / 1000.0);
@@ -667,13 +667,13 @@ namespace QuaveZa.Author.Documents.Tags
 				else if (this.AgentTag.HorizontalAlignment == HorizontalAlignments.Values.Center) { ptBasePos.X = (this.AgentTag.BoundsWidth - m_szGraphic.Width) / 2.0f; }
 				else if (this.AgentTag.HorizontalAlignment == HorizontalAlignments.Values.Right) { ptBasePos.X = this.AgentTag.BoundsWidth - m_szGraphic.Width; }
 				if (this.AgentTag.VerticalAlignment == VerticalAlignments.Values.Top) { ptBasePos.Y = 0.0f; }
-				else if (this.AgentTag.VerticalAlignment == VerticalAlignments.Values.Center) { ptBasePos.Y = (this.AgentTag.BoundsHeight - m_szGraphic.Height) / 2.0f; }
+				else if (this.AgentTag.VerticalAlignment == VerticalAlignments.Values.Middle) { ptBasePos.Y = (this.AgentTag.BoundsHeight - m_szGraphic.Height) / 2.0f; }
 				//have to do effect timing logic here that works for all non-repeating animations
 				m_ptOffset = ptBasePos;
 				switch (this.Source_ActiveDataTag.EffectType)
 				{ case QuaveZa.Agent.Projects.PageTags.PageTag.EffectTypes.None: bReachedLimit = true; break;
 				  #region MoveLeftRight
-				  case QuaveZa.Agent.Projects.PageTags.PageTag.EffectTypes.MoveLeftRight:
+				  case QuaveZa.Agent.Projects.PageTags.PageTag.EffectTypes.EnterRight_ExitLeft:
 						// The graphic starts one bounds width away and slides toward its aligned
 						// position. It is clamped there, and the effect counts as finished once it
 						// arrives.
@@ -682,19 +682,19 @@ namespace QuaveZa.Author.Documents.Tags
 						break;
 				  #endregion
 				  #region MoveRightLeft
-				  case QuaveZa.Agent.Projects.PageTags.PageTag.EffectTypes.MoveRightLeft:
+				  case QuaveZa.Agent.Projects.PageTags.PageTag.EffectTypes.EnterLeft_ExitRight:
 						m_ptOffset = new PointF((float)(-this.AgentTag.BoundsWidth + dPixelsPerFrame), ptBasePos.Y);
 						if (m_ptOffset.X > ptBasePos.X) { m_ptOffset.X = ptBasePos.X; bReachedLimit = true; }
 						break;
 				  #endregion
 				  #region MoveTopBottom
-				  case QuaveZa.Agent.Projects.PageTags.PageTag.EffectTypes.MoveTopBottom:
+				  case QuaveZa.Agent.Projects.PageTags.PageTag.EffectTypes.EnterBottom_ExitTop:
 						m_ptOffset = new PointF(ptBasePos.X, (float)(this.AgentTag.BoundsHeight - dPixelsPerFrame));
 						if (m_ptOffset.Y < ptBasePos.Y) { m_ptOffset.Y = ptBasePos.Y; bReachedLimit = true; }
 						break;
 				  #endregion
 				  #region MoveBottomTop
-				  case QuaveZa.Agent.Projects.PageTags.PageTag.EffectTypes.MoveBottomTop:
+				  case QuaveZa.Agent.Projects.PageTags.PageTag.EffectTypes.EnterTop_ExitBottom:
 						m_ptOffset = new PointF(ptBasePos.X, (float)(-this.AgentTag.BoundsHeight + dPixelsPerFrame));
 						if (m_ptOffset.Y > ptBasePos.Y) { m_ptOffset.Y = ptBasePos.Y; bReachedLimit = true; }
 						break;

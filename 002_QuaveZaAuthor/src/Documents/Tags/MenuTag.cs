@@ -5,14 +5,8 @@ using System.Drawing.Text;
 using Microsoft.DirectX;
 using Microsoft.DirectX.Direct3D;
 using Microsoft.DirectX.DirectSound;
-using QuaveZa.Agent;
-using QuaveZa.Agent.Playback;
 using QuaveZa.Agent.Projects;
 using QuaveZa.Agent.Projects.PageTags;
-using QuaveZa.Agent.Common;
-using QuaveZa.Agent.Graphics;
-using QuaveZa.Agent.Graphics.Animation;
-using QuaveZa.Agent.Graphics.Fonts;
 using QuaveZa.Author.Properties;
 
 namespace QuaveZa.Author.Documents.Tags
@@ -281,7 +275,7 @@ namespace QuaveZa.Author.Documents.Tags
          {
             // The menu is only drawn when the page is in graphics mode and the texture grid
             // exists.
-            if ( m_pg.TagRenderMode != QuaveZa.Agent.Projects.Page.TagRenderModes.Graphics ) return;
+            if ( m_pg.TagRenderMode != QuaveZa.Agent.Projects.Page.TagRenderModes.Preview ) return;
             if ( m_tex == null ) return;
 
             // Calculate PPE

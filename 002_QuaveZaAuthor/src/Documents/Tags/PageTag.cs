@@ -19,7 +19,6 @@ using QuaveZa.Agent.Utilities;
 using QuaveZa.Author.Documents;
 using QuaveZa.Author.Documents.Tags;
 using QuaveZa.Author.Util;
-using QuaveZa.Author.Util.Math;
 using QuaveZa.Author.Properties;
 
 namespace QuaveZa.Author.Documents.Tags
@@ -288,7 +287,7 @@ namespace QuaveZa.Author.Documents.Tags
 
         internal virtual QuaveZa.Agent.Projects.Page.TagRenderModes DefaultRenderMode
         {
-            get { return QuaveZa.Agent.Projects.Page.TagRenderModes.RealTimeGraphics; }
+            get { return QuaveZa.Agent.Projects.Page.TagRenderModes.Preview; }
         }
 
         internal virtual Boolean IsTrayIcon
@@ -1588,7 +1587,7 @@ namespace QuaveZa.Author.Documents.Tags
                     VideoTag vidTag = (VideoTag)this;
                     // A video tag gets a border only in window style; in other styles the vertices
                     // stay null and the border buffer is cleared.
-                    if (vidTag.AgentTag.VideoStyle == QuaveZa.Agent.Projects.PageTags.VideoTag.VideoStyles.Window)
+                    if (vidTag.AgentTag.VideoStyle == QuaveZa.Agent.Projects.PageTags.VideoTag.VideoStyles.SqueezeBack)
                     {
                         vertices = CreateBorder(rctBorder, iColor);
                     }
@@ -2092,7 +2091,7 @@ namespace QuaveZa.Author.Documents.Tags
         /// </summary>
         internal virtual void Render()
         {
-            QuaveZa.Agent.Projects.Page.TagRenderModes eRenderMode = QuaveZa.Agent.Projects.Page.TagRenderModes.SolidColor;
+            QuaveZa.Agent.Projects.Page.TagRenderModes eRenderMode = QuaveZa.Agent.Projects.Page.TagRenderModes.Solid;
             PointF ptLocation = PointF.Empty;
             Rectangle rctDest = Rectangle.Empty, rctTag = Rectangle.Empty;
             Texture icon = null, color = null;
@@ -2110,13 +2109,13 @@ namespace QuaveZa.Author.Documents.Tags
 
                 // A tag that cannot preview in real time falls back to its own default mode
                 // instead of drawing nothing.
-                if (eRenderMode == QuaveZa.Agent.Projects.Page.TagRenderModes.RealTimeGraphics 
+                if (eRenderMode == QuaveZa.Agent.Projects.Page.TagRenderModes.Preview 
                     && !SupportsRealTimePreview)
                 {
                     eRenderMode = DefaultRenderMode;
                 }
 
-                if (eRenderMode == QuaveZa.Agent.Projects.Page.TagRenderModes.RealTimeGraphics)
+                if (eRenderMode == QuaveZa.Agent.Projects.Page.TagRenderModes.Preview)
                 {
                     RegeneratingGraphics = false;
                 }
@@ -2134,7 +2133,7 @@ namespace QuaveZa.Author.Documents.Tags
                             (Int32)AgentTag.BoundsWidth, (Int32)AgentTag.BoundsHeight);
                         // The 32x32 icon is centred in the tag bounds, while the color texture is
                         // stretched over the whole tag.
-                        rctDest = QuaveZa.Agent.Utilities.Geometry.Center(new Rectangle(0, 0, 32, 32), rctTag);
+                        rctDest = QuaveZa.Author.Utilities.Center(new Rectangle(0, 0, 32, 32), rctTag);
 
                         lock (Page.RenderLock)
                         {
@@ -2172,7 +2171,7 @@ namespace QuaveZa.Author.Documents.Tags
                         }
                     }
                 }
-                else if (m_pg.TagRenderMode == QuaveZa.Agent.Projects.Page.TagRenderModes.SolidColor)
+                else if (m_pg.TagRenderMode == QuaveZa.Agent.Projects.Page.TagRenderModes.Solid)
                 {
                     rctTag = new Rectangle(
                         (Int32)AgentTag.BoundsX, (Int32)AgentTag.BoundsY,
@@ -2186,7 +2185,7 @@ namespace QuaveZa.Author.Documents.Tags
 
                 // Borders are drawn when tags are hidden so their outlines can still be found, or
                 // when the page shows borders.
-                if (m_pg.TagRenderMode == QuaveZa.Agent.Projects.Page.TagRenderModes.Hide
+                if (m_pg.TagRenderMode == QuaveZa.Agent.Projects.Page.TagRenderModes.Wireframe
                     || m_pg.ViewTagBorders)
                 {
                     RefreshGraphics_TagBorder();

@@ -7,8 +7,6 @@ using Microsoft.DirectX.DirectSound;
 
 using QuaveZa.Agent.Projects;
 using QuaveZa.Agent.Projects.PageTags;
-using QuaveZa.Agent.Video;
-using QuaveZa.Agent.Video.Textures;
 using QuaveZa.Author.Properties;
 
 using EffectTypes = QuaveZa.Agent.Projects.PageTags.PageTag.EffectTypes;
@@ -260,7 +258,7 @@ namespace QuaveZa.Author.Documents.Tags
     protected override void BuildGraphics()
       {
       Int32 iStop = 0;
-      EffectSpeeds.Values eSpeed = EffectSpeeds.Values.Normal;
+      EffectSpeeds.Values eSpeed = EffectSpeeds.Values.Medium;
       EffectTypes eType = EffectTypes.None;
       ActiveDataEntry entData = null;
       int iDataLength = 0;
@@ -271,7 +269,7 @@ namespace QuaveZa.Author.Documents.Tags
         {
         // Texture building is skipped outside the Normal render mode, matching Render, which draws
         // nothing in other modes.
-        if(m_pg.TagRenderMode != QuaveZa.Agent.Projects.Page.TagRenderModes.Normal)
+        if(m_pg.TagRenderMode != QuaveZa.Agent.Projects.Page.TagRenderModes.Preview)
           return;
 
         // Get the data input and the speed
@@ -441,7 +439,7 @@ namespace QuaveZa.Author.Documents.Tags
         // from the finally block.
         if(!this.m_bFlash)
           return; 
-        if(m_pg.TagRenderMode != QuaveZa.Agent.Projects.Page.TagRenderModes.Normal)
+        if(m_pg.TagRenderMode != QuaveZa.Agent.Projects.Page.TagRenderModes.Preview)
           return;
         if(m_tex == null)
           return;
@@ -561,8 +559,8 @@ namespace QuaveZa.Author.Documents.Tags
 
     internal override void Update(double dMilliElapsed)
       {
-      EffectSpeeds.Values eSpeed = EffectSpeeds.Values.Normal;
-      EffectTypes eEffectType = this.AgentTag.EffectType;
+      EffectSpeeds.Values eSpeed = EffectSpeeds.Values.Medium;
+      EffectTypes eEffectType = EffectTypes.None;
       PointF ptTopLeft = PointF.Empty;
       PointF ptBottomRight = PointF.Empty;
 
@@ -606,10 +604,10 @@ namespace QuaveZa.Author.Documents.Tags
           }
 
         // Per Pixel Motion
-        if( (eEffectType == EffectTypes.RightToLeft) ||
-          (eEffectType == EffectTypes.LeftToRight) ||
-          (eEffectType == EffectTypes.BottomToTop) ||
-          (eEffectType == EffectTypes.TopToBottom))
+        if( (eEffectType == EffectTypes.EnterRight_ExitLeft) ||
+          (eEffectType == EffectTypes.EnterLeft_ExitRight) ||
+          (eEffectType == EffectTypes.EnterBottom_ExitTop) ||
+          (eEffectType == EffectTypes.EnterTop_ExitBottom))
           {
           // Per-Pixel motion
           dMoveAmount = (int) this.Source_TextEffectTag.EffectSpeed * TextTag.PREVIEW_MOVEMENT_BASEPIXELSPERSEC;
@@ -640,7 +638,7 @@ namespace QuaveZa.Author.Documents.Tags
           case EffectTypes.None:
             break;
 
-          case EffectTypes.RightToLeft:
+          case EffectTypes.EnterRight_ExitLeft:
             // The text starts just outside the right edge of the bounds and slides left. The clamp
             // stops it at the aligned position, so the scroll ends there rather than passing
             // through.
@@ -649,7 +647,7 @@ namespace QuaveZa.Author.Documents.Tags
               m_ptOffset.X = ptTopLeft.X; 
             break;
 
-          case EffectTypes.LeftToRight:
+          case EffectTypes.EnterLeft_ExitRight:
             // The text starts one render width to the left of the bounds, fully hidden, and slides
             // right until it reaches the aligned X.
             m_ptOffset = new PointF((float) (-this.m_szRender.Width + dMoveAmount), ptTopLeft.Y);
@@ -657,13 +655,13 @@ namespace QuaveZa.Author.Documents.Tags
               m_ptOffset.X = ptTopLeft.X; 
             break;
 
-          case EffectTypes.BottomToTop:
+          case EffectTypes.EnterBottom_ExitTop:
             m_ptOffset = new PointF(ptTopLeft.X, (float) (this.AgentTag.BoundsHeight - dMoveAmount));
             if(m_ptOffset.Y < ptTopLeft.Y)
               m_ptOffset.Y = ptTopLeft.Y; 
             break;
 
-          case EffectTypes.TopToBottom:
+          case EffectTypes.EnterTop_ExitBottom:
             m_ptOffset = new PointF(ptTopLeft.X, (float) (-this.m_szRender.Height + dMoveAmount));
             if(m_ptOffset.Y > ptTopLeft.Y)
               m_ptOffset.Y = ptTopLeft.Y; 

@@ -2,12 +2,11 @@ using System;
 using System.Drawing;
 using System.Drawing.Design;
 using System.Windows.Forms;
-using Microsoft.DirectX.AudioVideoPlayback;
 using Microsoft.DirectX.Direct3D;
 using Microsoft.DirectX.DirectSound;
 using QuaveZa.Agent;
 using QuaveZa.Agent.Projects;
-using QuaveZa.Agent.Projects.Page;
+using static QuaveZa.Agent.Projects.Page;
 using QuaveZa.Agent.Projects.PageTags;
 
 namespace QuaveZa.Author.Documents.Tags
@@ -237,7 +236,7 @@ namespace QuaveZa.Author.Documents.Tags
 		{
 			get
 			{
-				return TagRenderModes.Materialized;
+				return TagRenderModes.Solid;
 			}
 		}
 

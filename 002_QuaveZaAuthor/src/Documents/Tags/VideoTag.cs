@@ -84,7 +84,7 @@ namespace QuaveZa.Author.Documents.Tags
             {
                 // Tiles are built only while the page is being edited. In any other mode this
                 // method leaves the current textures and the regeneration flags as they were.
-                if (m_pg.TagRenderMode != Agent.Projects.Page.TagRenderModes.Editing)
+                if (m_pg.TagRenderMode != Agent.Projects.Page.TagRenderModes.Preview)
                     return;
 
                 // Mark this tag as regenerating.
@@ -428,7 +428,7 @@ namespace QuaveZa.Author.Documents.Tags
             try
             {
                 //
-                if (m_pg.TagRenderMode != Agent.Projects.Page.TagRenderModes.Editing)
+                if (m_pg.TagRenderMode != Agent.Projects.Page.TagRenderModes.Preview)
                     return;
                 // Nothing is drawn until BuildGraphics has published a tile grid.
                 if (m_texVideo == null)
@@ -439,7 +439,7 @@ namespace QuaveZa.Author.Documents.Tags
                 iMaxTextureHeight = this.m_devGraphics.DeviceCaps.MaxTextureHeight;
 
                 // Grab the bounds rectangle
-                if (AgentTag.VideoStyle == Agent.Projects.PageTags.VideoTag.VideoStyles.CustomSize)
+                if (AgentTag.VideoStyle == Agent.Projects.PageTags.VideoTag.VideoStyles.SqueezeBack)
                     rcBounds = this.AgentTag.BoundsRectangle;
                 else
                     rcBounds = new Rectangle(Point.Empty, this.AgentTag.SourcePage.Size);

@@ -188,7 +188,7 @@ namespace QuaveZa.Author.Tools.Options
 
             // Select Options Based On Mode
             //
-            if (mode == OptionModes.Options)
+            if (mode == OptionModes.Toolbox)
             {
                 // Options Layout
                 lblSource.Bounds = new Rectangle(6, 9, 65, 13);
@@ -346,7 +346,7 @@ namespace QuaveZa.Author.Tools.Options
                         eResult = m_tag.AgentTag.SourcePage.Project.AddAudioFile(sFileName);
                         // The import is retried with overwrite only after the user answers Yes; No
                         // leaves the project unchanged.
-                        if (eResult == Project.AddFile_Results.FileAlreadyExists)
+                        if (eResult == Project.AddFile_Results.Failure_DestinationExists)
                         {
                             if (MessageBox.Show(this, "The current project already contains an audio file named \"" + sFileName + "\".  Would you like to overwrite this file?", "File Already Exists", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
                             {
@@ -357,11 +357,11 @@ namespace QuaveZa.Author.Tools.Options
                                 return;
                             }
                         }
-                        if (eResult == Project.AddFile_Results.FileAccessDenied)
+                        if (eResult == Project.AddFile_Results.Failure_IOError)
                         {
                             MessageBox.Show(this, "File access was denied.  The audio file could not be imported.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
-                        else if (eResult == Project.AddFile_Results.SourceFileMissing)
+                        else if (eResult == Project.AddFile_Results.Failure_FileNotFound)
                         {
                             MessageBox.Show(this, "The audio file named \"" + sFileName + "\" could not be found.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }

@@ -145,33 +145,33 @@ namespace QuaveZa.Author.Tools.Options
 
                     lblX.Enabled = tag.SupportsBoundsX;
                     spnX.Enabled = tag.SupportsBoundsX;
-                    if (spnX.Value != tag.AgentTag.BoundsX)
+                    if (spnX.Value != (decimal)tag.AgentTag.BoundsX)
                     {
-                        spnX.Value = tag.AgentTag.BoundsX;
+                        spnX.Value = (decimal)tag.AgentTag.BoundsX;
                         spnX.Refresh();
                     }
 
                     lblY.Enabled = tag.SupportsBoundsY;
                     spnY.Enabled = tag.SupportsBoundsY;
-                    if (spnY.Value != tag.AgentTag.BoundsY)
+                    if (spnY.Value != (decimal)tag.AgentTag.BoundsY)
                     {
-                        spnY.Value = tag.AgentTag.BoundsY;
+                        spnY.Value = (decimal)tag.AgentTag.BoundsY;
                         spnY.Refresh();
                     }
 
                     lblWidth.Enabled = tag.SupportsBoundsWidth;
                     spnWidth.Enabled = tag.SupportsBoundsWidth;
-                    if (spnWidth.Value != tag.AgentTag.BoundsWidth)
+                    if (spnWidth.Value != (decimal)tag.AgentTag.BoundsWidth)
                     {
-                        spnWidth.Value = tag.AgentTag.BoundsWidth;
+                        spnWidth.Value = (decimal)tag.AgentTag.BoundsWidth;
                         spnWidth.Refresh();
                     }
 
                     lblHeight.Enabled = tag.SupportsBoundsHeight;
                     spnHeight.Enabled = tag.SupportsBoundsHeight;
-                    if (spnHeight.Value != tag.AgentTag.BoundsHeight)
+                    if (spnHeight.Value != (decimal)tag.AgentTag.BoundsHeight)
                     {
-                        spnHeight.Value = tag.AgentTag.BoundsHeight;
+                        spnHeight.Value = (decimal)tag.AgentTag.BoundsHeight;
                         spnHeight.Refresh();
                     }
                 }

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 
 using QuaveZa.Author.Documents.Tags;
 using QuaveZa.Agent.Projects;
+using PageTags = QuaveZa.Agent.Projects.PageTags;
 
 namespace QuaveZa.Author.Tools.Options
 {
@@ -167,7 +168,7 @@ namespace QuaveZa.Author.Tools.Options
             // Any mode not listed here keeps the designer layout.
             switch (mode)
             {
-                case OptionModes.Integrated:
+                case OptionModes.Toolbox:
                     this.mFormatLabel.Bounds = new Rectangle(8, 9, 79, 16);
                     this.mFormatList.Bounds = new Rectangle(93, 6, 219, 20);
                     this.lbl24.Bounds = new Rectangle(8, 33, 79, 16);

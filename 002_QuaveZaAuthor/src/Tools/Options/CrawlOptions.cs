@@ -72,12 +72,12 @@ namespace QuaveZa.Author.Tools.Options
 
 						if (eLoad == TextFile.Load_Results.Success)
 							dialog.TextData = file.Data;
-						else if (eLoad == TextFile.Load_Results.FileNotFound)
+						else if (eLoad == TextFile.Load_Results.Failure_FileNotFound)
 						{
 							MessageBox.Show(ParentForm, "The Text file, \"" + m_tag.AgentTag.TextFile + "\", could not be found within the Project.", "File Not Found", MessageBoxButtons.OK, MessageBoxIcon.Error);
 							return;
 						}
-						else if (eLoad == TextFile.Load_Results.AccessDenied)
+						else if (eLoad == TextFile.Load_Results.Failure_FileAccess)
 						{
 							MessageBox.Show(ParentForm, "The Text file, \"" + m_tag.AgentTag.TextFile + "\" could not be accessed, the file may be locked or you might not have sufficient rights to access the file.", "File Access Denied", MessageBoxButtons.OK, MessageBoxIcon.Error);
 							return;
@@ -104,7 +104,7 @@ namespace QuaveZa.Author.Tools.Options
 
 							TextFile.Save_Results		eSave = file.Save();
 
-							if (eSave == TextFile.Save_Results.ReadOnly)
+							if (eSave == TextFile.Save_Results.Failure_ReadOnly)
 							{
 								MessageBox.Show(ParentForm, "The Text file, \"" + m_tag.AgentTag.TextFile + "\" could not be saved because it is marked as read-only.", "Read Only File", MessageBoxButtons.OK, MessageBoxIcon.Error);
 								return;
@@ -510,7 +510,7 @@ namespace QuaveZa.Author.Tools.Options
 
 			base.ConfigureForMode(mode);
 
-			if (mode == OptionModes.Toolbar)
+			if (mode == OptionModes.Toolbox)
 			{
 				lblDataSource.Bounds = new System.Drawing.Rectangle(3, 10, 43, 13);
 				cmbDataSource.Bounds = new System.Drawing.Rectangle(52, 7, 111, 21);
@@ -625,7 +625,7 @@ namespace QuaveZa.Author.Tools.Options
 
 						Project.CreateTextFile_Results		eCreate = project.CreateTextFile(strFileName);
 
-						if (eCreate == Project.CreateTextFile_Results.AlreadyExists)
+						if (eCreate == Project.CreateTextFile_Results.Failure_FileAlreadyExists)
 						{
 							if (MessageBox.Show(this, "The current project already contains a text file named \"" + strFileName + "\".  Would you like to overwrite this file?", "File Already Exists", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) != DialogResult.Yes)
 								return;
@@ -635,7 +635,7 @@ namespace QuaveZa.Author.Tools.Options
 							eCreate = project.CreateTextFile(strFileName, true);
 						}
 
-						if (eCreate == Project.CreateTextFile_Results.AccessDenied)
+						if (eCreate == Project.CreateTextFile_Results.Failure_IOError)
 							MessageBox.Show(this, "File access was denied.  The text file could not be created.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						else if (eCreate != Project.CreateTextFile_Results.Success)
 							MessageBox.Show(this, "An unknown error has occured.  The text file could not be created.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -655,7 +655,7 @@ namespace QuaveZa.Author.Tools.Options
 
 						Project.AddFile_Results		eAdd = project.AddTextFile(strFileName);
 
-						if (eAdd == Project.AddFile_Results.AlreadyExists)
+						if (eAdd == Project.AddFile_Results.Failure_DestinationExists)
 						{
 							if (MessageBox.Show(this, "The current project already contains a text file named \"" + strFileName + "\".  Would you like to overwrite this file?", "File Already Exists", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) != DialogResult.Yes)
 								return;
@@ -663,9 +663,9 @@ namespace QuaveZa.Author.Tools.Options
 							eAdd = project.AddTextFile(strFileName, true);
 						}
 
-						if (eAdd == Project.AddFile_Results.AccessDenied)
+						if (eAdd == Project.AddFile_Results.Failure_IOError)
 							MessageBox.Show(this, "File access was denied.  The text file could not be imported.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-						else if (eAdd == Project.AddFile_Results.FileNotFound)
+						else if (eAdd == Project.AddFile_Results.Failure_FileNotFound)
 							MessageBox.Show(this, "The text file named \"" + strFileName + "\" could not be found.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						else if (eAdd != Project.AddFile_Results.Success)
 							MessageBox.Show(this, "An unknown error has occured.  The text file could not be created.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -760,10 +760,10 @@ namespace QuaveZa.Author.Tools.Options
 				if (m_tag == null || m_tag.AgentTag == null || m_tag.Page == null || m_tag.Page.SourcePage == null)
 					return;
 
-				if (cmbLoop.SelectedIndex == (int)CrawlTag.LoopStyles.NoLoop)
+				if (cmbLoop.SelectedIndex == (int)CrawlTag.LoopStyles.Disabled)
 				{
 					spnLoop.Visible = false;
-					m_tag.AgentTag.LoopStyle = CrawlTag.LoopStyles.NoLoop;
+					m_tag.AgentTag.LoopStyle = CrawlTag.LoopStyles.Disabled;
 				}
 				else if (cmbLoop.SelectedIndex == (int)CrawlTag.LoopStyles.Variable)
 				{
@@ -773,9 +773,9 @@ namespace QuaveZa.Author.Tools.Options
 					m_tag.AgentTag.LoopCount = (int)spnLoop.Value + 1;
 					spnLoop.Visible = true;
 				}
-				else if (cmbLoop.SelectedIndex == (int)CrawlTag.LoopStyles.Indefinitely)
+				else if (cmbLoop.SelectedIndex == (int)CrawlTag.LoopStyles.Indefinite)
 				{
-					m_tag.AgentTag.LoopStyle = CrawlTag.LoopStyles.Indefinitely;
+					m_tag.AgentTag.LoopStyle = CrawlTag.LoopStyles.Indefinite;
 					// Indefinite looping stores a LoopCount of 0 rather than a pass count.
 					m_tag.AgentTag.LoopCount = 0;
 					spnLoop.Visible = false;
@@ -812,8 +812,8 @@ namespace QuaveZa.Author.Tools.Options
 
 				switch (cmbSoftMask.SelectedIndex)
 				{
-					case (int)CrawlTag.SoftMaskStyles.None: m_tag.AgentTag.SoftMaskStyle = CrawlTag.SoftMaskStyles.None; break;
-					case (int)CrawlTag.SoftMaskStyles.Gaussian: m_tag.AgentTag.SoftMaskStyle = CrawlTag.SoftMaskStyles.Gaussian; break;
+					case (int)CrawlTag.SoftMaskStyles.Disabled: m_tag.AgentTag.SoftMaskStyle = CrawlTag.SoftMaskStyles.Disabled; break;
+					case (int)CrawlTag.SoftMaskStyles.Enabled: m_tag.AgentTag.SoftMaskStyle = CrawlTag.SoftMaskStyles.Enabled; break;
 				}
 				m_tag.Restart();
 			}

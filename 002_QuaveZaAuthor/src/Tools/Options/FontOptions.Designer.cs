@@ -50,7 +50,7 @@ namespace QuaveZa.Author.Tools.Options
             this.cmbEffectStyle = new System.Windows.Forms.ComboBox();
             this.lblEdgeDirection = new System.Windows.Forms.Label();
             this.lblEffectColor = new System.Windows.Forms.Label();
-            this.adjOffset = new QuaveZa.Author.Tools.Options.OffsetAdjustment();
+            this.adjOffset = new QuaveZa.Author.Tools.OffsetAdjustment();
             this.pnlEffectColor = new System.Windows.Forms.Panel();
             ((System.ComponentModel.ISupportInitialize)(this.mHeaderImage)).BeginInit();
             this.mBodyPanel.SuspendLayout();
@@ -306,7 +306,7 @@ namespace QuaveZa.Author.Tools.Options
             this.adjOffset.Size = new System.Drawing.Size(105, 40);
             this.adjOffset.TabIndex = 29;
             this.mToolTip.SetToolTip(this.adjOffset, "Position the direction of the edge and set the size.");
-            this.adjOffset.OffsetChanged += new QuaveZa.Author.Tools.Options.OffsetAdjustment.OffsetChanged_Delegate(this.adjOffset_OffsetChanged);
+            this.adjOffset.OffsetChanged += new QuaveZa.Author.Tools.OffsetAdjustment.OffsetChanged_Delegate(this.adjOffset_OffsetChanged);
             // 
             // pnlEffectColor
             // 

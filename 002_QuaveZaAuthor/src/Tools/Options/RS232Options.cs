@@ -57,7 +57,7 @@ namespace QuaveZa.Author.Tools.Options
                 // If we have actually changed something,
                 // restart the undo timer
                 //---------------------------------------
-                if ((edited == true) && (OptionMode == OptionModes.All))
+                if ((edited == true) && (OptionMode == OptionModes.Toolbox))
                 {
                     // Disabling and then re-enabling restarts the 1000 ms interval. The timer
                     // therefore fires one second after the last edit instead of once per

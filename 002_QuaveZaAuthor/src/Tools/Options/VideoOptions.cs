@@ -203,7 +203,7 @@ namespace QuaveZa.Author.Tools.Options
 				// Squeeze-back preview drops any key colour and shows graphics fully opaque, while
 				// full screen reapplies the tag's stored key and level so switching back restores
 				// them.
-				if( m_tag.AgentTag.VideoStyle == QuaveZa.Agent.Projects.PageTags.VideoTag.VideoStyles.Squeezeback )
+				if( m_tag.AgentTag.VideoStyle == QuaveZa.Agent.Projects.PageTags.VideoTag.VideoStyles.SqueezeBack )
 				{
 					//Squeeze back transparency
 					m_tag.Page.ApplyTransparencyKey( Color.Transparent );

@@ -9,7 +9,7 @@ namespace QuaveZa.Author.Tools.TextOptions
     /// </summary>
     public interface ITextOptions
     {
-        PageTag.EffectTypes Transition
+        QuaveZa.Agent.Projects.PageTags.PageTag.EffectTypes Transition
         {
             get;
             set;

@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using QuaveZa.Agent.Projects.PageTags;
 using QuaveZa.Agent.Util;
 using QuaveZa.Agent.Util.Math;
-using QuaveZa.Author.src.PageTags;
-using QuaveZa.Author.Tools.Helpers;
 using QuaveZa.Author.src.Dialogs;
 
 namespace QuaveZa.Author.Tools.TextOptions

@@ -146,22 +146,22 @@ namespace QuaveZa.Author.Tools.TextOptions
             // that item reads back as the enum default.
             this.mTransitions.Add("None", PageTag.EffectTypes.None);
             this.mTransitions.Add("Dissolve", PageTag.EffectTypes.Dissolve);
-            this.mTransitions.Add("Type-On", PageTag.EffectTypes.TextOn);
+            this.mTransitions.Add("Type-On", PageTag.EffectTypes.TypeOn);
             this.mTransitions.Add("Flash", PageTag.EffectTypes.Flash);
-            this.mTransitions.Add("Enter Bottom, Exit Left", PageTag.EffectTypes.Wipe_Bottom_To_Left);
-            this.mTransitions.Add("Enter Bottom, Exit Right", PageTag.EffectTypes.Wipe_Bottom_To_Right);
-            this.mTransitions.Add("Enter Bottom, Exit Top", PageTag.EffectTypes.Wipe_Bottom_To_Top);
-            this.mTransitions.Add("Enter Left, Exit Bottom", PageTag.EffectTypes.Wipe_Left_To_Bottom);
-            this.mTransitions.Add("Enter Left, Exit Left", PageTag.EffectTypes.Wipe_Left_To_Left);
-            this.mTransitions.Add("Enter Left, Exit Right", PageTag.EffectTypes.Wipe_Left_To_Right);
-            this.mTransitions.Add("Enter Left, Exit Top", PageTag.EffectTypes.Wipe_Left_To_Top);
-            this.mTransitions.Add("Enter Right, Exit Bottom", PageTag.EffectTypes.Wipe_Right_To_Bottom);
-            this.mTransitions.Add("Enter Right, Exit Left", PageTag.EffectTypes.Wipe_Right_To_Left);
-            this.mTransitions.Add("Enter Right, Exit Right", PageTag.EffectTypes.Wipe_Right_To_Right);
-            this.mTransitions.Add("Enter Right, Exit Top", PageTag.EffectTypes.Wipe_Right_To_Top);
-            this.mTransitions.Add("Enter Top, Exit Bottom", PageTag.EffectTypes.Wipe_Top_To_Bottom);
-            this.mTransitions.Add("Enter Top, Exit Left", PageTag.EffectTypes.Wipe_Top_To_Left);
-            this.mTransitions.Add("Enter Top, Exit Right", PageTag.EffectTypes.Wipe_Top_To_Right);
+            this.mTransitions.Add("Enter Bottom, Exit Left", PageTag.EffectTypes.EnterBottom_ExitLeft);
+            this.mTransitions.Add("Enter Bottom, Exit Right", PageTag.EffectTypes.EnterBottom_ExitRight);
+            this.mTransitions.Add("Enter Bottom, Exit Top", PageTag.EffectTypes.EnterBottom_ExitTop);
+            this.mTransitions.Add("Enter Left, Exit Bottom", PageTag.EffectTypes.EnterLeft_ExitBottom);
+            this.mTransitions.Add("Enter Left, Exit Left", PageTag.EffectTypes.EnterLeft_ExitLeft);
+            this.mTransitions.Add("Enter Left, Exit Right", PageTag.EffectTypes.EnterLeft_ExitRight);
+            this.mTransitions.Add("Enter Left, Exit Top", PageTag.EffectTypes.EnterLeft_ExitTop);
+            this.mTransitions.Add("Enter Right, Exit Bottom", PageTag.EffectTypes.EnterRight_ExitBottom);
+            this.mTransitions.Add("Enter Right, Exit Left", PageTag.EffectTypes.EnterRight_ExitLeft);
+            this.mTransitions.Add("Enter Right, Exit Right", PageTag.EffectTypes.EnterRight_ExitRight);
+            this.mTransitions.Add("Enter Right, Exit Top", PageTag.EffectTypes.EnterRight_ExitTop);
+            this.mTransitions.Add("Enter Top, Exit Bottom", PageTag.EffectTypes.EnterTop_ExitBottom);
+            this.mTransitions.Add("Enter Top, Exit Left", PageTag.EffectTypes.EnterTop_ExitLeft);
+            this.mTransitions.Add("Enter Top, Exit Right", PageTag.EffectTypes.EnterTop_ExitRight);
 
             this.mTransitionsReverse = new Dictionary<PageTag.EffectTypes, string>();
             foreach (string aKey in this.mTransitions.Keys)
@@ -180,9 +180,9 @@ namespace QuaveZa.Author.Tools.TextOptions
         {
             this.mTransitionSpeeds = new Dictionary<string, EffectSpeeds.Values>();
             this.mTransitionSpeeds.Add("Slow", EffectSpeeds.Values.Slow);
-            this.mTransitionSpeeds.Add("Medium-Slow", EffectSpeeds.Values.Medium_Slow);
+            this.mTransitionSpeeds.Add("Medium-Slow", EffectSpeeds.Values.MediumSlow);
             this.mTransitionSpeeds.Add("Medium", EffectSpeeds.Values.Medium);
-            this.mTransitionSpeeds.Add("Medium-Fast", EffectSpeeds.Values.Medium_Fast);
+            this.mTransitionSpeeds.Add("Medium-Fast", EffectSpeeds.Values.MediumFast);
             this.mTransitionSpeeds.Add("Fast", EffectSpeeds.Values.Fast);
 
             this.mTransitionSpeedsReverse = new Dictionary<EffectSpeeds.Values, string>();

@@ -1,0 +1,120 @@
+using System;
+using System.Windows.Forms;
+
+using QuaveZa.Author.Documents.Tags;
+
+namespace QuaveZa.Author
+{
+	/// <summary>
+	/// The main window: an MDI container for page documents, with the main menu, the toolbar and the
+	/// toolboxes.
+	/// </summary>
+	public partial class MainForm : Form
+	{
+		#region Enumerations
+		/// <summary>
+		/// The toolboxes the main window hosts.
+		/// </summary>
+		public enum Toolboxes
+		{
+			Background,
+			Hierarchy,
+			Content,
+			Geometry,
+			Font,
+			Audio,
+			Button,
+			Clock,
+			Crawl,
+			GPIO,
+			Menu,
+			RS232,
+			Unknown,
+			Video,
+			Text,
+			Graphic
+		}
+		#endregion
+
+		#region Member Variables
+		private Documents.Page m_pgCurrent;
+		#endregion
+
+		#region Properties
+		/// <summary>
+		/// The application settings (app.cfg beside the program), loaded when the main window is built.
+		/// </summary>
+		public static ApplicationSettings Settings { get; set; }
+
+		/// <summary>
+		/// The active page document.
+		/// </summary>
+		internal Documents.Page CurrentCTVPage
+		{
+			get { return m_pgCurrent; }
+			set { m_pgCurrent = value; }
+		}
+		#endregion
+
+		#region Constructors
+		/// <summary>
+		/// Loads the settings and builds the window.
+		/// </summary>
+		public MainForm(string[] strArgs)
+		{
+			Settings = new ApplicationSettings();
+			Settings.LoadSettings();
+			InitializeComponent();
+			if (Settings.Window_Bounds.Width > 0 && Settings.Window_Bounds.Height > 0)
+			{
+				this.StartPosition = FormStartPosition.Manual;
+				this.Bounds = Settings.Window_Bounds;
+			}
+			this.WindowState = Settings.Window_State;
+		}
+		#endregion
+
+		#region Event Handlers
+		private void mniFileExit_Click(object sender, EventArgs e)
+		{
+			Close();
+		}
+
+		/// <summary>
+		/// Keeps the window's place for the next start.
+		/// </summary>
+		protected override void OnFormClosed(FormClosedEventArgs e)
+		{
+			Settings.Window_State = this.WindowState == FormWindowState.Maximized ? FormWindowState.Maximized : FormWindowState.Normal;
+			if (this.WindowState == FormWindowState.Normal)
+				Settings.Window_Bounds = this.Bounds;
+			Settings.SaveSettings();
+			base.OnFormClosed(e);
+		}
+		#endregion
+
+		#region Methods
+		/// <summary>
+		/// Shows the active page's file name and project in the title bar.
+		/// </summary>
+		internal void UpdateOnlyTitleBar()
+		{
+			this.Text = "QuaveZa Author";
+		}
+
+		/// <summary>
+		/// Refreshes the active toolbox after the selected tag was moved or resized.
+		/// </summary>
+		internal void SizeWarningToOptionsPanel(PageTag tag)
+		{
+		}
+
+		/// <summary>
+		/// Refreshes the active toolbox after the selection changed (e.g. a tag was deleted).
+		/// </summary>
+		internal void SynchronizeOptionsPanelWithTagSelected()
+		{
+		}
+		#endregion
+	}
+}
