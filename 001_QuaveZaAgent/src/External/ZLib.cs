@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.InteropServices;
 
 namespace QuaveZa.Agent.External
@@ -5,22 +6,24 @@ namespace QuaveZa.Agent.External
 	internal class ZLib
 	{
 		/// <summary>
-		/// An easy-to-use compress method that compresses an unsigned integer pointer to a destination pointer
+		/// zlib's compress(): bytDest receives the zlib stream of bytSource; uiDestLength (zlib's
+		/// uLong, pointer-sized on Linux) goes in as the room in bytDest and comes back as the length written.
 		/// </summary>
 		[DllImport("zlib1.dll")]
 		public static extern int compress(
-			[MarshalAs(UnmanagedType.U4)] uint uiDest, 
-			[MarshalAs(UnmanagedType.U4)] uint uiDestLength, 
-			[MarshalAs(UnmanagedType.U4)] uint uiSource,
-			[MarshalAs(UnmanagedType.U4)] uint uiSourceLength);
+			byte[] bytDest, 
+			ref UIntPtr uiDestLength, 
+			byte[] bytSource,
+			UIntPtr uiSourceLength);
 		/// <summary>
-		/// An easy-to-use uncompress method that uncompresses an unsigned integer pointer to a destination pointer
+		/// zlib's uncompress(): bytDest receives the data of the zlib stream bytSource; uiDestLength
+		/// goes in as the room in bytDest and comes back as the length written.
 		/// </summary>
 		[DllImport("zlib1.dll")]
 		public static extern int uncompress(
-			[MarshalAs(UnmanagedType.U4)] uint uiDest, 
-			[MarshalAs(UnmanagedType.U4)] uint uiDestLength, 
-			[MarshalAs(UnmanagedType.U4)] uint uiSource,
-			[MarshalAs(UnmanagedType.U4)] uint uiSourceLength);
+			byte[] bytDest, 
+			ref UIntPtr uiDestLength, 
+			byte[] bytSource,
+			UIntPtr uiSourceLength);
 	}
 }

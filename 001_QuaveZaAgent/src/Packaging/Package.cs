@@ -22,19 +22,20 @@ namespace QuaveZa.Agent.Packaging
 
 		internal class ZLib
 		{
+			// The lengths are zlib's uLong: pointer-sized on 64-bit Linux.
 			[DllImport("zlib1.dll")]
 			public static extern int compress(
-				[MarshalAs(UnmanagedType.U4)] uint uiDest,
-				[MarshalAs(UnmanagedType.U4)] uint uiDestLength,
-				[MarshalAs(UnmanagedType.U4)] uint uiSource,
-				[MarshalAs(UnmanagedType.U4)] uint uiSourceLength);
+				byte[] bytDest,
+				ref UIntPtr uiDestLength,
+				byte[] bytSource,
+				UIntPtr uiSourceLength);
 
 			[DllImport("zlib1.dll")]
 			public static extern int uncompress(
-				[MarshalAs(UnmanagedType.U4)] uint uiDest,
-				[MarshalAs(UnmanagedType.U4)] uint uiDestLength,
-				[MarshalAs(UnmanagedType.U4)] uint uiSource,
-				[MarshalAs(UnmanagedType.U4)] uint uiSourceLength);
+				byte[] bytDest,
+				ref UIntPtr uiDestLength,
+				byte[] bytSource,
+				UIntPtr uiSourceLength);
 		}
 
 		public PackageHeader Header
@@ -221,11 +222,8 @@ namespace QuaveZa.Agent.Packaging
 
 						bytes = new byte[iDecompressedLength];
 
-						bytesCompressedPinned = GCHandle.Alloc(bytesCompressed, GCHandleType.Pinned);
-						bytesCompressedLengthPinned = GCHandle.Alloc(iDecompressedLength, GCHandleType.Pinned);
-						bytesPinned = GCHandle.Alloc(bytes, GCHandleType.Pinned);
-
-						if (ZLib.uncompress((uint)bytesPinned.AddrOfPinnedObject().ToInt32(), (uint)bytesCompressedLengthPinned.AddrOfPinnedObject().ToInt32(), (uint)bytesCompressedPinned.AddrOfPinnedObject().ToInt32(), (uint)bytesCompressed.Length) != 0)
+						UIntPtr uiLength = new UIntPtr((uint)iDecompressedLength);
+						if (ZLib.uncompress(bytes, ref uiLength, bytesCompressed, new UIntPtr((uint)bytesCompressed.Length)) != 0)
 							return ReadFile_Results.Failure_SourceFileIO;
 					}
 					else
@@ -440,13 +438,9 @@ namespace QuaveZa.Agent.Packaging
 				if (fiFile.Length > 0)
 				{
 					bytesCompressed = new byte[bytes.Length + (bytes.Length >> 12) + (bytes.Length >> 14) + (bytes.Length >> 25) + 13];
-					iCompressedLength = bytesCompressed.Length;
-					bytesPinned = GCHandle.Alloc(bytesCompressed, GCHandleType.Pinned);
-					bytesCompressedLengthPinned = GCHandle.Alloc(iCompressedLength, GCHandleType.Pinned);
-					bytesCompressedPinned = GCHandle.Alloc(bytes, GCHandleType.Pinned);
-
-					ZLib.compress((uint)bytesPinned.AddrOfPinnedObject().ToInt32(), (uint)bytesCompressedLengthPinned.AddrOfPinnedObject().ToInt32(), (uint)bytesCompressedPinned.AddrOfPinnedObject().ToInt32(), (uint)bytes.Length);
-					iCompressedLength = (Int32)bytesCompressedLengthPinned.Target;
+					UIntPtr uiLength = new UIntPtr((uint)bytesCompressed.Length);
+					ZLib.compress(bytesCompressed, ref uiLength, bytes, new UIntPtr((uint)bytes.Length));
+					iCompressedLength = (Int32)uiLength.ToUInt32();
 
 					m_fos.Write(iCompressedLength);
 					m_fos.Write(bytesCompressed, 0, iCompressedLength);

@@ -1543,7 +1543,7 @@ namespace QuaveZa.Agent.Projects {
 					// m_eAbortUnpackagingReason.
 					if (!m_strUnpackageFormat.Equals (PACKAGE_FORMAT)) {
 						m_eAbortUnpackagingReason = UnpackagingAbortReasons.ProjectPackageFormat;
-						ctvPackage.CancelUnpackaging ();
+						ctvPackage.AbortUnpackaging ();
 					}
 				}
 
@@ -4006,8 +4006,8 @@ namespace QuaveZa.Agent.Projects {
 							throw new Exception ("Failed on ReadFile():  " + resRead.ToString ());
 						}
 
-						// write out next file
-						string strTarget = Path.GetFullPath (indDest.FullName + Path.DirectorySeparatorChar + pkgFile.FileName);
+						// write out next file (entry names carry the packing system's separator)
+						string strTarget = Path.GetFullPath (indDest.FullName + Path.DirectorySeparatorChar + pkgFile.FileName.Replace ('\\', Path.DirectorySeparatorChar).Replace ('/', Path.DirectorySeparatorChar));
 						// Rejects any entry that resolves outside indDest. For example, "..\x.txt"
 						// under C:\P resolves to C:\x.txt and fails. One bad entry ends the whole
 						// unpackage as Failure_ReadFile.

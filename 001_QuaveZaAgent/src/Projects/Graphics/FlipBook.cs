@@ -357,8 +357,6 @@ namespace QuaveZa.Agent.Projects.Graphics
 						uiLineSize = (UInt32)iWidth * uiByteSize;
 						iMem = (int)uiLineSize * iHeight;
 
-						gch2 = GCHandle.Alloc(iMem, GCHandleType.Pinned);
-
 						arrOffset = new int[iFrameCount];
 
 						// The offsets are read only to advance past the table. Frames are then
@@ -436,7 +434,8 @@ namespace QuaveZa.Agent.Projects.Graphics
 								gch3 = GCHandle.Alloc(arrCompressedBytes, GCHandleType.Pinned);
 								gch4 = GCHandle.Alloc(bytUncompressedBytes, GCHandleType.Pinned);
 
-								ZLib.uncompress((UInt32)gch4.AddrOfPinnedObject().ToInt32(), (UInt32)gch2.AddrOfPinnedObject().ToInt32(), (UInt32)gch3.AddrOfPinnedObject().ToInt32(), (UInt32)arrCompressedBytes.Length);
+								UIntPtr uiMem = new UIntPtr((uint)iMem);
+								ZLib.uncompress(bytUncompressedBytes, ref uiMem, arrCompressedBytes, new UIntPtr((uint)arrCompressedBytes.Length));
 
 								// Width times height times 4 equals iMem, which the size check
 								// above limits to int.MaxValue.
@@ -634,10 +633,12 @@ namespace QuaveZa.Agent.Projects.Graphics
 								}
 
 								objItem = imgTest.GetPropertyItem(20736);
-								// Property 20736 holds one 4-byte entry per frame. The low two
-								// bytes are a little-endian delay in hundredths of a second. For
-								// example, bytes 10,0 give 10 × 10 = 100 ms.
-								iFrameDelay = (objItem.Value[(iCount * 4)] + (objItem.Value[(iCount * 4) + 1] * 256)) * 10;
+								// Property 20736 holds one 4-byte entry per frame (GDI+), or only the
+								// active frame's entry (libgdiplus). The low two bytes are a
+								// little-endian delay in hundredths of a second. For example, bytes
+								// 10,0 give 10 × 10 = 100 ms.
+								int iAt = (objItem.Value.Length >= (iCount + 1) * 4) ? iCount * 4 : 0;
+								iFrameDelay = (objItem.Value[iAt] + (objItem.Value[iAt + 1] * 256)) * 10;
 
 								if (this.FrameHeaderLoad_FieldExtracted != null)
 								{
@@ -1148,9 +1149,9 @@ namespace QuaveZa.Agent.Projects.Graphics
 						// dimensions as the current frame.
 						iUncompressMem = (this.Image.Width * this.Image.Height * 4);
 
-						// The compressed output buffer is the same size as the raw pixels. Data
-						// that does not shrink under compression has no extra room here.
-						bytCompressedBytes = new byte[iUncompressMem];
+						// The compressed output buffer has zlib's compressBound room, for data
+						// that does not shrink under compression.
+						bytCompressedBytes = new byte[iUncompressMem + (iUncompressMem >> 12) + (iUncompressMem >> 14) + (iUncompressMem >> 25) + 13];
 						bytRawBytes = new byte[iUncompressMem];
 
 						objData = this[iCount].Data.Image.LockBits(new Rectangle(Point.Empty, this.Image.Size), System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
@@ -1159,19 +1160,15 @@ namespace QuaveZa.Agent.Projects.Graphics
 
 						QuaveZa.Agent.Util.Graphical.Color.SwapBGRA_RB(ref bytRawBytes);
 
-						gch = GCHandle.Alloc(bytCompressedBytes, GCHandleType.Pinned);
-						// Boxing iMem and pinning it gives native code a writable length slot,
-						// which zlib uses as an in/out destination length. The managed iMem
-						// variable itself is never updated.
-						gch2 = GCHandle.Alloc(iUncompressMem, GCHandleType.Pinned);
-						gch3 = GCHandle.Alloc(bytRawBytes, GCHandleType.Pinned);
-
-						ZLib.compress((UInt32)gch.AddrOfPinnedObject().ToInt32(), (UInt32)gch2.AddrOfPinnedObject().ToInt32(), (UInt32)gch3.AddrOfPinnedObject().ToInt32(), (UInt32)bytRawBytes.Length);
-
-						// gch2 pins a boxed copy of iUncompressMem, so the size written back by
-						// compress is read from that box and not from the local. After this line
+						// zlib writes the compressed length back into uiLength. After this line
 						// iUncompressMem holds the compressed length, not the raw length.
-						iUncompressMem = (int)gch2.Target;
+						UIntPtr uiLength = new UIntPtr((uint)bytCompressedBytes.Length);
+						if (ZLib.compress(bytCompressedBytes, ref uiLength, bytRawBytes, new UIntPtr((uint)bytRawBytes.Length)) != 0)
+						{
+							return (int)Save_Results.Failure_UnknownError;
+						}
+
+						iUncompressMem = (int)uiLength.ToUInt32();
 
 						iMemLocationA = Write.Seek(0, SeekOrigin.Current);
 						Write.Write(iUncompressMem);
@@ -1942,18 +1939,18 @@ namespace QuaveZa.Agent.Projects.Graphics
 
 			byte[] bytCope = { 2, 1, 0, 3 };
 
-			UInt32 uiSrcPointer = 0;
+			IntPtr uiSrcPointer = IntPtr.Zero;
 			UInt32 uiPixelSize;
 			UInt32 uiLineSize;
-			UInt32 ColorOrderPointer;
+			IntPtr ColorOrderPointer;
 
 			try
 			{
 				gchCope = GCHandle.Alloc(bytCope, GCHandleType.Pinned);
 				gchBytRGBA = GCHandle.Alloc(bytRGBA, GCHandleType.Pinned);
 
-				ColorOrderPointer = (UInt32)gchCope.AddrOfPinnedObject().ToInt32();
-				uiSrcPointer = (UInt32)gchBytRGBA.AddrOfPinnedObject().ToInt32();
+				ColorOrderPointer = gchCope.AddrOfPinnedObject();
+				uiSrcPointer = gchBytRGBA.AddrOfPinnedObject();
 
 				uiPixelSize = 4;
 
@@ -1963,7 +1960,7 @@ namespace QuaveZa.Agent.Projects.Graphics
 				// bytRGBA array is modified. The buffer must hold at least the current width times
 				// height times 4 bytes, because that size is used for both the reorder and the
 				// copy.
-				ISource30._IS3ReorderChannels(uiSrcPointer, (UInt32)m_iWidth, (UInt32)m_iHeight, uiPixelSize, uiLineSize, 0, uiLineSize, ColorOrderPointer, uiPixelSize);
+				ISource30._IS3ReorderChannels(uiSrcPointer, (UInt32)m_iWidth, (UInt32)m_iHeight, uiPixelSize, uiLineSize, IntPtr.Zero, uiLineSize, ColorOrderPointer, uiPixelSize);
 
 				bmpTemp = new Bitmap(m_iWidth, m_iHeight);
 				objData = bmpTemp.LockBits(new Rectangle(0, 0, m_iWidth, m_iHeight), System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
@@ -2345,7 +2342,10 @@ namespace QuaveZa.Agent.Projects.Graphics
 		/// </summary>
 		public void Rotate90()
 		{
-
+			foreach (Frame objFrame in m_arrFrames)
+			{
+				objFrame.Data.Rotate90();
+			}
 		} //end Rotate90
 
 

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
@@ -45,13 +46,16 @@ namespace QuaveZa.Agent.Projects.Graphics
 		[DllImport("_ISource30.dll", CharSet = CharSet.Auto)]
 		public static extern uint _IS3CloseSource([MarshalAs(UnmanagedType.U4)] uint uiHandle);
 
+		/// <summary>
+		/// Buffers are passed as pointers; a zero uiDest reorders uiSource in place.
+		/// </summary>
 		[DllImport("_ISource30.dll", CharSet = CharSet.Auto)]
-		public static extern bool _IS3ReorderChannels([MarshalAs(UnmanagedType.U4)] uint uiSource, 
+		public static extern bool _IS3ReorderChannels(IntPtr uiSource, 
             [MarshalAs(UnmanagedType.U4)] uint uiWidth, [MarshalAs(UnmanagedType.U4)] uint uiHeight, 
             [MarshalAs(UnmanagedType.U4)] uint uiBytesPerPixel, 
             [MarshalAs(UnmanagedType.U4)] uint uiSourceStride, 
-            [MarshalAs(UnmanagedType.U4)] uint uiDest, [MarshalAs(UnmanagedType.U4)] uint uiDestStride, 
-            [MarshalAs(UnmanagedType.U4)] uint uiOrder, [MarshalAs(UnmanagedType.U4)] uint uiOrderLength);
+            IntPtr uiDest, [MarshalAs(UnmanagedType.U4)] uint uiDestStride, 
+            IntPtr uiOrder, [MarshalAs(UnmanagedType.U4)] uint uiOrderLength);
 
 		/// <summary>
 		/// Width and height are written by the library through the out parameters. The palette
