@@ -71,7 +71,20 @@ namespace QuaveZa.Author
 				this.Bounds = Settings.Window_Bounds;
 			}
 			this.WindowState = Settings.Window_State;
+			InitializePages(strArgs);
+			InitializeToolboxes();
+			InitializeDialogs();
+			InitializePublish();
 		}
+
+		/// <summary>Joins the page documents (File, Edit, Insert) and opens a page given at start.</summary>
+		partial void InitializePages(string[] strArgs);
+		/// <summary>Builds and docks the toolboxes (View).</summary>
+		partial void InitializeToolboxes();
+		/// <summary>Joins the dialogs reached from the main window (Tools, Help).</summary>
+		partial void InitializeDialogs();
+		/// <summary>Joins publishing to display units (Publish).</summary>
+		partial void InitializePublish();
 		#endregion
 
 		#region Event Handlers
