@@ -50,8 +50,8 @@ namespace QuaveZa.Tests
             string strRoot = prj.RootDirectory;
             byte[] bytNoise = new byte[70000];
             new Random(5).NextBytes(bytNoise);
-            string[] arrFiles = { Path.Combine("CF", "PAGES", "a.ctv"), Path.Combine("CF", "LOGOS", "noise.ctl"),
-                                  Path.Combine("CF", "TEXT", "empty.txt"), Path.Combine("HTML", "index.html") };
+            string[] arrFiles = { Path.Combine("CF", "pages", "a.ctv"), Path.Combine("CF", "logos", "noise.ctl"),
+                                  Path.Combine("CF", "text", "empty.txt"), Path.Combine("HTML", "index.html") };
             File.WriteAllText(Path.Combine(strRoot, arrFiles[0]), "<page>\u00e9</page>", Encoding.UTF8);
             File.WriteAllBytes(Path.Combine(strRoot, arrFiles[1]), bytNoise);
             File.WriteAllBytes(Path.Combine(strRoot, arrFiles[2]), new byte[0]);
