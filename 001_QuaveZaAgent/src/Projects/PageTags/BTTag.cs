@@ -149,6 +149,15 @@ namespace QuaveZa.Agent.Projects.PageTags
       get { return System.Drawing.Color.FromArgb(128, 255, 255); }
     }
 
+    /// <summary>
+    /// Writes back what the parser reads: "&lt;BT&gt; {x,y,w,h}{Fn}{C ..}{J?}{V?}{D file}label".
+    /// </summary>
+    public override string ToQuaveZaString()
+    {
+      return "<" + PARAMKEY_TAGNAME + "> " + ToQuaveZaBounds() + ToQuaveZaTextFormat(true) +
+        "{" + PARAMKEY_DATAFILE + " " + m_strDataFile + "}" + m_strTextLabel;
+    }
+
     #endregion
 
     #region Public Accessors

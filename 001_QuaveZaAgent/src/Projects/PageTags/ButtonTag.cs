@@ -224,6 +224,16 @@ namespace QuaveZa.Agent.Projects.PageTags
                 return null;
             }
         }
+
+        /// <summary>
+        /// Writes back what the parser reads: "&lt;BUTTON&gt; {x,y,w,h}{Fn}{C ..}{J?}{V?}{B out,down,over}{O op}label".
+        /// </summary>
+        public override string ToQuaveZaString()
+        {
+            return "<" + PARAMKEY_TAGNAME + "> " + ToQuaveZaBounds() + ToQuaveZaTextFormat(true) +
+                "{" + PARAMKEY_BUTTONGRAPHICS + " " + m_strGraphicOut + "," + m_strGraphicDown + "," + m_strGraphicOver + "}" +
+                "{" + PARAMKEY_OPERATION + " " + m_strOperation + "}" + m_strTextLabel;
+        }
         #endregion
 
         #region Private Methods

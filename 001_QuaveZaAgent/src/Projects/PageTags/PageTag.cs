@@ -721,6 +721,52 @@ namespace QuaveZa.Agent.Projects.PageTags
 			}
 		}
 
-		// Private Methods	 ////////////////////////////////
+		// Protected Methods	 ////////////////////////////////
+		/// <summary>
+		/// Marks the page changed unless a load or internal change is in progress.
+		/// </summary>
+		protected void MarkChanged()
+		{
+			if (!m_bInternalChange)
+				m_pg.MarkDataChanged();
+		}
+
+		/// <summary>
+		/// The "{x,y,w,h}" bounds group, truncated to whole pixels.
+		/// </summary>
+		protected string ToQuaveZaBounds()
+		{
+			return "{" + (int)m_rctBounds.Left + "," + (int)m_rctBounds.Top + "," + (int)m_rctBounds.Width + "," + (int)m_rctBounds.Height + "}";
+		}
+
+		/// <summary>
+		/// The "{Fn}{C RRGGBB,RRGGBB}" groups and the alignment groups. With bOnlyUsed the font and
+		/// colour groups are written only when the tag uses them.
+		/// </summary>
+		protected string ToQuaveZaTextFormat(bool bOnlyUsed)
+		{
+			return ((!bOnlyUsed || m_bUsesFontData) ? "{" + PARAMKEY_FONTTYPE + m_iFontNum + "}" : "") +
+				((!bOnlyUsed || m_bUsesColorData) ? "{" + PARAMKEY_FONTCOLOR + m_clrFontFace.R.ToString("X2") + m_clrFontFace.G.ToString("X2") + m_clrFontFace.B.ToString("X2") + "," +
+					m_clrFontEffect.R.ToString("X2") + m_clrFontEffect.G.ToString("X2") + m_clrFontEffect.B.ToString("X2") + "}" : "") +
+				HorizontalAlignments.ToQuaveZaRawDataString(mHorizontalAlignment) + VerticalAlignments.ToQuaveZaRawDataString(mVerticalAlignment);
+		}
+
+		/// <summary>
+		/// The "{...}" groups of the additional parameters (trimmed, without braces), and the text
+		/// after the last group.
+		/// </summary>
+		protected List<string> SplitAdditionalParameters(out string strTrailing)
+		{
+			List<string> arrGroups = new List<string>();
+			string strRest = m_strAdditionalParameters;
+			int iStart, iEnd;
+			while ((iStart = strRest.IndexOf("{")) > -1 && (iEnd = strRest.IndexOf("}")) > iStart)
+			{
+				arrGroups.Add(strRest.Substring(iStart + 1, iEnd - iStart - 1).Trim());
+				strRest = strRest.Substring(iEnd + 1);
+			}
+			strTrailing = strRest.Trim();
+			return arrGroups;
+		}
 	} // end class PageTag
 } // end namespace QuaveZa.Agent.Projects.PageTags
