@@ -193,6 +193,28 @@ namespace QuaveZa.Tests
         }
 
         [Fact]
+        public void ClipPictureOfThePageRotatesAndIsSavedWithIt()
+        {
+            string strFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".ctv");
+            MemoryStream ms = new MemoryStream();
+            new Bitmap(2, 1).Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+            File.WriteAllText(strFile, "{CTVPAGE}\nClip=2," + Convert.ToBase64String(ms.ToArray()) +
+                "\n{CTVPAGETAG}\n<CLIP 2> {1,2,3,4}\nArial\nFalse\nFalse\n12\n0\n0\n0\n255\n255\n");
+            Page pg = new Page();
+            Assert.Equal(QuaveZa.Agent.Projects.Graphics.Graphic.Return.Success, pg.Load(strFile, null));
+            IGraphic img = pg.GetClip(((ClipTag)pg[0]).PictureId);
+            Assert.Equal(new Size(2, 1), img.Image.Size);
+            Assert.Null(pg.GetClip(5));
+
+            pg.Rotate90(img);
+            Assert.True(pg.Changed);
+            Assert.Equal(Page.Save_Results.Success, pg.Save());
+            Page pgLoaded = new Page();
+            pgLoaded.Load(strFile, null);
+            Assert.Equal(new Size(1, 2), pgLoaded.GetClip(2).Image.Size);
+        }
+
+        [Fact]
         public void LoadTurnsABadTagLineIntoAnUnknownTagAndRefusesOtherFiles()
         {
             string strDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());

@@ -138,7 +138,7 @@ namespace QuaveZa.Author.Documents.Tags
                 m_bRegeneratingAudio = true;
 
                 // If the method is off, don't bother building all this junk.
-                if (AgentTag.AudioEnabledState == agent.AudioTag.AudioEnabledStates.Off)
+                if (AgentTag.AudioEnabledState == agent.AudioTag.AudioEnabledStates.Disabled)
                 {
                     return;
                 }
@@ -285,10 +285,10 @@ namespace QuaveZa.Author.Documents.Tags
                 {
                     m_iLooped++;
 
-                    // The clip is replayed only in Counted style while m_iLooped <= LoopCount.
+                    // The clip is replayed only in SpecificCount style while m_iLooped <= LoopCount.
                     // With LoopCount 2 it plays 3 times: the first play plus 2 repeats. Every
                     // other style plays it once.
-                    if (AgentTag.LoopStyle == QuaveZa.Agent.Projects.PageTags.AudioTag.LoopStyles.Counted && m_iLooped <= AgentTag.LoopCount)
+                    if (AgentTag.LoopStyle == QuaveZa.Agent.Projects.PageTags.AudioTag.LoopStyles.SpecificCount && m_iLooped <= AgentTag.LoopCount)
                     {
                         m_bRestartAudio = true;
                     }
