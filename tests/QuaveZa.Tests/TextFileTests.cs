@@ -1,5 +1,8 @@
 using System.IO;
+using System.Linq;
 using QuaveZa.Agent.Projects;
+using QuaveZa.Agent.Projects.PageTags;
+using Page = QuaveZa.Agent.Projects.Page;
 using Xunit;
 
 namespace QuaveZa.Tests
@@ -30,6 +33,31 @@ namespace QuaveZa.Tests
             Assert.Equal(TextFile.Save_Results.Failure_InvalidFormat, txtLoaded.Save(Path.Combine(prj.TextDirectory, "news.ctv")));
             txtLoaded.Dispose();
             Assert.Equal(TextFile.Load_Results.Failure_FileNotFound, prj.LoadTextFile(out txtLoaded, "none.txt"));
+        }
+
+        [Fact]
+        public void ReferencesIndexListsThePagesWhoseCrawlsUseTheTextFile()
+        {
+            string strPath = ProjectTests.NewProjectPath();
+            new Project().Create(strPath);
+            Project prj = new Project(strPath);
+            prj.CreateTextFile("news.txt");
+            foreach (string strPage in new[] { "a", "b", "c" })
+            {
+                Page pg = new Page();
+                pg.Project = prj;
+                if (strPage != "c")
+                    pg.AddTag(PageTag.Parse(pg, "<CRAWL> {0,0,100,20}{F1}{C FFFFFF,000000}{JL}" + (strPage == "a" ? "NEWS.TXT" : "other.txt")));
+                Assert.Equal(Page.Save_Results.Success, pg.Save(Path.Combine(prj.PagesDirectory, strPage + ".ctv")));
+            }
+
+            string[] arrPages = prj.GenerateTextFileReferences(Path.Combine(prj.TextDirectory, "news.txt"));
+            Assert.Equal(new[] { "pages\\a.ctv" }, arrPages);
+            string[] arrIndex = File.ReadAllLines(Path.Combine(strPath, "references.dat"));
+            Assert.Equal("FILE=text\\news.txt", arrIndex[0]);
+            Assert.StartsWith("MODIFIED=", arrIndex[1]);
+            Assert.Equal(new[] { "REFERENCE=pages\\a.ctv", "" }, arrIndex.Skip(2));
+            Assert.Empty(prj.GenerateTextFileReferences(Path.Combine(prj.TextDirectory, "none.txt")));
         }
     }
 }

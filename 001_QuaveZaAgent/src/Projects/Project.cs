@@ -1774,7 +1774,8 @@ namespace QuaveZa.Agent.Projects {
 						// scans every page.
 						if (infPage.LastWriteTime.CompareTo (entry.Modified) > 0) {
 							page = new Page ();
-							page.Load (infPage.FullName, null);
+							// Crawl tags read their settings only on a page that has a project.
+							page.Load (infPage.FullName, this);
 							for (int i = 0; i < page.Length; i++) {
 								CrawlTag tagCrawl = null;
 								PageTag tag = null;
