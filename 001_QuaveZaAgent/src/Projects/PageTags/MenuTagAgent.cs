@@ -484,7 +484,7 @@ namespace QuaveZa.Agent.Projects.PageTags
                 // for it, so CSVFileText stays empty.
                 if (sCSVFileName != "<new>")
                 {
-                    String sCSVFileFullPath = SourcePage.Project.TextDirectory + "\\" + sCSVFileName;
+                    String sCSVFileFullPath = SourcePage.Project.TextDirectory + System.IO.Path.DirectorySeparatorChar + sCSVFileName;
 
                     // A missing file is not treated as an error: the text stays empty and the
                     // method still returns true.
