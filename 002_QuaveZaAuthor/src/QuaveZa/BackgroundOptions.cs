@@ -128,7 +128,7 @@ namespace QuaveZa
                         // record the change
                         HistoryItem hi = new HistoryItem();
                         hi.Before = m_pg.GetBackgroundHistoryState();
-                        m_pg.SourcePage.BackgroundImage = bmpImage;
+                        m_pg.SourcePage.BackgroundImage = new Bitmap(bmpImage); // the page keeps a copy: bmpImage is disposed below
                         hi.After = m_pg.GetBackgroundHistoryState();
  
                         m_pg.RequestGraphicsRegeneration();
@@ -162,8 +162,7 @@ namespace QuaveZa
                 RequestBitmapFromFile()
                 {
                     // The dialog opens in the Images folder under the current project path.
-                    dlgBitmapFile.InitialDirectory = String.Format("{0}\\{1}", MainForm.Settings.CurrentProjectPath, 
-                        "Images");
+                    dlgBitmapFile.InitialDirectory = System.IO.Path.Combine(MainForm.Settings.CurrentProjectPath ?? "", "Images");
                     if (dlgBitmapFile.ShowDialog(ParentForm) == DialogResult.Cancel)
                     {
                         return;
@@ -178,7 +177,7 @@ namespace QuaveZa
                         // record the change
                         HistoryItem hi = new HistoryItem();
                         hi.Before = m_pg.GetBackgroundHistoryState();
-                        m_pg.SourcePage.BackgroundImage = bmpImage;
+                        m_pg.SourcePage.BackgroundImage = new Bitmap(bmpImage); // the page keeps a copy: bmpImage is disposed below
                         hi.After = m_pg.GetBackgroundHistoryState();
  
                         m_pg.RequestGraphicsRegeneration();

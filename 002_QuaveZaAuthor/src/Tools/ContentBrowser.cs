@@ -143,8 +143,61 @@ namespace QuaveZa.Author.Tools
                 Utilities.CaptureException(x, "ContentBrowser::RefreshContentList_Pages()-2");
             }
         }
+        /// <summary>
+        /// Lists the project's schedules, each shown by the first page it displays (blank when it
+        /// displays none).
+        /// </summary>
         private void RefreshContentList_Schedules()
         {
+            try
+            {
+                if (this.m_prjCurrent == null)
+                {
+                    return;
+                }
+
+                this.lstFiles.View = View.LargeIcon;
+
+                foreach (string strFilename in this.m_prjCurrent.PlaylistFiles)
+                {
+                    Schedule sch = new Schedule();
+                    Page page = new Page();
+                    try
+                    {
+                        Bitmap bmpFirst = null;
+                        if (sch.Load(this.m_prjCurrent.PlaylistDirectory + System.IO.Path.DirectorySeparatorChar + strFilename) == Schedule.Load_Results.Success)
+                        {
+                            for (int i = 0; i < sch.Length && bmpFirst == null; i++)
+                            {
+                                PageItem itm = sch[i] as PageItem;
+                                if (itm == null)
+                                    continue;
+                                // Schedules name pages without the page file's extension.
+                                string strPage = itm.Page.EndsWith(Project.PageFileExtensions[0], StringComparison.OrdinalIgnoreCase) ? itm.Page : itm.Page + Project.PageFileExtensions[0];
+                                if (page.Load(this.m_prjCurrent.PagesDirectory + System.IO.Path.DirectorySeparatorChar + strPage, null) == QuaveZa.Agent.Projects.Graphics.Graphic.Return.Success)
+                                    bmpFirst = page.BackgroundImage;
+                            }
+                        }
+                        if (bmpFirst == null)
+                            bmpFirst = new Bitmap(this.ilstFiles.ImageSize.Width, this.ilstFiles.ImageSize.Height);
+                        this.ilstFiles.Images.Add(Imaging.CreateThumbnail(bmpFirst, this.ilstFiles.ImageSize.Width, this.ilstFiles.ImageSize.Height, System.Drawing.Color.White, true));
+                        this.lstFiles.Items.Add(strFilename.Substring(0, strFilename.LastIndexOf(".")), this.ilstFiles.Images.Count - 1);
+                    }
+                    catch (Exception x)
+                    {
+                        Utilities.CaptureException(x, "ContentBrowser::RefreshContentList_Schedules()");
+                    }
+                    finally
+                    {
+                        page.Dispose();
+                        sch.Dispose();
+                    }
+                }
+            }
+            catch (Exception x)
+            {
+                Utilities.CaptureException(x, "ContentBrowser::RefreshContentList_Schedules()-2");
+            }
         }
         #endregion
 
