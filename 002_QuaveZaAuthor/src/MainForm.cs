@@ -120,6 +120,8 @@ namespace QuaveZa.Author
 		/// </summary>
 		internal void SizeWarningToOptionsPanel(PageTag tag)
 		{
+			if (tag != null && tag == ToolboxesSelectedTag())
+				ShowTagToolboxes(tag);
 		}
 
 		/// <summary>
@@ -127,6 +129,7 @@ namespace QuaveZa.Author
 		/// </summary>
 		internal void SynchronizeOptionsPanelWithTagSelected()
 		{
+			ShowTagToolboxes(ToolboxesSelectedTag());
 		}
 		#endregion
 	}

@@ -38,6 +38,13 @@ namespace QuaveZa.Author.Tools
             {
                 // Assigning a page rebuilds the whole tree at once; there is no getter.
                 this.m_pg = value;
+                // No page (the last one closed) leaves the tree empty.
+                if (value == null)
+                {
+                    this.tvw.Nodes.Clear();
+                    m_ndBackground = m_ndTags = m_ndProgram = null;
+                    return;
+                }
                 // Refresh the listing
                 this.RefreshListing();
             }
