@@ -11,7 +11,7 @@ namespace QuaveZa.Author
 {
 	/// <summary>
 	/// The toolboxes docked in the main window (View): page hierarchy and content browser on the
-	/// left; bounds, font, background and the selected tag's options along the bottom. They follow
+	/// left; the selected tag's options, bounds, font and background along the bottom. They follow
 	/// the active page and its selected tag and edit them.
 	/// </summary>
 	public partial class MainForm
@@ -39,7 +39,7 @@ namespace QuaveZa.Author
 		{
 			ApplicationSettings setMenu = Settings;
 
-			m_tbxBackground = new BackgroundOptions() { m_Settings = Settings, RawDataVisible = false };
+			m_tbxBackground = new BackgroundOptions() { m_Settings = Settings, RawDataVisible = false, Size = new Size(425, 140) };
 			m_tbxFont = new FontOptions() { m_Settings = Settings, RawDataVisible = false, Size = new Size(445, 160) };
 			m_tbxBounds = new BoundsOptions() { Size = new Size(94, 160) };
 			m_tbxHierarchy = new PageHierarchy() { Dock = DockStyle.Top, Height = 280 };
@@ -57,10 +57,11 @@ namespace QuaveZa.Author
 				{ typeof(TextTag), new Tools.TextOptions.TextOptions() },
 				{ typeof(GraphicTag), new Tools.GraphicOptions.GraphicOptions() } };
 
-			pnlToolboxesBottom = new FlowLayoutPanel() { Dock = DockStyle.Bottom, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, WrapContents = true };
-			pnlToolboxesBottom.Controls.AddRange(new Control[] { m_tbxBounds, m_tbxFont, m_tbxBackground });
+			// One row, scrolled sideways: the selected tag's options, its bounds and font, the background.
+			pnlToolboxesBottom = new FlowLayoutPanel() { Dock = DockStyle.Bottom, Height = 225, WrapContents = false, AutoScroll = true };
 			foreach (BaseOptions tbx in m_dicTagToolboxes.Values)
 				pnlToolboxesBottom.Controls.Add(tbx);
+			pnlToolboxesBottom.Controls.AddRange(new Control[] { m_tbxBounds, m_tbxFont, m_tbxBackground });
 			pnlToolboxesLeft = new Panel() { Dock = DockStyle.Left, Width = 200 };
 			pnlToolboxesLeft.Controls.Add(m_tbxContent);
 			pnlToolboxesLeft.Controls.Add(m_tbxHierarchy);

@@ -35,9 +35,9 @@ namespace QuaveZa.Author.Tools.Options
 		protected override void Dispose(bool disposing)
 		{
 			// The panel is detached from the tag's DataChanged event so the tag does not keep a
-			// reference to it after disposal. The project file event handlers are not detached
-			// here.
-			if (m_dlgTagChanged != null)
+			// reference to it after disposal (a tag already disposed holds no agent tag). The
+			// project file event handlers are not detached here.
+			if (m_dlgTagChanged != null && m_tag.AgentTag != null)
 				m_tag.AgentTag.DataChanged -= m_dlgTagChanged;
 
 			if (disposing && components != null)
