@@ -124,6 +124,11 @@ namespace QuaveZa
                     try
                     {
                         bmpImage = (Bitmap)Clipboard.GetImage();
+                        // Mono's X11 clipboard reports an image it cannot hand back: nothing to do.
+                        if (bmpImage == null)
+                        {
+                            return;
+                        }
  
                         // record the change
                         HistoryItem hi = new HistoryItem();
