@@ -125,7 +125,9 @@ namespace QuaveZa.Author
 				m_pgToolboxes.TagReordered -= Page_TagReordered;
 			}
 			m_pgToolboxes = pg;
-			m_tbxHierarchy.Page = pg;
+			m_bSelectingFromPage = true;
+			try { m_tbxHierarchy.Page = pg; }
+			finally { m_bSelectingFromPage = false; }
 			if (pg != null)
 			{
 				pg.TagSelected += Page_TagSelected;
@@ -187,6 +189,21 @@ namespace QuaveZa.Author
 		}
 
 		/// <summary>
+		/// Lists the page's tags again, selecting the page's selected tag (the listing's own
+		/// reselection is not passed on to the page).
+		/// </summary>
+		private void RefreshHierarchy()
+		{
+			m_bSelectingFromPage = true;
+			try
+			{
+				m_tbxHierarchy.RefreshListing();
+				m_tbxHierarchy.SelectNode(ToolboxesSelectedTag());
+			}
+			finally { m_bSelectingFromPage = false; }
+		}
+
+		/// <summary>
 		/// The page's selected tag, or null when none is selected or it has left the page (deleted).
 		/// </summary>
 		private PageTag ToolboxesSelectedTag()
@@ -223,12 +240,12 @@ namespace QuaveZa.Author
 
 		private void Page_TagListChanged(Documents.Page pg, PageTag tag)
 		{
-			m_tbxHierarchy.RefreshListing();
+			RefreshHierarchy();
 		}
 
 		private void Page_TagReordered(Documents.Page pg, PageTag tag, int iOldPosition, int iNewPosition)
 		{
-			m_tbxHierarchy.RefreshListing();
+			RefreshHierarchy();
 		}
 
 		/// <summary>

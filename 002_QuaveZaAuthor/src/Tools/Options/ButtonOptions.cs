@@ -126,6 +126,7 @@ namespace QuaveZa.Author.Tools.Options
                 {
                     dlg.Filter = "Graphics (*" + string.Join(";*", Project.LogoFileExtensions) + ";*" + string.Join(";*", Project.FlipBookFileExtensions) + ")|*"
                         + string.Join(";*", Project.LogoFileExtensions) + ";*" + string.Join(";*", Project.FlipBookFileExtensions);
+                    dlg.InitialDirectory = prj.ImagesDirectory;
                     if (dlg.ShowDialog(this) != DialogResult.OK)
                         return;
                     bool bFlipBook = Array.IndexOf(Project.FlipBookFileExtensions, Path.GetExtension(dlg.FileName).ToLower()) >= 0;
