@@ -75,12 +75,9 @@ namespace QuaveZa.Author.Tools
 
                     ndDrag = (TreeNode)e.Data.GetData(typeof(TreeNode));
 
-                    // The tree lists tags from last index to first, so node index 0 is page index
-                    // Length-1; this converts the drop target's node position back to a page
-                    // index. With Length 5, dropping on node 2 gives index 2. The index counts all
-                    // tags, including those shown under Program, so it matches the node position
-                    // only while no Program tags sit after the target.
-                    m_pg.ReorderTag((PageTag)ndDrag.Tag, m_pg.Length - 1 - ndDragOver.Index);
+                    // The dragged tag takes the drop target's place in the page's order (tags shown
+                    // under Program count too, so the target's own page index is used).
+                    m_pg.ReorderTag((PageTag)ndDrag.Tag, m_pg.m_arrTags.IndexOf((PageTag)ndDragOver.Tag));
 
                     RefreshListing();
                 }
