@@ -116,6 +116,7 @@ namespace QuaveZa.Author.Dialogs {
 
                     m_tag.Page.Project.SetActiveData(number, Value);
                     textBox_ADEntry.Text = Value;
+                    brwData.RefreshEntries();
                     // Redraws the tag so it picks up the new field value.
                     m_tag.RequestGraphicsRegeneration();
                 }

@@ -28,5 +28,15 @@ namespace QuaveZa.Author.Tools.TextOptions
 		/// </summary>
 		public PageTag.EffectTypes Transition { get; set; }
 		#endregion
+
+		#region Methods
+		/// <summary>
+		/// Shows the tag's settings.
+		/// </summary>
+		internal void SetProperties(TextTag tag)
+		{
+			Tag1 = tag;
+		}
+		#endregion
 	}
 }
