@@ -536,7 +536,10 @@ namespace QuaveZa.Author.src.Dialogs
                 }
                 else
                 {
-                    pixelColor = ((Bitmap)pnlColorGrid.BackgroundImage).GetPixel(iMouseX, iMouseY);
+                    // The grid's art is a blank placeholder, so the colour comes from the
+                    // position: hue across (0 to 360), saturation down (full at the top), at
+                    // mid lightness, the scales of the HSL spinners.
+                    pixelColor = Utilities.HsLtoRgb(360.0 * iMouseX / pnlColorGrid.ClientSize.Width, 1.0 - (double)iMouseY / pnlColorGrid.ClientSize.Height, 0.5);
                     // Only a pick on the color grid redraws the strip. A pick on the strip itself
                     // leaves it in place, so the user can keep sliding along the same ramp.
                     DrawBrightness(pixelColor);
@@ -1793,6 +1796,8 @@ namespace QuaveZa.Author.src.Dialogs
             ttMain.SetToolTip(spnAlpha, "The level of transparency to apply to the color.");
             spnAlpha.Value = new decimal(new int[] { 255, 0, 0, 0 });
             spnAlpha.Visible = false;
+            spnAlpha.Click += Click_spnRed;
+            spnAlpha.KeyDown += KeyDown_spnRed;
             // 
             // spnBlue
             // 

@@ -55,6 +55,7 @@ namespace QuaveZa.Author.Dialogs
 			// RefreshCompatibilities reads m_pg, so it depends on this ctor; the parameterless one
 			// leaves m_pg null.
 			m_pg = pg;
+			RefreshCompatibilities( );
 		}
 
 		#endregion

@@ -270,6 +270,7 @@ namespace QuaveZa.Author.src.Dialogs
             button_mOpenExplorer.Size = new Size(27, 22);
             button_mOpenExplorer.TabIndex = 22;
             button_mOpenExplorer.UseVisualStyleBackColor = true;
+            button_mOpenExplorer.Click += button_mOpenExplorer_Click;
 
             button_Cancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
 

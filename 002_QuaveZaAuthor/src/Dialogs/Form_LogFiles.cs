@@ -174,8 +174,8 @@ namespace QuaveZa.Author.Dialogs
 			{
 				string sLastLogFile   = "";
 				
-				// find out Tools Log files
-				string sPattern = "ToolsLog_*.*";
+				// find out Author Log files
+				string sPattern = "AuthorLog_*.*";
 				DirectoryInfo di = new DirectoryInfo(m_sAuthorLogFolder);
 
 				FileInfo[] rgFiles = di.GetFiles(sPattern);
@@ -310,11 +310,22 @@ namespace QuaveZa.Author.Dialogs
                 if (listView_LogFiles.SelectedItems.Count > 0)
                 {
                     string sPath = "";
-
+                    Utilities util = new Utilities();
+                    int iLeft = listView_LogFiles.SelectedItems.Count;
+                    bool bAll = false;
 
                     foreach (System.Windows.Forms.ListViewItem item in listView_LogFiles.SelectedItems)
                     {
                         string sItemName = item.Text;
+                        // Each file is confirmed; with several, "Yes to all" confirms the rest.
+                        if (!bAll)
+                        {
+                            int iAnswer = iLeft > 1 ? util.VerifyDeleteAll(sItemName, iLeft) : (util.VerifyDelete(sItemName) ? Form_YesToAll.RESULT_YES : 0);
+                            iLeft--;
+                            if (iAnswer == 0)
+                                continue;
+                            bAll = (iAnswer == Form_YesToAll.RESULT_YESTOALL);
+                        }
                         sPath = this.m_sAuthorLogFolder + "\\";
                         sPath += sItemName;
 

@@ -1944,7 +1944,7 @@ namespace QuaveZa.Author.Documents.Tags
         /// </summary>
         /// <param name="sLineValue"></param>
         /// <returns></returns>
-        protected string[] GetColumns(string sLineValue)
+        protected internal string[] GetColumns(string sLineValue)
         {
 
             // The line is split on every comma, then quoted pieces are glued back together, for

@@ -394,6 +394,8 @@ namespace QuaveZa.Author.Tools.Options
                     }
                     comboBox_Menu_SourceFileName.Items.Add(fileName);
                     comboBox_Menu_SourceFileName.Text = fileName;
+                    numericUpDown_MenuRows.Value = dlgFileName.MenuRows;
+                    numericUpDown_MenuColumns.Value = dlgFileName.MenuCols;
                 }
                 else { return; }
 

@@ -256,7 +256,9 @@ namespace QuaveZa.Author.Tools.Options
         {
 	        QuaveZa.Author.Dialogs.RS232Library dialog = new QuaveZa.Author.Dialogs.RS232Library();
 
-	        dialog.ShowDialog(this);
+	        // The chosen command goes in at the caret, replacing any selection.
+	        if (dialog.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
+		        this.txtCommand.SelectedText = dialog.Command;
         }
 
         /// <summary>
