@@ -56,9 +56,6 @@ namespace QuaveZa.Author.Dialogs
 		internal NewMenu(MenuTag tag) : this()
 		{
 			this.m_tag = tag;
-			// The panel needs the settings (project path) and the tag for its CSV file editor.
-			this.menuOptions1.m_Settings = MainForm.Settings;
-			this.menuOptions1.SetProperties(tag);
 		}
 
 		/// <summary>
