@@ -18,38 +18,49 @@ namespace QuaveZa.Tests
         internal static void Run(Action actBody, params Action<Form>[] arrAnswers)
         {
             Exception excThread = null;
-            int iNext = 0;
             Thread thd = new Thread(() =>
             {
-                HashSet<Form> setSeen = new HashSet<Form>();
-                EventHandler evh = (s, e) =>
-                {
-                    Form frm = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !f.InvokeRequired && !setSeen.Contains(f));
-                    if (frm == null)
-                        return;
-                    setSeen.Add(frm);
-                    try
-                    {
-                        if (iNext >= arrAnswers.Length)
-                            throw new Exception("unexpected window: " + frm.GetType().Name + " \"" + frm.Text + "\"");
-                        arrAnswers[iNext++](frm);
-                    }
-                    catch (Exception ex)
-                    {
-                        if (excThread == null) excThread = ex;
-                        frm.DialogResult = DialogResult.Cancel;
-                    }
-                };
-                Application.Idle += evh;
-                try { actBody(); }
-                catch (Exception ex) { if (excThread == null) excThread = ex; }
-                finally { Application.Idle -= evh; }
+                try { Answering(actBody, arrAnswers); }
+                catch (Exception ex) { excThread = ex; }
             });
             thd.SetApartmentState(ApartmentState.STA);
             thd.Start();
             Assert.True(thd.Join(60000), "the dialogs did not close");
             if (excThread != null)
                 throw new Exception("in the dialog", excThread);
+        }
+
+        /// <summary>
+        /// Runs actBody on the current UI thread, answering the modal windows it opens.
+        /// </summary>
+        internal static void Answering(Action actBody, params Action<Form>[] arrAnswers)
+        {
+            Exception excAnswer = null;
+            int iNext = 0;
+            HashSet<Form> setSeen = new HashSet<Form>();
+            EventHandler evh = (s, e) =>
+            {
+                Form frm = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !f.InvokeRequired && !setSeen.Contains(f));
+                if (frm == null)
+                    return;
+                setSeen.Add(frm);
+                try
+                {
+                    if (iNext >= arrAnswers.Length)
+                        throw new Exception("unexpected window: " + frm.GetType().Name + " \"" + frm.Text + "\"");
+                    arrAnswers[iNext++](frm);
+                }
+                catch (Exception ex)
+                {
+                    if (excAnswer == null) excAnswer = ex;
+                    frm.DialogResult = DialogResult.Cancel;
+                }
+            };
+            Application.Idle += evh;
+            try { actBody(); }
+            finally { Application.Idle -= evh; }
+            if (excAnswer != null)
+                throw new Exception("answering a window", excAnswer);
             Assert.Equal(arrAnswers.Length, iNext);
         }
 
@@ -102,14 +113,16 @@ namespace QuaveZa.Tests
     }
 
     /// <summary>
-    /// A new project in a temporary folder, with a page window on a page of it.
+    /// A new project in a temporary folder, opened, with a page window on a page of it.
     /// </summary>
     internal static class Fixture
     {
         internal static Project NewProject()
         {
+            string strPath = Path.Combine(Path.GetTempPath(), "dlg" + Path.GetRandomFileName());
+            Assert.Equal(Project.Create_Results.Success, new Project().Create(strPath));
             Project prj = new Project();
-            Assert.Equal(Project.Create_Results.Success, prj.Create(Path.Combine(Path.GetTempPath(), "dlg" + Path.GetRandomFileName())));
+            Assert.True(prj.Load(strPath));
             return prj;
         }
 

@@ -96,7 +96,11 @@ namespace QuaveZa.Author.Dialogs
 			RS232Command cmd = SelectedCommand;
 			string strCommand = cmd == null ? "" : cmd.Operation;
 			foreach (DataGridViewRow row in grdVariables.Rows)
-				strCommand = strCommand.Replace("{" + ((Variable)row.Tag).Name + "}", Convert.ToString(row.Cells[1].Value));
+			{
+				// Rows are tagged with their variable once added.
+				if (row.Tag != null)
+					strCommand = strCommand.Replace("{" + ((Variable)row.Tag).Name + "}", Convert.ToString(row.Cells[1].Value));
+			}
 			txtCommand.Text = strCommand;
 		}
 		#endregion

@@ -379,6 +379,7 @@ namespace QuaveZa.Author.Tools.Options
                             sFileName = infFile.Name;
                             cmbAudioFile.Items.Insert(0, sFileName);
                             cmbAudioFile.SelectedIndex = 0;
+                            SelectAudioFile(sFileName); // Mono keeps index 0 when an item is inserted before it, so no change event comes.
                         }
                     }
                 }
@@ -413,6 +414,7 @@ namespace QuaveZa.Author.Tools.Options
                     //
                     cmbAudioFile.Items.Insert(0, sFileName);
                     cmbAudioFile.SelectedIndex = 0;
+                    SelectAudioFile(sFileName); // Mono keeps index 0 when an item is inserted before it, so no change event comes.
                 }
             }
             // Exception Handling

@@ -646,6 +646,7 @@ namespace QuaveZa.Author.Tools.Options
 							// suppressed here.
 							cmbTextFile.Items.Insert(0, strFileName);
 							cmbTextFile.SelectedIndex = 0;
+							SelectTextFile(strFileName); // Mono keeps index 0 when an item is inserted before it, so no change event comes.
 						}
 					}
 					else if (dlg.SelectedOption == QuaveZa.Author.Dialogs.CrawlTextFileOptions.Options.Import)
@@ -677,6 +678,7 @@ namespace QuaveZa.Author.Tools.Options
 							strFileName = file.Name;
 							cmbTextFile.Items.Insert(0, strFileName);
 							cmbTextFile.SelectedIndex = 0;
+							SelectTextFile(strFileName); // Mono keeps index 0 when an item is inserted before it, so no change event comes.
 						}
 					}
 					else if (dlg.SelectedOption == QuaveZa.Author.Dialogs.CrawlTextFileOptions.Options.Fixed)
@@ -692,6 +694,7 @@ namespace QuaveZa.Author.Tools.Options
 
 						cmbTextFile.Items.Insert(0, strFileName);
 						cmbTextFile.SelectedIndex = 0;
+						SelectTextFile(strFileName); // Mono keeps index 0 when an item is inserted before it, so no change event comes.
 					}
 				}
 			}
