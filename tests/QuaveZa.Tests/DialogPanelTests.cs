@@ -179,11 +179,9 @@ namespace QuaveZa.Tests
         public void RS232NumberAndLibraryCommandInsertedWithVariablesChecked()
         {
             Project prj = Fixture.NewProject();
-            if (Program.RS232Library == null)
-            {
-                Program.RS232Library = new QuaveZa.Agent.RS232.RS232Library();
-                Program.RS232Library.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RS232.lib"));
-            }
+            // Loaded as Program.Main loads it, from the library shipped with the program.
+            Program.RS232Library = new QuaveZa.Agent.RS232.RS232Library();
+            Program.RS232Library.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RS232.lib"));
             List<string> lstMessages = new List<string>();
             Tags.RS232Tag tag = null;
             Modal.Run(() =>
