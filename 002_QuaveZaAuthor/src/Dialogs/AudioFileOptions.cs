@@ -300,7 +300,7 @@ namespace QuaveZa.Author.Dialogs {
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(388, 130);
+            this.ClientSize = new System.Drawing.Size(388, 150);
             this.ControlBox = false;
             this.Controls.Add(this.pnlBody);
             this.Controls.Add(this.pnlActions);

@@ -308,7 +308,7 @@ namespace QuaveZa.Author.Dialogs
 			// 
 			// NewVideoClip
 			// 
-			this.ClientSize = new Size(420, 180);
+			this.ClientSize = new Size(420, 200);
 			this.ControlBox = false;
 			this.Controls.Add(this.pnlBody);
 			this.Controls.Add(this.pnlActions);
