@@ -295,10 +295,13 @@ namespace QuaveZa.Tests
         [Fact]
         public void VideoClipImportedAndPutIntoAnActiveDataEntry()
         {
-            Project prj = Fixture.NewProject();
+            Project prj = Fixture.NewProject(true);
             string strClip = Path.Combine(Path.GetTempPath(), "dlg" + Path.GetRandomFileName(), "intro.mpg");
             Directory.CreateDirectory(Path.GetDirectoryName(strClip));
             File.WriteAllBytes(strClip, new byte[16]);
+            // The project's folder watchers start in the background; a clip added before they
+            // run would not reach its list of clips.
+            System.Threading.Thread.Sleep(500);
             QuaveZa.Author.Documents.Page pg = null;
             string strFileChosen = null;
             Modal.Run(() =>

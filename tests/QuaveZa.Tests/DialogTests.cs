@@ -113,15 +113,22 @@ namespace QuaveZa.Tests
     }
 
     /// <summary>
-    /// A new project in a temporary folder, opened, with a page window on a page of it.
+    /// A new project in a temporary folder, with a page window on a page of it.
     /// </summary>
     internal static class Fixture
     {
-        internal static Project NewProject()
+        /// <summary>
+        /// A created project; bOpen opens it as the program does, with its folder watchers (each
+        /// holds an inotify instance, of which a user has few, so only when needed).
+        /// </summary>
+        internal static Project NewProject(bool bOpen = false)
         {
             string strPath = Path.Combine(Path.GetTempPath(), "dlg" + Path.GetRandomFileName());
-            Assert.Equal(Project.Create_Results.Success, new Project().Create(strPath));
             Project prj = new Project();
+            Assert.Equal(Project.Create_Results.Success, prj.Create(strPath));
+            if (!bOpen)
+                return prj;
+            prj = new Project();
             Assert.True(prj.Load(strPath));
             return prj;
         }
