@@ -310,6 +310,7 @@ namespace QuaveZa.Author.Dialogs
                 if (listView_LogFiles.SelectedItems.Count > 0)
                 {
                     string sPath = "";
+
                     Utilities util = new Utilities();
                     int iLeft = listView_LogFiles.SelectedItems.Count;
                     bool bAll = false;
