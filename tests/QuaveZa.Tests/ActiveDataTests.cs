@@ -12,7 +12,7 @@ namespace QuaveZa.Tests
         {
             string strPath = ProjectTests.NewProjectPath();
             new Project().Create(strPath);
-            Project prj = new Project(strPath);
+            using Project prj = new Project(strPath);
             ActiveDataEntry datChanged = null;
             prj.ActiveDataFieldChanged += (p, dat) => datChanged = dat;
 
@@ -24,7 +24,7 @@ namespace QuaveZa.Tests
             Assert.Equal("Breaking news", prj.GetActiveData(1).Value);
             Assert.Equal(new[] { "ad_00000.ad", "ad_00001.ad" }, Directory.GetFiles(prj.ActiveDataDirectory).Select(Path.GetFileName).OrderBy(s => s).ToArray());
 
-            Project prjReopened = new Project(strPath);
+            using Project prjReopened = new Project(strPath);
             Assert.Equal("Breaking news", prjReopened.GetActiveData(1).Value);
             Assert.Equal(ActiveDataEntry.DataTypes.String, prjReopened.GetActiveData(1).DataType);
             Assert.Equal("", prjReopened.GetActiveData(33).Value);

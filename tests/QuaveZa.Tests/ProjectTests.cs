@@ -40,7 +40,7 @@ namespace QuaveZa.Tests
             File.WriteAllBytes(Path.Combine(prjNew.ActiveDataDirectory, "ad_00000.ad"), bytAD);
             File.WriteAllText(Path.Combine(prjNew.PagesDirectory, "page1.ctv"), "");
 
-            Project prj = new Project();
+            using Project prj = new Project();
             Assert.True(prj.Load(strPath));
             Assert.Equal("Demo", prj.Name);
             Assert.Equal(Device.Models.HD100, prj.TargetDevice);
@@ -68,7 +68,7 @@ namespace QuaveZa.Tests
             File.WriteAllText(Path.Combine(strPath, "CF", "pages", "a.ctv"), "");
             File.WriteAllText(Path.Combine(strPath, "CF", "playlist", "playlist.txt"), "2.00 *");
 
-            Project prj = new Project(strPath);
+            using Project prj = new Project(strPath);
             Assert.Equal(new[] { "a.ctv" }, prj.PageFiles);
             Assert.Single(prj.PlaylistFiles_Detailed);
             Assert.True(prj.ContainsPageFile("a.ctv"));
@@ -86,7 +86,7 @@ namespace QuaveZa.Tests
             Assert.Equal(Project.Save_Results.Success, prj.Save());
             Assert.True(File.Exists(Path.Combine(strPath, "project.cfg")));
 
-            Project prjLoaded = new Project(strPath);
+            using Project prjLoaded = new Project(strPath);
             Assert.Equal(Device.Models.SDI, prjLoaded.TargetDevice);
             Assert.Equal(Project.DataEncodings.Unicode, prjLoaded.DataEncoding);
             Assert.False(prjLoaded.ReconfigurationRequired);
@@ -98,7 +98,7 @@ namespace QuaveZa.Tests
         {
             string strPath = NewProjectPath();
             new Project().Create(strPath);
-            Project prj = new Project(strPath);
+            using Project prj = new Project(strPath);
             string strSource = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(strSource);
             foreach (string strName in new[] { "a.wav", "b.txt", "c.ctl", "d.ctf", "e.ctv", "f.txt", "g.avi", "h.doc" })
@@ -140,7 +140,7 @@ namespace QuaveZa.Tests
 
             Func<string, bool> fnHas = s => { lock (lstEvents) return lstEvents.Contains(s); };
             Assert.True(WaitFor(() => fnHas("audio+a.wav") && fnHas("logo-c.ctl") && fnHas("Pages+e.ctv")
-                && fnHas("VideoClips+g.avi") && fnHas("page e.ctv>e2.ctv")));
+                && fnHas("VideoClips+g.avi") && fnHas("page e.ctv>e2.ctv")), string.Join(",", lstEvents));
             Assert.True(WaitFor(() => prj.AudioFiles_Detailed.Count == 1 && prj.LogoFiles_Detailed.Count == 0
                 && prj.PlaylistFiles_Detailed.Count == 1 && prj.PlaylistFiles_Detailed[0].Name == "main.txt"
                 && prj.PageFiles_Detailed.Count == 1 && prj.PageFiles_Detailed[0].Name == "e2.ctv"));

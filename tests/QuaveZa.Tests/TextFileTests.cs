@@ -14,7 +14,7 @@ namespace QuaveZa.Tests
         {
             string strPath = ProjectTests.NewProjectPath();
             new Project().Create(strPath);
-            Project prj = new Project(strPath);
+            using Project prj = new Project(strPath);
             Assert.Equal(Project.CreateTextFile_Results.Success, prj.CreateTextFile("news.txt"));
             Assert.Equal(Project.CreateTextFile_Results.Failure_FileAlreadyExists, prj.CreateTextFile("news.txt"));
 
@@ -40,7 +40,7 @@ namespace QuaveZa.Tests
         {
             string strPath = ProjectTests.NewProjectPath();
             new Project().Create(strPath);
-            Project prj = new Project(strPath);
+            using Project prj = new Project(strPath);
             prj.CreateTextFile("news.txt");
             foreach (string strPage in new[] { "a", "b", "c" })
             {

@@ -1585,6 +1585,11 @@ namespace QuaveZa.Agent.Projects {
 		public void Dispose () {
 			try {
 				m_bInitialized = false;
+				// The folder watchers hold operating-system watches until they are disposed.
+				foreach (FileSystemWatcher fsw in new FileSystemWatcher[] { mPagesWatcher, mPlaylistsWatcher, mActiveDataWatcher, mTextWatcher, mAudioWatcher, mLogosWatcher, mFlipBooksWatcher, mVideoClipsWatcher }) {
+					if (fsw != null)
+						fsw.Dispose ();
+				}
 			}
 			catch (Exception exc) {
 				Utilities.Utilities.CaptureException (exc, "Project::Dispose()");
