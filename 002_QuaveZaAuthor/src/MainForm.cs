@@ -47,11 +47,12 @@ namespace QuaveZa.Author
 		public static ApplicationSettings Settings { get; set; }
 
 		/// <summary>
-		/// The active page document.
+		/// The active page document (the page last activated while it is open, else the active MDI
+		/// child); null when no page is open.
 		/// </summary>
 		internal Documents.Page CurrentCTVPage
 		{
-			get { return m_pgCurrent; }
+			get { return (m_pgCurrent != null && !m_pgCurrent.IsDisposed) ? m_pgCurrent : this.ActiveMdiChild as Documents.Page; }
 			set { m_pgCurrent = value; }
 		}
 		#endregion
@@ -108,11 +109,12 @@ namespace QuaveZa.Author
 
 		#region Methods
 		/// <summary>
-		/// Shows the active page's file name and project in the title bar.
+		/// Shows the current project in the title bar (each page's title shows its file).
 		/// </summary>
 		internal void UpdateOnlyTitleBar()
 		{
-			this.Text = "QuaveZa Author";
+			string strProject = Settings.CurrentProjectPath;
+			this.Text = "QuaveZa Author" + (string.IsNullOrEmpty(strProject) ? "" : " - " + strProject);
 		}
 
 		/// <summary>

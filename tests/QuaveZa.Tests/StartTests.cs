@@ -7,6 +7,14 @@ using Xunit;
 
 namespace QuaveZa.Tests
 {
+    /// <summary>
+    /// The tests that run the program share this collection: two message loops at once crash
+    /// Mono's drawing of text.
+    /// </summary>
+    [CollectionDefinition("Program")]
+    public class ProgramCollection { }
+
+    [Collection("Program")]
     public class StartTests
     {
         /// <summary>

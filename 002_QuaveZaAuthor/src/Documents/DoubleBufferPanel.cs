@@ -23,8 +23,9 @@ namespace QuaveZa.Author.Documents
             // UserPaint together with AllPaintingInWmPaint skips the separate background-erase
             // step, which would otherwise clear the client area and flicker between Direct3D
             // frames.
+            // Selectable lets the panel take the focus, so the page's key handlers get the keys.
             this.SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint |
-            ControlStyles.DoubleBuffer, true);
+            ControlStyles.DoubleBuffer | ControlStyles.Selectable, true);
             // Style changes take effect on the live window handle only after UpdateStyles.
             this.UpdateStyles();
             

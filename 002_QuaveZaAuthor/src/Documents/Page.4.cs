@@ -56,6 +56,9 @@ namespace QuaveZa.Author.Documents
             else if (tagType.Equals(typeof (QuaveZa.Agent.Projects.PageTags.MenuTagAgent)))
                 AddMenuTag((QuaveZa.Agent.Projects.PageTags.MenuTagAgent)tag, false);
 
+            else if (tagType.Equals(typeof (QuaveZa.Agent.Projects.PageTags.ButtonTag)))
+                AddButtonTag((QuaveZa.Agent.Projects.PageTags.ButtonTag)tag, false);
+
             else if (tagType.Equals(typeof (QuaveZa.Agent.Projects.PageTags.ActiveDataTag)))
             {
                 QuaveZa.Agent.Projects.PageTags.ActiveDataTag ddt = (QuaveZa.Agent.Projects.PageTags.ActiveDataTag)tag;

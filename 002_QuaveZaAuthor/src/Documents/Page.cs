@@ -702,6 +702,7 @@ namespace QuaveZa.Author.Documents
 
 			// Safely remove this tag from the collection to stop rendering, and dispose of the tag
 			m_arrTags.Remove(tag);
+			m_pg.MarkDataChanged();
 
 			// Tell all spokesmodels to break their connection with this item
 			if(TagDeleted != null) TagDeleted(this, tag);
@@ -826,6 +827,26 @@ namespace QuaveZa.Author.Documents
 			else if(tag.GetType().Equals(typeof(MenuTag)))
 			{
 				cmniIdentifier.Text = "Menu Tag";
+			}
+			else if(tag.GetType().Equals(typeof(AudioTag)))
+			{
+				cmniIdentifier.Text = "Audio Tag";
+			}
+			else if(tag.GetType().Equals(typeof(ButtonTag)))
+			{
+				cmniIdentifier.Text = "Button Tag";
+			}
+			else if(tag.GetType().Equals(typeof(GPIOTag)))
+			{
+				cmniIdentifier.Text = "GPIO Tag";
+			}
+			else if(tag.GetType().Equals(typeof(RS232Tag)))
+			{
+				cmniIdentifier.Text = "RS-232 Tag";
+			}
+			else if(tag.GetType().Equals(typeof(UnknownTag)))
+			{
+				cmniIdentifier.Text = "Manual Tag";
 			}
 			else
 			{
@@ -1214,7 +1235,8 @@ namespace QuaveZa.Author.Documents
 				if(gd != null)
 				{
 					// The guide is disposed before it is removed from the list. A null guide is
-					// ignored.
+					// ignored. The library page's guide goes too, so the page saves without it.
+					m_pg.Guides.Remove(gd.SourceGuide);
 					gd.Dispose();
 					m_arrGuides.Remove(gd);
 				}

@@ -1216,8 +1216,9 @@ namespace QuaveZa.Author.Documents.Tags
         internal static QuaveZa.Agent.Projects.PageTags.PageTag ParseClipboardString(Page pg, string str)
         {
             // Empty lines are removed before indexing, so every field from index 1 to 10 has to be
-            // present and non-empty or the lookups below throw.
-            string[] arrLines = str.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            // present and non-empty or the lookups below throw. Lines end as AppendLine wrote them
+            // ("\n" on Linux) or as the Windows clipboard holds them.
+            string[] arrLines = str.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
             // Clipboard text that does not start with the marker line is not a tag and yields
             // null.
             if (!arrLines[0].Equals("{CTVPAGETAG}"))
