@@ -28,6 +28,14 @@ namespace QuaveZa.Tests
         /// </summary>
         internal static void Run(Action<MainForm, string> act)
         {
+            Run(strProject => new string[0], act);
+        }
+
+        /// <summary>
+        /// As Run, with the program's arguments made from the project's folder.
+        /// </summary>
+        internal static void Run(Func<string, string[]> fncArgs, Action<MainForm, string> act)
+        {
             string strList = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "QuaveZaTools", "ProjectFolders.txt");
             string strSaved = File.Exists(strList) ? File.ReadAllText(strList) : null;
             string strRoot = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
@@ -36,7 +44,7 @@ namespace QuaveZa.Tests
             Assert.True(new Utilities().CreateProjectFolders(strProject));
             try
             {
-                StartTests.RunProgram(new string[0], frm =>
+                StartTests.RunProgram(fncArgs(strProject), frm =>
                 {
                     Assert.True(frm.OpenProject(strProject));
                     act(frm, strProject);
@@ -164,7 +172,7 @@ namespace QuaveZa.Tests
     [Collection("Program")]
     public class PageDocumentTests
     {
-        #region Job 1: tags of every kind, saved and reopened
+        #region Job 1: tags of every kind, saved and reopened; pages opened at start
         [Fact]
         public void NewPageTakesATagOfEveryKindWithinTheLimitsAndReopensAsSaved()
         {
@@ -214,6 +222,7 @@ namespace QuaveZa.Tests
                 Assert.Equal(5, arrKinds.Count(s => s == "ClockTag"));
                 Assert.Equal(10, arrKinds.Count(s => s == "VideoTag" || s == "VideoClipTag"));
 
+                pg.AddHorizontalGuide(100);
                 var arrSaved = Enumerable.Range(0, pg.Length).Select(i => pg[i].AgentTag.ToQuaveZaString()).OrderBy(s => s).ToList();
                 // File › Save of an untitled page asks where, offering a new name in the project's pages.
                 PageDriver.Answer(DialogResult.None);
@@ -228,7 +237,26 @@ namespace QuaveZa.Tests
                 Assert.NotSame(pg, pgAgain);
                 var arrOpened = Enumerable.Range(0, pgAgain.Length).Select(i => pgAgain[i].AgentTag.ToQuaveZaString()).OrderBy(s => s).ToList();
                 Assert.Equal(arrSaved, arrOpened);
+                Assert.Equal(100, pgAgain.SourcePage.Guides.Single().Offset);
+                Assert.Single(pgAgain.m_arrGuides);
                 Assert.Equal(strProject, pgAgain.Project.ProjectPath);
+            });
+        }
+
+        [Fact]
+        public void APageNamedOnTheCommandLineOrByToolsOpensAtStart()
+        {
+            string strFlag = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "QuaveZaTools", "EditPage", "EditFile.txt");
+            Func<string, string> file = strProject => Path.Combine(strProject, "CF", "pages", "Start.ctv");
+            PageDriver.Run(strProject => { new AgentPage().Save(file(strProject)); return new[] { file(strProject) }; }, (frm, strProject) =>
+                Assert.Equal(file(strProject), frm.CurrentCTVPage.SourcePage.FileName));
+
+            // Tools names the page to edit in a flag file, which is used once.
+            Directory.CreateDirectory(Path.GetDirectoryName(strFlag));
+            PageDriver.Run(strProject => { new AgentPage().Save(file(strProject)); File.WriteAllText(strFlag, file(strProject)); return new string[0]; }, (frm, strProject) =>
+            {
+                Assert.Equal(file(strProject), frm.CurrentCTVPage.SourcePage.FileName);
+                Assert.False(File.Exists(strFlag));
             });
         }
         #endregion

@@ -12,7 +12,7 @@ namespace QuaveZa.Author.Documents
 	/// </summary>
 	public partial class Page : Form
 	{
-		private const int RULER_THICKNESS = 16;
+		private const int RULER_THICKNESS = 20;
 
 		/// <summary>
 		/// A context menu item joined to its handler.
