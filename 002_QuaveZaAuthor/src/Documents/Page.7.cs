@@ -107,7 +107,7 @@ namespace QuaveZa.Author.Documents
 		}
 
 		/// <summary>
-		/// Stops the render thread and releases the tags, overlays and devices.
+		/// Stops the render thread and releases the tags, overlays, devices and the library page.
 		/// </summary>
 		protected override void Dispose(bool disposing)
 		{
@@ -136,6 +136,8 @@ namespace QuaveZa.Author.Documents
 				m_devAudio = null;
 				components = null;
 				DisposeGraphics();
+				// The window owns its library page (its background picture and clips).
+				m_pg.Dispose();
 			}
 			base.Dispose(disposing);
 		}
