@@ -283,13 +283,17 @@ namespace QuaveZa.Tests
                 Assert.Equal(new RectangleF(121, 111, 230, 50), PageDriver.Bounds(pg, 0));
 
                 // Dropped 9 pixels short of a guide, the left edge snaps onto it; then onto the
-                // action-safe border (5% in: x 36).
+                // action-safe border (5% in: x 36) and the grid.
                 pg.AddVerticalGuide(400);
                 PageDriver.Drag(pg, 130, 120, 400, 120);
                 Assert.Equal(400, PageDriver.Bounds(pg, 0).X);
                 PageDriver.Menu(pg, "cmniViewDocumentActionSafe");
                 PageDriver.Drag(pg, 410, 120, 40, 120);
                 Assert.Equal(36, PageDriver.Bounds(pg, 0).X);
+                // On the small grid (lines every fifth of the page) both edges near a line snap.
+                PageDriver.Menu(pg, "cmniViewDocumentGridSmall");
+                PageDriver.Drag(pg, 46, 120, 160, 120);
+                Assert.Equal(new PointF(144, 96), PageDriver.Bounds(pg, 0).Location);
 
                 // Exact bounds from the status bar spinners.
                 PageDriver.Field<NumericUpDown>(pg, "spnPositionX").Value = 50;
