@@ -137,9 +137,7 @@ namespace QuaveZa.Tests
         {
             QuaveZa.Agent.Projects.Page pg = new QuaveZa.Agent.Projects.Page();
             pg.Project = prj;
-            QuaveZa.Author.Documents.Page pgWindow = new QuaveZa.Author.Documents.Page();
-            pgWindow.m_pg = pg;
-            return pgWindow;
+            return new QuaveZa.Author.Documents.Page(null, pg);
         }
     }
 }
