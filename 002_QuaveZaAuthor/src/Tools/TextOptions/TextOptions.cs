@@ -399,15 +399,5 @@ namespace QuaveZa.Author.Tools.TextOptions
 			this.ResumeLayout(false);
 		}
 		#endregion
-
-		#region Methods
-		/// <summary>
-		/// Shows the tag's settings.
-		/// </summary>
-		internal void SetProperties(TextTag tag)
-		{
-			Tag1 = tag;
-		}
-		#endregion
 	}
 }
