@@ -355,6 +355,43 @@ namespace QuaveZa.Tests
         }
 
         [Fact]
+        public void RS232ToolboxTakesTypedTextACarriageReturnANumberAndALibraryCommand()
+        {
+            PageDriver.Run((frm, strProject) =>
+            {
+                // The library shipped with the program (Program.Main looks beside the test runner).
+                Program.RS232Library = new QuaveZa.Agent.RS232.RS232Library();
+                Program.RS232Library.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RS232.lib"));
+                Page pg = frm.NewPage("NTSC");
+                pg.AddRS232Tag(new agent.RS232Tag(pg.SourcePage), false);
+                RS232Options rs = ToolboxDriver.TagToolbox<RS232Options>(frm);
+                TextBox txt = Modal.F<TextBox>(rs, "txtCommand");
+                txt.Text = "POWER ON";
+                txt.SelectionStart = txt.Text.Length;
+                Modal.F<Button>(rs, "btnCarriageReturn").PerformClick();
+                Modal.Answering(() =>
+                {
+                    txt.SelectionStart = txt.Text.Length;
+                    Modal.F<Button>(rs, "btnNumber").PerformClick();
+                    txt.SelectionStart = txt.Text.Length;
+                    Modal.F<Button>(rs, "btnBrowse").PerformClick();
+                },
+                f => { ((QuaveZa.Author.Dialogs.RS232_8BitNumber)f).Number = 7; Modal.Click(f, "btnOK"); },
+                f =>
+                {
+                    TreeView tvw = Modal.F<TreeView>(f, "tvwLibrary");
+                    tvw.SelectedNode = tvw.Nodes.Cast<TreeNode>().Single(n => n.Text == "Projector").Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Source").Nodes[0];
+                    Modal.F<DataGridView>(f, "grdVariables").Rows[0].Cells[1].Value = "3";
+                    Modal.Click(f, "btnOK");
+                });
+                Assert.Equal("POWER ON[13][7]INPUT 3[h0D]", ((agent.RS232Tag)pg[0].AgentTag).Command);
+
+                Page pgAgain = ToolboxDriver.Reopen(frm, pg);
+                Assert.Equal("POWER ON[13][7]INPUT 3[h0D]", ((agent.RS232Tag)pgAgain[0].AgentTag).Command);
+            });
+        }
+
+        [Fact]
         public void TextToolboxEditsTheTextItsTransitionAndOptionsThenAnActiveDataEntry()
         {
             PageDriver.Run((frm, strProject) =>
@@ -373,6 +410,14 @@ namespace QuaveZa.Tests
                 oth.Add_Zoom_Effect = true;
                 oth.Add_OrScroll = true;
                 oth.OrScrollRepeat = 4;
+                Modal.RaiseClick(Modal.F<CheckBox>(oth, "checkBox_USB_KBIO"));
+                Modal.Answering(() => Modal.RaiseClick(Modal.F<Label>(oth, "label_KBIO_TriggerKey")), f =>
+                {
+                    var dlg = (QuaveZa.Author.src.Dialogs.Form_KBIO)f;
+                    dlg.TriggerKey = "A";
+                    dlg.TriggerAction = "next";
+                    Modal.Click(f, "button_OK");
+                });
                 // Size to fit is refused while a transition is chosen.
                 Modal.Answering(() => oth.Add_SizeToFit = true, Modal.Answer(DialogResult.OK));
                 Assert.False(oth.Add_SizeToFit);
@@ -384,6 +429,8 @@ namespace QuaveZa.Tests
                 Assert.Equal(agent.EffectSpeeds.Values.Fast, tagText.EffectSpeed);
                 Assert.True(tagText.Staggering && tagText.AddFadeEffect && tagText.AddZoomEffect && tagText.AddOrScroll && !tagText.AddSizeToFit);
                 Assert.Equal(new[] { 3, 4 }, new[] { tagText.StaggerOrder, tagText.OrScrollRepeat });
+                Assert.True(tagText.USB_KBIO);
+                Assert.Equal(new[] { "A", "next" }, new[] { tagText.USB_KBIO_TriggerKey, tagText.USB_KBIO_TriggerAction });
 
                 // The same tag showing active data entry 5, with its range options offered.
                 pgAgain.SelectTag(pgAgain[0]);

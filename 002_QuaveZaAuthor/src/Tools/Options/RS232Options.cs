@@ -423,7 +423,6 @@ namespace QuaveZa.Author.Tools.Options
             this.btnBrowse.TabIndex = 43;
             this.ttMain.SetToolTip(this.btnBrowse, "Browse the RS232 command library for the command \r\nyou are looking for.");
             this.btnBrowse.UseVisualStyleBackColor = true;
-            this.btnBrowse.Visible = false;
             this.btnBrowse.Click += new System.EventHandler(this.btnBrowse_Click);
             // 
             // btnEdit
