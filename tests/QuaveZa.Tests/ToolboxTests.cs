@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using QuaveZa.Author;
 using QuaveZa.Author.Documents;
@@ -14,10 +13,6 @@ using agent = QuaveZa.Agent.Projects.PageTags;
 
 namespace QuaveZa.Tests
 {
-    /// <summary>
-    /// The toolboxes docked in the main window, driven through their own controls while a page is
-    /// open; modal windows they open are answered from a timer.
-    /// </summary>
     /// <summary>
     /// Drives the toolboxes docked in the main window through their own controls while a page is
     /// open (modal windows they open are answered with Modal.Answering).
@@ -77,6 +72,7 @@ namespace QuaveZa.Tests
             return strFile;
         }
 
+        /// <summary>A blank picture file.</summary>
         internal static string TempImage(int iWidth, int iHeight)
         {
             string strFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".png");
@@ -221,6 +217,12 @@ namespace QuaveZa.Tests
                 PageDriver.Drag(pg, 50, 70, 90, 100);
                 Assert.Equal(new RectangleF(80, 90, 300, 80), PageDriver.Bounds(pg, 0));
                 Assert.Equal(new decimal[] { 80, 90, 300, 80 }, new[] { "spnX", "spnY", "spnWidth", "spnHeight" }.Select(s => Modal.F<NumericUpDown>(tbx, s).Value));
+
+                // View › Bounds hides and shows it.
+                PageDriver.Click(frm, "mniViewBounds");
+                Assert.False(tbx.Visible);
+                PageDriver.Click(frm, "mniViewBounds");
+                Assert.True(tbx.Visible);
             });
         }
         #endregion
@@ -564,9 +566,9 @@ namespace QuaveZa.Tests
         }
         #endregion
 
-        #region Job 7: help
+        #region Job 7: help (and raw data)
         [Fact]
-        public void HelpButtonLooksForTheSelectedTagsHelpDocument()
+        public void HeaderButtonsLookForTheTagsHelpDocumentAndTurnTheTagIntoRawData()
         {
             PageDriver.Run((frm, strProject) =>
             {
@@ -579,6 +581,12 @@ namespace QuaveZa.Tests
                 // No help documents are installed: the code's not-found path logs the file it looked for.
                 string strExpected = "Help File Not Found: " + Path.GetDirectoryName(Application.ExecutablePath) + "\\HelpDocs\\Clock_Options.pdf";
                 Assert.Contains(File.ReadAllLines(strLog).Skip(iLines), s => s.Contains(strExpected));
+
+                // The raw data button turns the tag into a manual tag, once confirmed.
+                Control btnRawData = Modal.F<Control>(ToolboxDriver.TagToolbox<ClockOptions>(frm), "mRawData");
+                Modal.Answering(() => Modal.Call(btnRawData, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)), Modal.Answer(DialogResult.Yes));
+                Assert.IsType<QuaveZa.Author.Documents.Tags.UnknownTag>(pg[0]);
+                ToolboxDriver.TagToolbox<UnknownOptions>(frm);
             });
         }
         #endregion
