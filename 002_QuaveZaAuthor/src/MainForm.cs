@@ -103,6 +103,8 @@ namespace QuaveZa.Author
 			if (this.WindowState == FormWindowState.Normal)
 				Settings.Window_Bounds = this.Bounds;
 			Settings.SaveSettings();
+			if (m_prjCurrent != null)
+				m_prjCurrent.Dispose();
 			base.OnFormClosed(e);
 		}
 		#endregion

@@ -128,22 +128,24 @@ namespace QuaveZa.Tests
             Assert.True(prj.ContainsFile("pages" + Path.DirectorySeparatorChar + "e.ctv"));
             Assert.True(prj.ContainsFile("CF\\LOGOS\\c.ctl"));
             Assert.True(prj.ContainsLogoFile("c.ctl"));
+            // The watchers report on their own threads; each step waits for its reports.
+            Func<string, bool> fnHas = s => { lock (lstEvents) return lstEvents.Contains(s); };
+            Assert.True(WaitFor(() => fnHas("audio+a.wav") && fnHas("Pages+e.ctv") && fnHas("VideoClips+g.avi")
+                && prj.AudioFiles_Detailed.Count == 1 && prj.PageFiles_Detailed.Count == 1 && prj.LogoFiles_Detailed.Count == 1)));
 
             Assert.Equal(Project.RenameFile_Results.Success, prj.RenamePlaylistFile("f.txt", "main.txt"));
             Assert.Equal(Project.RenameFile_Results.Success, prj.RenamePageFile("e.ctv", "e2.ctv"));
             Assert.Equal(Project.RenameFile_Results.Failure_InvalidDestFileType, prj.RenameTextFile("b.txt", "b.ctv"));
             Assert.Equal(Project.RenameFile_Results.Failure_SourceNotFound, prj.RenameAudioFile("zz.wav", "y.wav"));
+            Assert.Equal(new[] { "main.txt" }, prj.PlaylistFiles);
+            Assert.True(fnHas("page e.ctv>e2.ctv"));
+            Assert.True(WaitFor(() => prj.PlaylistFiles_Detailed.Count == 1 && prj.PlaylistFiles_Detailed[0].Name == "main.txt"
+                && prj.PageFiles_Detailed.Count == 1 && prj.PageFiles_Detailed[0].Name == "e2.ctv"));
+
             Assert.Equal(Project.DeleteFile_Results.Success, prj.DeleteLogoFile("c.ctl"));
             Assert.Equal(Project.DeleteFile_Results.Failure_FileNotFound, prj.DeleteLogoFile("c.ctl"));
-            Assert.Equal(new[] { "main.txt" }, prj.PlaylistFiles);
             Assert.Empty(prj.LogoFiles);
-
-            Func<string, bool> fnHas = s => { lock (lstEvents) return lstEvents.Contains(s); };
-            Assert.True(WaitFor(() => fnHas("audio+a.wav") && fnHas("logo-c.ctl") && fnHas("Pages+e.ctv")
-                && fnHas("VideoClips+g.avi") && fnHas("page e.ctv>e2.ctv")), string.Join(",", lstEvents));
-            Assert.True(WaitFor(() => prj.AudioFiles_Detailed.Count == 1 && prj.LogoFiles_Detailed.Count == 0
-                && prj.PlaylistFiles_Detailed.Count == 1 && prj.PlaylistFiles_Detailed[0].Name == "main.txt"
-                && prj.PageFiles_Detailed.Count == 1 && prj.PageFiles_Detailed[0].Name == "e2.ctv"));
+            Assert.True(WaitFor(() => fnHas("logo-c.ctl") && prj.LogoFiles_Detailed.Count == 0));
         }
 
         [Theory]

@@ -45,6 +45,8 @@ namespace QuaveZa.Agent.Projects {
 		private Dictionary<string, ProjectFileInfo> mLogosCache = new Dictionary<string, ProjectFileInfo>();
 		private Dictionary<string, ProjectFileInfo> mFlipBookCache = new Dictionary<string, ProjectFileInfo>();
 		private Dictionary<string, ProjectFileInfo> mVideoClipsCache = new Dictionary<string, ProjectFileInfo>();
+		// The caches are read and written by the folder watchers' threads too.
+		private readonly object m_objCacheLock = new object();
 
 		// project unpackage progress
 		private bool m_bUnpackaging;
@@ -1876,6 +1878,7 @@ namespace QuaveZa.Agent.Projects {
 			}
 		}
 		public void RefreshContentFiles (ProjectContents eContent) {
+			lock (m_objCacheLock)
 			try {
 				if ((eContent & ProjectContents.Pages) > 0) {
 					mPagesCache.Clear ();
@@ -1979,7 +1982,7 @@ namespace QuaveZa.Agent.Projects {
 			}
 
 			// add to cache
-			if (bValid) {
+			if (bValid) lock (m_objCacheLock) {
 				ProjectFileInfo inf = new ProjectFileInfo (this, content, fileName);
 				// Entries are keyed by inf.Name, so a file re-added under the same name replaces
 				// its old entry.
@@ -2031,7 +2034,7 @@ namespace QuaveZa.Agent.Projects {
 				inf = new ProjectFileInfo (this, eCache, strFileName);
 
 				// remove from cache
-				if (cache.ContainsKey (inf.Name)) {
+				lock (m_objCacheLock) if (cache.ContainsKey (inf.Name)) {
 					cache.Remove (inf.Name);
 				}
 			}
@@ -4419,43 +4422,43 @@ namespace QuaveZa.Agent.Projects {
 
 		public List<ProjectFileInfo> AudioFiles_Detailed {
 			get {
-				return new List<ProjectFileInfo> (this.mAudioCache.Values);
+				lock (m_objCacheLock) return new List<ProjectFileInfo> (this.mAudioCache.Values);
 			}
 		}
 
 		public List<ProjectFileInfo> FlipBookFiles_Detailed {
 			get {
-				return new List<ProjectFileInfo> (this.mFlipBookCache.Values);
+				lock (m_objCacheLock) return new List<ProjectFileInfo> (this.mFlipBookCache.Values);
 			}
 		}
 
 		public List<ProjectFileInfo> LogoFiles_Detailed {
 			get {
-				return new List<ProjectFileInfo> (this.mLogosCache.Values);
+				lock (m_objCacheLock) return new List<ProjectFileInfo> (this.mLogosCache.Values);
 			}
 		}
 
 		public List<ProjectFileInfo> PageFiles_Detailed {
 			get {
-				return new List<ProjectFileInfo> (this.mPagesCache.Values);
+				lock (m_objCacheLock) return new List<ProjectFileInfo> (this.mPagesCache.Values);
 			}
 		}
 
 		public List<ProjectFileInfo> PlaylistFiles_Detailed {
 			get {
-				return new List<ProjectFileInfo> (this.mPlaylistsCache.Values);
+				lock (m_objCacheLock) return new List<ProjectFileInfo> (this.mPlaylistsCache.Values);
 			}
 		}
 
 		public List<ProjectFileInfo> TextFiles_Detailed {
 			get {
-				return new List<ProjectFileInfo> (this.mTextCache.Values);
+				lock (m_objCacheLock) return new List<ProjectFileInfo> (this.mTextCache.Values);
 			}
 		}
 
 		public List<ProjectFileInfo> VideoClipFiles_Detailed {
 			get {
-				return new List<ProjectFileInfo> (this.mVideoClipsCache.Values);
+				lock (m_objCacheLock) return new List<ProjectFileInfo> (this.mVideoClipsCache.Values);
 			}
 		}
 
