@@ -1036,8 +1036,7 @@ namespace QuaveZa.Agent.Devices
 
 					// The loop repeats until m_bAuthenticated turns true or the handler sets
 					// bCancel. The handler must log in through Authentication_LogIn, which sets
-					// m_bAuthenticated, or else cancel. With no handler attached, bCancel stays
-					// false and the loop does not end.
+					// m_bAuthenticated, or else cancel. With no handler attached, it gives up.
 					while (m_bRequiresAuthentication && !m_bAuthenticated)
 					{
 						if (this.Authentication_ProvideCredentials != null)
@@ -1045,7 +1044,7 @@ namespace QuaveZa.Agent.Devices
 							Authentication_ProvideCredentials(this, out bCancel);
 						}
 
-						if (bCancel)
+						if (bCancel || this.Authentication_ProvideCredentials == null)
 						{
 							return Initialize_Results.Failure_NotAuthenticated;
 						}
@@ -3905,6 +3904,7 @@ namespace QuaveZa.Agent.Devices
 
 					strExtract += m_encFormat.GetString(bytReadData);
 
+					iOffset += iReadLength;
 					iTotalLength -= iReadLength;
 				}
 

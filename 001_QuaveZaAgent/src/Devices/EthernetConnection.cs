@@ -256,7 +256,7 @@ namespace QuaveZa.Agent.Devices
         /// which allows users to specify the received port number and IP address
         /// to listen to.
         /// </summary>
-        public bool BindingEnabled { get { return m_bBindingEnabled; } set { m_bBindingEnabled = false; } }
+        public bool BindingEnabled { get { return m_bBindingEnabled; } set { m_bBindingEnabled = value; } }
         /// <summary>
         /// Gets or sets the IP address IConnection will bind against to receive incoming connections.
         /// </summary>
@@ -312,6 +312,10 @@ namespace QuaveZa.Agent.Devices
 		/// </summary>
         private ushort m_usBindingPort = COMMUNICATION_DEFAULTETHERNETPORT;
         /// <summary>
+        /// Contains the device's port.
+        /// </summary>
+        private int m_iPort;
+        /// <summary>
         /// Contains the current BindEnabled flag.
         /// </summary>
         private bool m_bBindingEnabled = false;
@@ -334,10 +338,11 @@ namespace QuaveZa.Agent.Devices
 		public event Connection_StateChanged_Delegate Connection_StateChanged;
 
 		/// <summary>
-		/// Creates a new instance of the Ethernet connection type.
+		/// Creates a new instance of the Ethernet connection type, to the device's port (2002 by default).
 		/// </summary>
-		public EthernetConnection(string strAddr)
+		public EthernetConnection(string strAddr, int iPort = COMMUNICATION_DEFAULTETHERNETPORT)
 		{
+            m_iPort = iPort;
             // An unparsable address is only logged, leaving the default address from the field
             // initializer in place.
             try
@@ -445,7 +450,7 @@ namespace QuaveZa.Agent.Devices
                 m_sckDevice.ReceiveBufferSize = (int)m_uiBufferSize;
                 
                 // Perform the connection.
-                m_sckDevice.Connect(new IPEndPoint(m_ipDevice, COMMUNICATION_DEFAULTETHERNETPORT));
+                m_sckDevice.Connect(new IPEndPoint(m_ipDevice, m_iPort));
 
                 // Setup the NetworkStream used in communication once the device socket is setup.
                 m_nsMessage = m_sckDevice.GetStream();
