@@ -161,6 +161,7 @@ namespace QuaveZa.Stubs
         {
             Log.WriteLine("\\" + string.Join("\\", f) + "\\\\");
             string strArg = f.Count > 1 ? f[1] : "";
+            int iShown = Screen.Count;
             switch (f[0])
             {
                 case "TP": Reply(s, MODEL); break;
@@ -201,6 +202,7 @@ namespace QuaveZa.Stubs
                 case "PS": Screen.Add("marker " + f[2]); break;
                 default: Log.WriteLine("unknown command"); break;
             }
+            if (Screen.Count > iShown) Log.WriteLine("shows: " + Screen[iShown]);
         }
 
         /// <summary>\DD\len\dest\HH\mm\ss\MM\dd\yyyy\\: answers -1 (no room), 0 (cannot create) or 1, then takes len bytes.</summary>
