@@ -36,21 +36,20 @@ namespace QuaveZa.Author
 			List<string> lstReport = new List<string>();
 			try
 			{
+				// The page goes out as saved: File › Save first (which asks a name for a new page).
 				if (m_pgCurrent == null)
 					return;
-				// The page goes out as last saved, so it is saved first.
-				m_pgCurrent.FlushTagsToSourcePage();
+				mniFileSave_Click(sender, e);
 				Page pg = m_pgCurrent.SourcePage;
-				if (pg.Save() != Page.Save_Results.Success)
-				{
-					MessageBox.Show(this, "Save the page before publishing it.", "Publish", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				if (pg.FileName.Length == 0 || pg.Changed)
 					return;
-				}
 				int iPort;
 				if (!int.TryParse(Settings["PUBLISH_PORT"], out iPort))
 					iPort = EthernetConnection.COMMUNICATION_DEFAULTETHERNETPORT;
 				string strPage = Settings.Publish_TempFileName ? PUBLISH_TEMPPAGENAME : Path.GetFileNameWithoutExtension(pg.FileName);
 				Dictionary<string, string> dicFiles = PublishFiles(pg, strPage);
+				if (Settings.Publish_Devices.Length == 0)
+					lstReport.Add("No display unit is set (PUBLISH_DEVICES in " + ApplicationSettings.CONFIGFILE_NAME + ").");
 				foreach (IPAddress ip in Settings.Publish_Devices)
 					lstReport.Add(ip + ": " + PublishPage(new Device(new EthernetConnection(ip.ToString(), iPort)), dicFiles, strPage));
 			}
