@@ -131,7 +131,7 @@ namespace QuaveZa.Tests
             // The watchers report on their own threads; each step waits for its reports.
             Func<string, bool> fnHas = s => { lock (lstEvents) return lstEvents.Contains(s); };
             Assert.True(WaitFor(() => fnHas("audio+a.wav") && fnHas("Pages+e.ctv") && fnHas("VideoClips+g.avi")
-                && prj.AudioFiles_Detailed.Count == 1 && prj.PageFiles_Detailed.Count == 1 && prj.LogoFiles_Detailed.Count == 1)));
+                && prj.AudioFiles_Detailed.Count == 1 && prj.PageFiles_Detailed.Count == 1 && prj.LogoFiles_Detailed.Count == 1));
 
             Assert.Equal(Project.RenameFile_Results.Success, prj.RenamePlaylistFile("f.txt", "main.txt"));
             Assert.Equal(Project.RenameFile_Results.Success, prj.RenamePageFile("e.ctv", "e2.ctv"));
