@@ -101,7 +101,7 @@ namespace QuaveZa.Author
 				mni.Enabled = true;
 				mni.CheckedChanged += (s, e) => ApplyToolboxVisibility();
 			}
-			this.MdiChildActivate += (s, e) => JoinToolboxes(CurrentCTVPage);
+			this.MdiChildActivate += (s, e) => JoinToolboxes(ActiveMdiChild as Documents.Page);
 			ApplyToolboxVisibility();
 		}
 		#endregion
@@ -123,6 +123,7 @@ namespace QuaveZa.Author
 				m_pgToolboxes.TagAdded -= Page_TagListChanged;
 				m_pgToolboxes.TagDeleted -= Page_TagListChanged;
 				m_pgToolboxes.TagReordered -= Page_TagReordered;
+				m_pgToolboxes.FormClosed -= Page_FormClosedToolboxes;
 			}
 			m_pgToolboxes = pg;
 			m_bSelectingFromPage = true;
@@ -136,6 +137,7 @@ namespace QuaveZa.Author
 				pg.TagAdded += Page_TagListChanged;
 				pg.TagDeleted += Page_TagListChanged;
 				pg.TagReordered += Page_TagReordered;
+				pg.FormClosed += Page_FormClosedToolboxes;
 				m_tbxBackground.SetProperties(pg);
 				m_tbxBounds.SetPageBounds(pg.SourcePage.Size.Width, pg.SourcePage.Size.Height);
 				if (m_tbxContent.CurrentProject != pg.Project)
@@ -246,6 +248,14 @@ namespace QuaveZa.Author
 		private void Page_TagReordered(Documents.Page pg, PageTag tag, int iOldPosition, int iNewPosition)
 		{
 			RefreshHierarchy();
+		}
+
+		/// <summary>
+		/// The joined page closed: the toolboxes go to another open page, if any.
+		/// </summary>
+		private void Page_FormClosedToolboxes(object sender, FormClosedEventArgs e)
+		{
+			JoinToolboxes(Array.Find(MdiChildren, frm => frm != sender && frm is Documents.Page) as Documents.Page);
 		}
 
 		/// <summary>

@@ -532,6 +532,11 @@ namespace QuaveZa.Tests
                 Assert.Equal(2, pg.Length);
                 Assert.Equal(new[] { "Clock" }, names(1));
                 Assert.False(Modal.F<Control>(frm, "m_tbxFont").Visible);
+
+                // With the page closed there is nothing to list or edit.
+                pg.Close();
+                Assert.Empty(tvw.Nodes);
+                Assert.False(Modal.F<Control>(frm, "m_tbxBackground").Visible);
             });
         }
         #endregion
