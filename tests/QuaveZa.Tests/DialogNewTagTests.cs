@@ -31,14 +31,14 @@ namespace QuaveZa.Tests
                 pg.AddGraphicTag(new agent.ClipTag(pg.SourcePage), true);
             },
             f => { Assert.IsType<QuaveZa.Author.Dialogs.NewText>(f); Modal.Click(f, "btnCreate"); },
-            f => { Modal.F<ComboBox>(Modal.F<Control>(f, "tlbVideo"), "cmbStyle").SelectedIndex = 1; Modal.Click(f, "btnCreate"); },
+            f => { Modal.F<ComboBox>(Modal.F<Control>(f, "tlbOptions"), "cmbStyle").SelectedIndex = 1; Modal.Click(f, "btnCreate"); },
             f =>
             {
                 Modal.F<RadioButton>(f, "optActiveData").Checked = true;
                 Modal.F<NumericUpDown>(f, "spnActiveData").Value = 7;
                 Modal.Click(f, "btnCreate");
             },
-            f => { Modal.F<TextBox>(Modal.F<Control>(f, "tlbRS232"), "txtCommand").Text = "PWR ON[h0D]"; Modal.Click(f, "btnCreate"); },
+            f => { Modal.F<TextBox>(Modal.F<Control>(f, "tlbOptions"), "txtCommand").Text = "PWR ON[h0D]"; Modal.Click(f, "btnCreate"); },
             f =>
             {
                 var opt = ((QuaveZa.Author.Dialogs.NewMenu)f).menuOptions1;
@@ -84,7 +84,7 @@ namespace QuaveZa.Tests
                 pg.AddRS232Tag(new agent.RS232Tag(pg.SourcePage), true);
             },
             f => Modal.Click(f, "btnCancel"),
-            f => Modal.Call(f, "NewVideo_KeyDown", f, new KeyEventArgs(Keys.Escape)),
+            f => Modal.Call(f, "NewTagDialog_KeyDown", f, new KeyEventArgs(Keys.Escape)),
             f => { Modal.Click(f, "btnCreate"); Assert.True(f.Visible); Modal.Click(f, "btnCancel"); },
             Modal.Answer(DialogResult.OK, lstMessages),
             f => Modal.Click(f, "btnCancel"));
