@@ -511,11 +511,13 @@ namespace QuaveZa.Tests
         {
             PageDriver.Run((frm, strProject) =>
             {
-                // A page of another project, saved in its pages folder.
+                // A page of another project, saved in its pages folder with a text tag.
                 string strOther = Path.Combine(Path.GetDirectoryName(strProject), "Other");
                 new Utilities().CreateProjectFolders(strOther);
                 string strOtherPage = Path.Combine(strOther, "CF", "pages", "Other.ctv");
-                Assert.Equal(AgentPage.Save_Results.Success, new AgentPage().Save(strOtherPage));
+                AgentPage pgSaved = new AgentPage();
+                pgSaved.AddTag(new agent.TextEffectTag(pgSaved));
+                Assert.Equal(AgentPage.Save_Results.Success, pgSaved.Save(strOtherPage));
 
                 Page pg = frm.NewPage("NTSC");
                 PageDriver.Wait(400);
@@ -530,6 +532,7 @@ namespace QuaveZa.Tests
 
                 Page pgOther = frm.OpenPage(strOtherPage);
                 PageDriver.Wait(200);
+                Assert.StartsWith("Other.ctv - ", pgOther.Text);
                 Assert.Equal(strOther, MainForm.Settings.CurrentProjectPath);
                 Assert.Same(pgOther, frm.CurrentCTVPage);
                 pg.Activate();

@@ -341,6 +341,10 @@ namespace QuaveZa.Agent.Projects
         /// </summary>
         public void MarkDataChanged() { m_bChanged = true; }
         /// <summary>
+        /// Records that the page holds what its file holds, as after a load or save.
+        /// </summary>
+        public void MarkSaved() { m_bChanged = false; }
+        /// <summary>
         /// Adds a tag in front of the others.
         /// </summary>
         public void AddTag(PageTag tag) { m_arrTags.Add(tag); MarkDataChanged(); }

@@ -49,6 +49,7 @@ namespace QuaveZa.Author.Documents
 		internal Page(ApplicationSettings setApp, QuaveZa.Agent.Projects.Page pg)
 		{
 			List<agent.PageTag> arrSource = new List<agent.PageTag>();
+			bool bChanged = pg.Changed;
 
 			Settings = setApp;
 			m_pg = pg;
@@ -82,6 +83,9 @@ namespace QuaveZa.Author.Documents
 					arrSource.Add(m_pg[i]);
 				foreach (agent.PageTag tag in arrSource)
 					AddPageTag(tag);
+				// The editor tags set their library tags' bounds as they are built; that is no edit.
+				if (!bChanged)
+					m_pg.MarkSaved();
 				DeselectTag();
 				RequestGraphicsRegeneration();
 			}
