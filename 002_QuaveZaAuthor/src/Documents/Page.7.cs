@@ -37,6 +37,7 @@ namespace QuaveZa.Author.Documents
 		internal Color m_clrTransparencyKey = Color.Black;
 		private readonly object m_objRenderLock = new object();
 		private Size m_szPageSize;
+		private RectangleF? m_rctBoundaryGrid;
 		private int m_iBoundsPasteOffsetX = 10;
 		private int m_iBoundsPasteOffsetY = 10;
 		#endregion
@@ -224,9 +225,15 @@ namespace QuaveZa.Author.Documents
 				m_ovrActionSafe.Render();
 			if (ViewTitleSafeArea)
 				m_ovrTitleSafe.Render();
-			if (ViewTagBoundaries && m_tagSelected != null)
+			PageTag tagSelected = m_tagSelected;
+			if (ViewTagBoundaries && tagSelected != null)
 			{
-				m_ovrBoundaryGrid.RefreshGraphics(m_tagSelected);
+				// The outline is rebuilt only when the selected tag's bounds differ from the last drawn.
+				if (tagSelected.AgentTag.BoundsRectangle != m_rctBoundaryGrid)
+				{
+					m_rctBoundaryGrid = tagSelected.AgentTag.BoundsRectangle;
+					m_ovrBoundaryGrid.RefreshGraphics(tagSelected);
+				}
 				m_ovrBoundaryGrid.Render();
 			}
 			foreach (Guide gd in arrGuides)
@@ -363,12 +370,13 @@ namespace QuaveZa.Author.Documents
 		}
 
 		/// <summary>
-		/// Asks every tag and the page to rebuild their graphics.
+		/// Asks every tag, the boundary outline and the page to rebuild their graphics.
 		/// </summary>
 		private void RefreshGraphics()
 		{
 			foreach (PageTag tag in m_arrTags)
 				tag.RequestGraphicsRegeneration();
+			m_rctBoundaryGrid = null;
 			RequestGraphicsRegeneration();
 		}
 
