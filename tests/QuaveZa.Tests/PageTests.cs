@@ -120,7 +120,7 @@ namespace QuaveZa.Tests
             Assert.Equal(33, pgLoaded.Guides[0].Offset);
 
             Assert.True(pgLoaded.Changed);
-            Assert.Equal(Page.Save_Results.Success, pgLoaded.Save());
+            Assert.Equal(Page.Save_Results.Success, pgLoaded.Save(strFile));
             Assert.False(pgLoaded.Changed);
             pgLoaded[3].BoundsX = 99;
             Assert.True(pgLoaded.Changed);
@@ -208,7 +208,7 @@ namespace QuaveZa.Tests
 
             pg.Rotate90(img);
             Assert.True(pg.Changed);
-            Assert.Equal(Page.Save_Results.Success, pg.Save());
+            Assert.Equal(Page.Save_Results.Success, pg.Save(strFile));
             Page pgLoaded = new Page();
             pgLoaded.Load(strFile, null);
             Assert.Equal(new Size(1, 2), pgLoaded.GetClip(2).Image.Size);

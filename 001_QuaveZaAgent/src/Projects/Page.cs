@@ -210,14 +210,6 @@ namespace QuaveZa.Agent.Projects
         }
 
         /// <summary>
-        /// Saves to the file last loaded or saved.
-        /// </summary>
-        public Save_Results Save()
-        {
-            return (m_strFileName.Length > 0) ? Save(m_strFileName) : Save_Results.Failure;
-        }
-
-        /// <summary>
         /// Saves as a .ctv file, which becomes the page's file.
         /// </summary>
         public Save_Results Save(string strFile)
