@@ -19,10 +19,8 @@ namespace QuaveZa.Author
 		{
 			mnuTools.DropDownOpening += new EventHandler(mnuTools_DropDownOpening);
 			mniToolsDeviceCompatibility.Click += new EventHandler(mniToolsDeviceCompatibility_Click);
-			mniToolsCopyFile.Click += new EventHandler(mniToolsCopyFile_Click);
-			mniToolsCopyFile.Enabled = true;
-			mniHelpLogFiles.Click += new EventHandler(mniHelpLogFiles_Click);
-			mniHelpLogFiles.Enabled = true;
+			Join(new EventHandler(mniToolsCopyFile_Click), mniToolsCopyFile);
+			Join(new EventHandler(mniHelpLogFiles_Click), mniHelpLogFiles);
 		}
 		#endregion
 

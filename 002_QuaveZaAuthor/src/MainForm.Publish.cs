@@ -24,9 +24,7 @@ namespace QuaveZa.Author
 		#region Initialization
 		partial void InitializePublish()
 		{
-			mniPublishPage.Click += mniPublishPage_Click;
-			tbbPublish.Click += mniPublishPage_Click;
-			mniPublishPage.Enabled = tbbPublish.Enabled = true;
+			Join(new EventHandler(mniPublishPage_Click), mniPublishPage, tbbPublish);
 		}
 		#endregion
 
