@@ -29,17 +29,10 @@ namespace QuaveZa.Tests
                     Assert.Equal(bmpExpected.GetPixel(x, y).ToArgb(), bmpActual.GetPixel(x, y).ToArgb());
         }
 
-        private static Project NewProject()
-        {
-            Project prj = new Project();
-            Assert.Equal(Project.Create_Results.Success, prj.Create(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "Demo")));
-            return prj;
-        }
-
         [Fact]
         public void SavedLogoLoadsBackThroughTheProject()
         {
-            Project prj = NewProject();
+            Project prj = Fixture.NewProject();
             Bitmap bmp = Noise(13, 7, 1);
             Logo ctl = new Logo((Bitmap)bmp.Clone());
             string strFile = Path.Combine(prj.LogosDirectory, "noise.ctl");
@@ -99,7 +92,7 @@ namespace QuaveZa.Tests
         [Fact]
         public void LogoThumbnailIsMadeAndCachedBesideTheLogo()
         {
-            Project prj = NewProject();
+            Project prj = Fixture.NewProject();
             string strFile = Path.Combine(prj.LogosDirectory, "wide.ctl");
             new Logo(Noise(40, 10, 2)).Save(strFile);
 

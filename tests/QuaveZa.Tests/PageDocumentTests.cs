@@ -60,27 +60,22 @@ namespace QuaveZa.Tests
             }
         }
 
-        internal static T Field<T>(object obj, string strName)
-        {
-            return (T)obj.GetType().GetField(strName, PRIVATE).GetValue(obj);
-        }
-
         /// <summary>Clicks a main window menu item or toolbar button.</summary>
         internal static void Click(MainForm frm, string strItem)
         {
-            Field<ToolStripItem>(frm, strItem).PerformClick();
+            Modal.F<ToolStripItem>(frm, strItem).PerformClick();
         }
 
         /// <summary>Clicks an item of the page's context menu, which then closes as after a click.</summary>
         internal static void Menu(Page pg, string strItem)
         {
-            Field<ToolStripItem>(pg, strItem).PerformClick();
-            Field<ContextMenuStrip>(pg, "cmnuBody").Close(ToolStripDropDownCloseReason.ItemClicked);
+            Modal.F<ToolStripItem>(pg, strItem).PerformClick();
+            Modal.F<ContextMenuStrip>(pg, "cmnuBody").Close(ToolStripDropDownCloseReason.ItemClicked);
         }
 
         internal static Control Panel(Page pg)
         {
-            return Field<Control>(pg, "pnlBackground");
+            return Modal.F<Control>(pg, "pnlBackground");
         }
 
         /// <summary>Raises a mouse event (Down, Move, Up, Wheel) on the page panel.</summary>
@@ -296,10 +291,10 @@ namespace QuaveZa.Tests
                 Assert.Equal(new PointF(144, 96), PageDriver.Bounds(pg, 0).Location);
 
                 // Exact bounds from the status bar spinners.
-                PageDriver.Field<NumericUpDown>(pg, "spnPositionX").Value = 50;
-                PageDriver.Field<NumericUpDown>(pg, "spnPositionY").Value = 60;
-                PageDriver.Field<NumericUpDown>(pg, "spnSizeWidth").Value = 300;
-                PageDriver.Field<NumericUpDown>(pg, "spnSizeHeight").Value = 70;
+                Modal.F<NumericUpDown>(pg, "spnPositionX").Value = 50;
+                Modal.F<NumericUpDown>(pg, "spnPositionY").Value = 60;
+                Modal.F<NumericUpDown>(pg, "spnSizeWidth").Value = 300;
+                Modal.F<NumericUpDown>(pg, "spnSizeHeight").Value = 70;
                 Assert.Equal(new RectangleF(50, 60, 300, 70), PageDriver.Bounds(pg, 0));
             });
         }
@@ -477,7 +472,7 @@ namespace QuaveZa.Tests
                     PageDriver.Menu(pg, "cmniViewRender" + eMode);
                     Assert.Equal(eMode, pg.TagRenderMode);
                 }
-                ToolStripMenuItem mnuQuality = PageDriver.Field<ToolStripMenuItem>(frm, "mnuViewQuality");
+                ToolStripMenuItem mnuQuality = Modal.F<ToolStripMenuItem>(frm, "mnuViewQuality");
                 mnuQuality.DropDownItems[0].PerformClick();
                 Assert.Equal(Page.RenderQualities.Draft, pg.RenderQuality);
                 mnuQuality.DropDownItems[2].PerformClick();
@@ -498,7 +493,7 @@ namespace QuaveZa.Tests
                     Assert.Equal(iPercent / 100.0, pg.ZoomLevel);
                 }
                 PageDriver.Menu(pg, "cmniViewZoomToFit");
-                Control pnlBody = PageDriver.Field<Control>(pg, "pnlBody");
+                Control pnlBody = Modal.F<Control>(pg, "pnlBody");
                 Assert.True(pnl.Width <= pnlBody.Width && pnl.Height <= pnlBody.Height);
                 Assert.True(pnl.Width == pnlBody.Width || pnl.Height == pnlBody.Height);
             });

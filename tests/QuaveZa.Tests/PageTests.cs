@@ -12,13 +12,6 @@ namespace QuaveZa.Tests
 {
     public class PageTests
     {
-        private static Project NewProject()
-        {
-            Project prj = new Project();
-            Assert.Equal(Project.Create_Results.Success, prj.Create(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())));
-            return prj;
-        }
-
         private static T Add<T>(Page pg, T tag, int iX) where T : PageTag
         {
             tag.BoundsRectangle = new RectangleF(iX, iX + 1, 50 + iX, 20 + iX);
@@ -29,7 +22,7 @@ namespace QuaveZa.Tests
         [Fact]
         public void SavedPageLoadsBackWithEveryTagKindFontsAndBackground()
         {
-            Project prj = NewProject();
+            Project prj = Fixture.NewProject();
             Page pg = new Page();
             pg.Project = prj;
             pg.Size = new Size(720, 576);
@@ -150,7 +143,7 @@ namespace QuaveZa.Tests
         [Fact]
         public void CompatibilityChecksFlagWhatEachModelLacks()
         {
-            Project prj = NewProject();
+            Project prj = Fixture.NewProject();
             Page pg = new Page();
             pg.Project = prj;
             pg.Size = new Size(720, 576);
@@ -180,7 +173,7 @@ namespace QuaveZa.Tests
         [Fact]
         public void PageThumbnailRendersASavedPage()
         {
-            Project prj = NewProject();
+            Project prj = Fixture.NewProject();
             Page pg = new Page();
             pg.BackgroundColor = Color.FromArgb(0, 0, 255);
             string strFile = Path.Combine(prj.PagesDirectory, "blue.ctv");
