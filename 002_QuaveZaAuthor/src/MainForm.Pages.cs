@@ -295,6 +295,9 @@ namespace QuaveZa.Author
 				MessageBox.Show(this, "Folder Selected Must Have a CF subfolder in its path.", "Project Folder Not Selected.");
 				return false;
 			}
+			// The project it replaces keeps its folder watchers until disposed, unless a page still uses it.
+			if (m_prjCurrent != null && !Array.Exists(MdiChildren, frm => frm is Documents.Page && ((Documents.Page)frm).Project == m_prjCurrent))
+				m_prjCurrent.Dispose();
 			m_prjCurrent = prj;
 			Settings.CurrentProjectPath = prj.ProjectPath;
 			Settings.SaveSettings();
