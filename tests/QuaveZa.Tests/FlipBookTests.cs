@@ -44,6 +44,14 @@ namespace QuaveZa.Tests
             LogoTests.AssertSamePixels(bmp1, ctfLoaded[0].Data.Image);
             LogoTests.AssertSamePixels(bmp2, ctfLoaded[1].Data.Image);
 
+            // a cancelled load does not cancel the next one
+            FlipBook ctfCancel = new FlipBook();
+            FlipBook.FileHeaderLoad_Finished_Delegate dlgCancel = c => c.CancelLoad();
+            ctfCancel.FileHeaderLoad_Finished += dlgCancel;
+            Assert.Equal(FlipBook.Load_Results.Failure_Cancelled, ctfCancel.LoadAnimation(strFile));
+            ctfCancel.FileHeaderLoad_Finished -= dlgCancel;
+            Assert.Equal(FlipBook.Load_Results.Success, ctfCancel.LoadAnimation(strFile));
+
             // a cut-short file is refused
             byte[] bytFile = File.ReadAllBytes(strFile);
             System.Array.Resize(ref bytFile, bytFile.Length - 20);
@@ -137,6 +145,7 @@ namespace QuaveZa.Tests
             ctf.SmartCrop();
             Assert.Equal(4, ctf.Width);
             Assert.Equal(6, ctf.Height);
+            Assert.Equal(new Size(4, 6), ctf.Size);
             Assert.Equal(Color.Black.ToArgb(), ctf[1].Data.Image.GetPixel(3, 5).ToArgb());
 
             ctf.Resize(8, 3, InterpolationMode.NearestNeighbor);

@@ -153,7 +153,8 @@ namespace QuaveZa.Agent.Projects.Graphics
 		{
 			try
 			{
-				// Only the write is locked. The load loops read m_bCancelLoad without the lock.
+				// Only the writes (here and as each load starts) are locked. The load loops read
+				// m_bCancelLoad without the lock.
 				lock (this.m_objLoadLock)
 				{
 					this.m_bCancelLoad = true;
@@ -220,6 +221,11 @@ namespace QuaveZa.Agent.Projects.Graphics
 
 			try
 			{
+				lock (this.m_objLoadLock)
+				{
+					this.m_bCancelLoad = false;
+				}
+
 				try
 				{
 					objFile = new FileInfo(strFileName);
@@ -325,8 +331,6 @@ namespace QuaveZa.Agent.Projects.Graphics
 						}
 
 						// Cancellation is checked after the header and before each frame.
-						// m_bCancelLoad is never reset here, so once it is set, every later load
-						// on this instance returns Cancelled.
 						if (m_bCancelLoad)
 						{
 							return Load_Results.Failure_Cancelled;
@@ -822,6 +826,11 @@ namespace QuaveZa.Agent.Projects.Graphics
 
 			try
 			{
+				lock (this.m_objLoadLock)
+				{
+					this.m_bCancelLoad = false;
+				}
+
 				try
 				{
 					objFileStart = new FileInfo(strStartFileName);
@@ -1417,9 +1426,8 @@ namespace QuaveZa.Agent.Projects.Graphics
 		{
 			get
 			{
-				// The comparison is strict, so an animation of exactly MaximumDataSize bytes
-				// counts as not fitting, while CalculateMaximumBounds accepts that size.
-				return this.MemoryRequired < FlipBook.MaximumDataSize;
+				// An animation of exactly MaximumDataSize bytes fits, as in CalculateMaximumBounds.
+				return this.MemoryRequired <= FlipBook.MaximumDataSize;
 			}
 		} // end IsSDCompatible
 
@@ -1524,9 +1532,9 @@ namespace QuaveZa.Agent.Projects.Graphics
 			{
 				if (m_arrFrames != null && m_arrFrames.Count > 0 && m_arrFrames[0] != null)
 				{
-					// Height and Width are taken from the first frame's image, so they change
-					// after Crop or Resize. The Size property returns the stored m_iWidth and
-					// m_iHeight instead, and those are not updated by cropping or resizing.
+					// Height and Width are taken from the first frame's image. The Size property
+					// returns the stored m_iWidth and m_iHeight, which Crop, Resize and Rotate90
+					// update with the frames.
 					return ((Frame)m_arrFrames[0]).Data.Height;
 				}
 
@@ -2074,10 +2082,9 @@ namespace QuaveZa.Agent.Projects.Graphics
 			for (int iTestWidth = iWidth; iTestWidth > 1; iTestWidth--)
 			{
 				// Keeps the aspect ratio with integer division. For example, 320 x 240 tested at
-				// width 300 gives height 300*240/320 = 225. lSize is computed in int before
-				// widening, so very large products can overflow.
+				// width 300 gives height 300*240/320 = 225.
 				int iTestHeight = iTestWidth * iHeight / iWidth;
-				long lSize = iTestWidth * iTestHeight * this.FrameCount * 4;
+				long lSize = (long)iTestWidth * iTestHeight * this.FrameCount * 4;
 
 				if (lSize <= FlipBook.MaximumDataSize)
 				{
@@ -2165,6 +2172,9 @@ namespace QuaveZa.Agent.Projects.Graphics
 			{
 				objFrame.Data.Crop(region);
 			}
+
+			this.m_iWidth = region.Width;
+			this.m_iHeight = region.Height;
 		} // end Crop
 
 
@@ -2177,10 +2187,7 @@ namespace QuaveZa.Agent.Projects.Graphics
 		/// <param name="height">The height of the region.</param>
 		public void Crop(int x, int y, int width, int height)
 		{
-			foreach (Frame objFrame in m_arrFrames)
-			{
-				objFrame.Data.Crop(x, y, width, height);
-			}
+			this.Crop(new Rectangle(x, y, width, height));
 		} // end Crop
 
 
@@ -2229,19 +2236,18 @@ namespace QuaveZa.Agent.Projects.Graphics
 
 			foreach (Frame objFrame in m_arrFrames)
 			{
-				// Takes the union of every frame's content bounds, so no frame loses content when
-				// cropped. The filter colour passed in is not used when each frame's bounds are
-				// computed.
-				Rectangle rctFrame = objFrame.Data.CalculateSmartCropBounds();
+				// Takes the union of every frame's content bounds, keyed on the filter colour, so
+				// no frame loses content when cropped.
+				Rectangle rctFrame = objFrame.Data.CalculateSmartCropBounds(filter);
 
-				// An empty rectangle marks "no bounds yet". A frame whose bounds are themselves
-				// empty resets the union to that frame's rectangle.
+				// An empty rectangle marks "no bounds yet". A blank frame (empty bounds) adds
+				// nothing to the union.
 				if (rctBounds.Equals(Rectangle.Empty))
 				{
 					rctBounds = rctFrame;
 				}
 
-				else
+				else if (!rctFrame.Equals(Rectangle.Empty))
 				{
 					if (rctFrame.X < rctBounds.X)
 					{
@@ -2325,6 +2331,9 @@ namespace QuaveZa.Agent.Projects.Graphics
 			{
 				objFrame.Data.Resize(newWidth, newHeight, interpolationMode);
 			}
+
+			this.m_iWidth = newWidth;
+			this.m_iHeight = newHeight;
 		} // end Resize
 
 
@@ -2346,6 +2355,10 @@ namespace QuaveZa.Agent.Projects.Graphics
 			{
 				objFrame.Data.Rotate90();
 			}
+
+			int iWidth = this.m_iWidth;
+			this.m_iWidth = this.m_iHeight;
+			this.m_iHeight = iWidth;
 		} //end Rotate90
 
 

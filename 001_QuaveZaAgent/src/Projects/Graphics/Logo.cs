@@ -228,9 +228,9 @@ namespace QuaveZa.Agent.Projects.Graphics
         #region Editing
         /// <summary>
         /// The smallest rectangle holding every pixel that is neither fully transparent nor the
-        /// colour of the top left pixel; empty when there is none.
+        /// background colour (the top left pixel's unless one is given); empty when there is none.
         /// </summary>
-        public Rectangle CalculateSmartCropBounds()
+        public Rectangle CalculateSmartCropBounds(Color? clrBackground = null)
         {
             try
             {
@@ -239,6 +239,7 @@ namespace QuaveZa.Agent.Projects.Graphics
                 BitmapData objData = m_bmp.LockBits(new Rectangle(0, 0, iWidth, iHeight), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
                 Marshal.Copy(objData.Scan0, arrPixels, 0, arrPixels.Length);
                 m_bmp.UnlockBits(objData);
+                int iBackground = clrBackground.HasValue ? clrBackground.Value.ToArgb() : arrPixels[0];
 
                 int iLeft = iWidth, iTop = iHeight, iRight = -1, iBottom = -1;
                 for (int y = 0; y < iHeight; y++)
@@ -246,7 +247,7 @@ namespace QuaveZa.Agent.Projects.Graphics
                     for (int x = 0; x < iWidth; x++)
                     {
                         int iPixel = arrPixels[y * iWidth + x];
-                        if ((iPixel & unchecked((int)0xFF000000)) == 0 || iPixel == arrPixels[0])
+                        if ((iPixel & unchecked((int)0xFF000000)) == 0 || iPixel == iBackground)
                             continue;
                         iLeft = Math.Min(iLeft, x);
                         iRight = Math.Max(iRight, x);
@@ -261,6 +262,11 @@ namespace QuaveZa.Agent.Projects.Graphics
                 Utilities.Utilities.CaptureException(ex, "Logo::CalculateSmartCropBounds()");
                 return Rectangle.Empty;
             }
+        }
+
+        Rectangle IGraphic.CalculateSmartCropBounds()
+        {
+            return CalculateSmartCropBounds();
         }
 
         /// <summary>
