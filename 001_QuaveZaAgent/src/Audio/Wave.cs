@@ -5,7 +5,8 @@ namespace QuaveZa.Agent.Audio
     using System.Text;
 
     /// <summary>
-    /// Reads a 16-bit stereo PCM wave file into separate left and right sample arrays.
+    /// Reads a PCM wave file into separate left and right 16-bit sample arrays (a mono file's
+    /// samples go to both).
     /// </summary>
     public class Wave : ISound
     {
@@ -111,9 +112,7 @@ namespace QuaveZa.Agent.Audio
                         string strRIFF = Encoding.ASCII.GetString(System.BitConverter.GetBytes(iRIFFSignature));
                         string strWAVE = Encoding.ASCII.GetString(System.BitConverter.GetBytes(iWAVESignature));
 
-                        // Both signatures must mismatch to reject, so a file with only one of them
-                        // correct passes this check.
-                        if (!strRIFF.ToUpper().Equals("RIFF") && !strWAVE.ToUpper().Equals("WAVE"))
+                        if (!strRIFF.ToUpper().Equals("RIFF") || !strWAVE.ToUpper().Equals("WAVE"))
                         {
                             throw new Exception("This is not a valid WAV file format.");
                         }
@@ -126,8 +125,6 @@ namespace QuaveZa.Agent.Audio
                         short shtChannels      = brReader.ReadInt16();
                         int   iSampleRate      = brReader.ReadInt32();
                         int   iBytesPerSec     = brReader.ReadInt32();
-                        // Format fields such as channel count, sample rate and bit depth are read
-                        // but never stored, so the properties keep their defaults.
                         short shtChannelNum    = brReader.ReadInt16();
                         short shtBitRate       = brReader.ReadInt16();                        
 
@@ -145,9 +142,7 @@ namespace QuaveZa.Agent.Audio
 
                         iRIFFSignature             = brReader.ReadInt32();
                         iRIFFSize                  = brReader.ReadInt32();
-                        // Reads eight bytes fewer than the data chunk size declares; for a
-                        // 1000-byte chunk, 992 bytes are read.
-                        byte[] bytWaveData         = brReader.ReadBytes(iRIFFSize - 8);
+                        byte[] bytWaveData         = brReader.ReadBytes(iRIFFSize);
 
                         strRIFF = Encoding.ASCII.GetString(System.BitConverter.GetBytes(iRIFFSignature));
                         if (!strRIFF.ToUpper().Equals("DATA"))
@@ -155,26 +150,31 @@ namespace QuaveZa.Agent.Audio
                             throw new Exception("The WAV sound data is not valid.");
                         }
 
-                        // Four bytes per stereo frame: 992 bytes give 248 samples per channel.
-                        m_iLeftChannel  = new short[bytWaveData.Length / 2 / 2];
+                        m_iChannels   = shtChannels;
+                        m_iSampleRate = iSampleRate;
+                        m_iBitRate    = shtBitRate;
+
+                        // One sample per channel in each frame: 1000 bytes of 16-bit stereo give 250
+                        // samples per channel. A mono file's samples go to both channels.
+                        int iSize  = m_iBitRate / 8;
+                        int iRight = (m_iChannels > 1) ? iSize : 0;
+                        m_iLeftChannel  = new short[bytWaveData.Length / iSize / m_iChannels];
                         m_iRightChannel = new short[m_iLeftChannel.Length];
 
-                        // convert wave data
+                        // convert wave data: 8-bit samples are unsigned and are widened to 16 bits,
+                        // wider ones keep their top 16 bits
                         int x = 0;
                         int i = 0;
-                        // The buffer length must be a multiple of four, or the second read of a
-                        // partial frame overruns and the load fails.
-                        while (x < bytWaveData.Length)
+                        while (i < m_iLeftChannel.Length)
                         {
-                            m_iLeftChannel[i]   = System.BitConverter.ToInt16(bytWaveData, x);
+                            m_iLeftChannel[i]   = (iSize == 1) ? (short)((bytWaveData[x] - 128) << 8) : System.BitConverter.ToInt16(bytWaveData, x + iSize - 2);
                             // Two's complement negation inverts every sample; -32768 stays -32768
                             // after the cast.
                             m_iLeftChannel[i]   = (short)((m_iLeftChannel[i] ^ 0xFFFF) + 1);    // negate
-                            x              += 2;
 
-                            m_iRightChannel[i] = System.BitConverter.ToInt16(bytWaveData, x);
+                            m_iRightChannel[i] = (iSize == 1) ? (short)((bytWaveData[x + iRight] - 128) << 8) : System.BitConverter.ToInt16(bytWaveData, x + iRight + iSize - 2);
                             m_iRightChannel[i] = (short)((m_iRightChannel[i] ^ 0xFFFF) + 1);    // negate
-                            x             += 2;
+                            x             += iSize * m_iChannels;
 
                             i++;
                         }
@@ -205,7 +205,7 @@ namespace QuaveZa.Agent.Audio
 
         #region Privates
                 /// <summary>
-                /// Defaults reported by the properties; Load never changes them.
+                /// Defaults reported by the properties until a load reads the file's format.
                 /// </summary>
                 private int  m_iChannels   = 2;
                 private int  m_iSampleRate = 44100;
