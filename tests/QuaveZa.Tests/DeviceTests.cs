@@ -1,5 +1,9 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
 using QuaveZa.Agent;
 using QuaveZa.Agent.Devices;
 using QuaveZa.Stubs;
@@ -45,6 +49,43 @@ namespace QuaveZa.Tests
             Assert.Equal("DISPLAY UNIT", m_dev.Name);
             Assert.Equal(DisplayUnit.DRIVESIZE, m_dev.DriveSize);
             Assert.Equal(DisplayUnit.DRIVESIZE - 1000, m_dev.FreeSpace);
+        }
+
+        [Fact]
+        public void AReplySplitInTwoReadsWholeAndInitializeReportsAClosedPort()
+        {
+            TcpListener tl = new TcpListener(IPAddress.Loopback, 0);
+            tl.Start();
+            int iPort = ((IPEndPoint)tl.LocalEndpoint).Port;
+            Task.Run(() =>
+            {
+                using (TcpClient tc = tl.AcceptTcpClient())
+                {
+                    // after the command, a 6-byte reply in two parts, the second with a 4-byte reply behind it
+                    NetworkStream ns = tc.GetStream();
+                    ns.ReadByte();
+                    ns.Write(new byte[] { 1, 2, 3 }, 0, 3);
+                    Thread.Sleep(300);
+                    ns.Write(new byte[] { 4, 5, 6, 7, 8, 9, 10 }, 0, 7);
+                    ns.ReadByte();
+                }
+            });
+
+            EthernetConnection conn = new EthernetConnection("127.0.0.1", iPort);
+            byte[] bytCommand = { 0 }, bytReply, bytNext;
+            Assert.Equal(IConnection_SharedTypes.OpenConnection_Results.Success, conn.OpenConnection());
+            Assert.Equal(IConnection_SharedTypes.WriteData_Results.Success, conn.WriteData(ref bytCommand));
+            Assert.Equal(IConnection_SharedTypes.ReadData_Results.Success, conn.ReadData(out bytReply, 6));
+            Assert.Equal(IConnection_SharedTypes.ReadData_Results.Success, conn.ReadData(out bytNext, 4));
+            conn.CloseConnection();
+            tl.Stop();
+            Assert.Equal(new byte[] { 1, 2, 3, 4, 5, 6 }, bytReply);
+            Assert.Equal(new byte[] { 7, 8, 9, 10 }, bytNext);
+
+            // Nothing listens on that port now.
+            Device dev = new Device(new EthernetConnection("127.0.0.1", iPort));
+            Assert.Equal(Device.Initialize_Results.Failure_StartProcessing, dev.Initialize());
+            dev.Dispose();
         }
 
         [Fact]

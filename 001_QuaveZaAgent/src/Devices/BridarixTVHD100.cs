@@ -22,19 +22,8 @@ namespace QuaveZa.Agent.Devices
 
         public BridarixTVHD100(IConnection conn) : base(conn)
         {
-            try
-            {
-                // Unlike the other models, an unsupported connection is only logged here and the
-                // constructor still returns normally.
-                if (!conn.GetType().Equals(typeof(EthernetConnection))) { throw new Exception("The specified connection type is not supported by the QuaveZa HD-100."); }
-                // Skipped when the type check throws, so a rejected connection keeps its existing
-                // buffer size.
-                conn.BufferSize = BUFFERSIZE_DEFAULT;
-            }
-            catch(Exception e)
-            {
-                Debug.CaptureException(e);
-            }
+            if (!conn.GetType().Equals(typeof(EthernetConnection))) { throw new Exception("The specified connection type is not supported by the QuaveZa HD-100."); }
+            conn.BufferSize = BUFFERSIZE_DEFAULT;
         }
 
         #endregion

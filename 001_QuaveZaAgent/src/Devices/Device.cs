@@ -1011,6 +1011,11 @@ namespace QuaveZa.Agent.Devices
 					bStartedProcessing = true;
 				}
 
+				else
+				{
+					return Initialize_Results.Failure_StartProcessing;
+				}
+
 				if (bStartedProcessing)
 				{
 					// Necessary to perform a break to access any queries while there is a playlist running.
@@ -1072,8 +1077,6 @@ namespace QuaveZa.Agent.Devices
 					}
 				}
 
-				// Set even when StartProcessing failed and no query ran, so StartProcessing does
-				// not call Initialize again after that.
 				m_bInitialized = true;
 
 				return Initialize_Results.Success;
@@ -1680,11 +1683,12 @@ namespace QuaveZa.Agent.Devices
 				}
 
 				// The connection counts as unavailable when automatic maintenance is on and the
-				// last background check marked it offline, or when a live test fails. m_bOnline
+				// last background check marked it offline, or when a live test finds it
+				// unavailable (a connection that cannot be tested goes on to open). m_bOnline
 				// starts false and is first set by the maintenance thread, which checks every 5000
 				// ms. Until that first check runs, enabling AutomaticMaintenance makes this return
 				// Failure_ConnectionNotAvailable.
-				if ((this.m_bAutoMaintenance && !this.m_bOnline) || (m_devConn != null && m_devConn.TestConnection() != IConnection_SharedTypes.TestConnection_Results.Success))
+				if ((this.m_bAutoMaintenance && !this.m_bOnline) || (m_devConn != null && m_devConn.TestConnection() == IConnection_SharedTypes.TestConnection_Results.Failure_ConnectionUnavailable))
 				{
 					return StartProcessing_Results.Failure_ConnectionNotAvailable;
 				}

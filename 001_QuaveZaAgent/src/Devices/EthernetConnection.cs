@@ -502,12 +502,12 @@ namespace QuaveZa.Agent.Devices
                     // until the requested length arrives.
                     while (iDataRemaining > 0)
                     {
-                        // Each pass asks for the full length again; a reply longer than expected
-                        // can therefore overrun the output buffer and fall into the general catch.
-                        bytResult = new byte[iDataLength];
+                        // Each pass asks only for what remains, so the start of a following reply
+                        // stays in the stream.
+                        bytResult = new byte[iDataRemaining];
                         // A read timeout surfaces as an IOException, which the inner catch treats
                         // as the end of the data.
-                        iBytReceived = m_nsMessage.Read(bytResult, 0, iDataLength);
+                        iBytReceived = m_nsMessage.Read(bytResult, 0, iDataRemaining);
 
                         // The remote side closed the connection; no more data will arrive.
                         if (iBytReceived == 0)

@@ -22,8 +22,7 @@ namespace QuaveZa.Agent.Devices
 
         public BridarixTVHD150(IConnection conn) : base(conn)
         {
-            // Unlike the HD-100, an unsupported connection throws here, and the buffer size is
-            // never set.
+            // An unsupported connection throws here, and the buffer size is never set.
             if (!conn.GetType ( ).Equals (typeof (EthernetConnection))) { throw new Exception ("The specified connection type is not supported by the QuaveZa HD-150."); }
             conn.BufferSize = BUFFERSIZE_DEFAULT;
         }

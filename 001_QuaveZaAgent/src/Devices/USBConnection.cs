@@ -406,10 +406,10 @@ namespace QuaveZa.Agent.Devices
             try
             {
                 Kernel32.SECURITY_ATTRIBUTES sa = new Kernel32.SECURITY_ATTRIBUTES();
-                // The struct is declared with a fixed 12-byte layout, so this records 12 as its
-                // length.
-                sa.nLength = (ushort)Marshal.SizeOf(sa);
-                sa.lpSecurityDescriptor = null;
+                // The struct's size for this runtime: 12 bytes in a 32-bit process, 24 in a 64-bit
+                // one.
+                sa.nLength = (uint)Marshal.SizeOf(sa);
+                sa.lpSecurityDescriptor = IntPtr.Zero;
                 sa.bInheritHandle = false;
 
                 // Win32 device namespace prefix. The resulting path is \\.\Ezusb-<slot>, e.g.
@@ -672,14 +672,11 @@ namespace QuaveZa.Agent.Devices
             /// <summary>
             /// Security attributes
             /// </summary>
-            [StructLayout(LayoutKind.Explicit, Size = 12)]
+            [StructLayout(LayoutKind.Sequential)]
             public class SECURITY_ATTRIBUTES
             {
-                [FieldOffset(0)]
-                public UInt16 nLength;
-                [FieldOffset(4)]
-                public string lpSecurityDescriptor = null;
-                [FieldOffset(8)]
+                public UInt32 nLength;
+                public IntPtr lpSecurityDescriptor;
                 public bool bInheritHandle;
             }
 
