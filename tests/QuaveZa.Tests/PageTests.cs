@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using QuaveZa.Agent.Projects;
 using QuaveZa.Agent.Projects.PageTags;
 using QuaveZa.Agent.Projects.Thumbnails;
@@ -117,6 +118,23 @@ namespace QuaveZa.Tests
             Assert.False(pgLoaded.Changed);
             pgLoaded[3].BoundsX = 99;
             Assert.True(pgLoaded.Changed);
+        }
+
+        [Fact]
+        public void ATextTagWithABraceGroupInItsTextOpensAgain()
+        {
+            Project prj = Fixture.NewProject();
+            Page pg = new Page();
+            pg.Project = prj;
+            Add(pg, new TextEffectTag(pg), 1).Text = "Price {5} today";
+            string strFile = Path.Combine(prj.PagesDirectory, "brace.ctv");
+            Assert.Equal(Page.Save_Results.Success, pg.Save(strFile));
+
+            Page pgLoaded = new Page();
+            Task<QuaveZa.Agent.Projects.Graphics.Graphic.Return> tskLoad = Task.Run(() => pgLoaded.Load(strFile, prj));
+            Assert.True(tskLoad.Wait(30000));
+            Assert.Equal(QuaveZa.Agent.Projects.Graphics.Graphic.Return.Success, tskLoad.Result);
+            Assert.Equal(1, pgLoaded.Length);
         }
 
         [Fact]

@@ -205,7 +205,7 @@ namespace QuaveZa.Agent.Projects.PageTags
 
                             // Order matters. Exact matches are tested before the two-character
                             // prefix checks, which need at least two characters. A shorter unknown
-                            // group throws and is captured without being stripped.
+                            // group throws and is captured, and the catch strips it.
                             if (strTemp.Equals(PARAMVALUE_STAGGERED))
                             {
                                 Staggering = true;
@@ -231,7 +231,7 @@ namespace QuaveZa.Agent.Projects.PageTags
                                 AddOrScroll = true;
                                 // Expects "SU n", with the number starting at index 3. For
                                 // example, "SU 5" gives a repeat of 5. A non-number throws, and
-                                // the group is not stripped.
+                                // the catch strips the group.
                                 OrScrollRepeat = int.Parse(strTemp.Substring(3));
                             }
                             else if (strTemp.Substring(0, 2).Equals("KB"))
@@ -255,9 +255,9 @@ namespace QuaveZa.Agent.Projects.PageTags
                     }
                     catch (Exception e)
                     {
-                        // A throw here skips the strip above, so the same text is parsed again on
-                        // the next pass.
+                        // A throw here skips the strip above, so the group is stripped here.
                         Utilities.Utilities.CaptureException(e, "TextEffectTag::TextEffectTag()-3");
+                        strRemainingParams = strRemainingParams.Substring(iTagEnd + 1);
                     }
                     finally
                     {
