@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using QuaveZa.Agent.Projects;
@@ -35,6 +36,34 @@ namespace QuaveZa.Tests
             Assert.Equal("anim.ctf", datFlip.FileName);
             Assert.Equal(ActiveDataEntry.DataTypes.VideoClipFile, prjReopened.GetActiveData(36).DataType);
             Assert.Equal("~%[intro.avi]", prjReopened.GetActiveData(36).Value);
+        }
+
+        [Fact]
+        public void ValuesWrittenTwiceInARowWithTheWatchersRunningReadBackAndAnOutsideChangeIsReported()
+        {
+            string strPath = ProjectTests.NewProjectPath();
+            new Project().Create(strPath);
+            Project prjRead = new Project { RootDirectory = strPath };
+            using (Project prjWriting = new Project(strPath))
+                for (int i = 0; i < 200; i++)
+                {
+                    prjWriting.SetActiveData(1, "first " + i);
+                    prjWriting.SetActiveData(2, "second " + i);
+                    ActiveDataEntry[] arrRead = prjRead.LoadActiveData(1, out _);
+                    Assert.Equal(new[] { "first " + i, "second " + i }, new[] { arrRead[0].Value, arrRead[1].Value });
+                }
+
+            // an outside change raises the field event for the changed entry only
+            using Project prj = new Project(strPath);
+            List<string> lstChanged = new List<string>();
+            prj.ActiveDataFieldChanged += (p, dat) => { lock (lstChanged) lstChanged.Add(dat.EntryNumber + "=" + dat.Value); };
+            using (FileStream fs = new FileStream(Path.Combine(prj.ActiveDataDirectory, "ad_00000.ad"), FileMode.Open, FileAccess.Write, FileShare.ReadWrite))
+            {
+                fs.Seek(512, SeekOrigin.Begin);
+                fs.Write(new byte[] { (byte)'x' }, 0, 1);
+            }
+            Assert.True(ProjectTests.WaitFor(() => { lock (lstChanged) return lstChanged.Contains("2=xecond 199"); }));
+            lock (lstChanged) Assert.Equal(new[] { "2=xecond 199" }, lstChanged);
         }
 
         [Theory]

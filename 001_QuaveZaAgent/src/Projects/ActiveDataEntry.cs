@@ -456,7 +456,7 @@ namespace QuaveZa.Agent.Projects
 				}
 				else
 				{
-					fsStream = new FileStream(fiFile.FullName, FileMode.Open);
+					fsStream = new FileStream(fiFile.FullName, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite);
 					swWriter = new StreamWriter(fsStream);
 					bwWriter = new BinaryWriter(swWriter.BaseStream);
 					

@@ -1297,17 +1297,16 @@ namespace QuaveZa.Agent.Projects {
 		#region File System Watcher event response functions
 
 		private void fswData_Changed (object sender, FileSystemEventArgs e) {
-			ActiveDataEntry[] arrOld = null;
+			string[] arrOld = null;
 			ActiveDataEntry[] arrNew = null;
-			Hashtable	tblEntries = null;
 
 			try {
 				if (e.ChangeType != WatcherChangeTypes.Changed) {
 					return;
 				}
 
-				// save old array
-				arrOld = (ActiveDataEntry[]) m_datEntry.Clone ();
+				// save old values (a replaced entry may be disposed before the comparison)
+				arrOld = Array.ConvertAll (m_datEntry, dat => (dat == null) ? null : dat.Value);
 
 				// load in new array
 				Project.LoadActiveData_Results res = Project.LoadActiveData_Results.Success;
@@ -1326,30 +1325,11 @@ namespace QuaveZa.Agent.Projects {
 				// check for changed fields
 				if (ActiveDataFieldChanged != null) {
 
-					// put all old entries into an easier to search array
-					tblEntries = new Hashtable ();
-					foreach (ActiveDataEntry dat in arrOld) {
-
-						// ignore empty entries
-						if (dat == null) {
-							continue;
-						}
-
-						// add current entry to table
-						if (!tblEntries.ContainsKey (dat.EntryNumber)) {
-							tblEntries.Add (dat.EntryNumber, dat);
-						}
-						else {
-							tblEntries [dat.EntryNumber] = dat;
-						}
-					}
-
 					// go through all active data entries
 					foreach (ActiveDataEntry dat in arrNew) {
 						// A field event fires only when an entry existed before and its value now
 						// differs. Entries with no old counterpart raise nothing.
-						if (tblEntries [dat.EntryNumber] != null &&
-							!dat.Value.Equals (((ActiveDataEntry) tblEntries [dat.EntryNumber]).Value)) {
+						if (arrOld [dat.EntryNumber - 1] != null && !dat.Value.Equals (arrOld [dat.EntryNumber - 1])) {
 
 							// notify field change
 							ActiveDataFieldChanged (this, dat);
@@ -2166,7 +2146,7 @@ namespace QuaveZa.Agent.Projects {
 			 // fill out any remaining entries
 			 if (datOut.Count < datOut.Capacity) {
 				 for (int i = datOut.Count; i < datOut.Capacity; i++) {
-					 datOut.Add (new ActiveDataEntry (this, i, ""));
+					 datOut.Add (new ActiveDataEntry (this, i + 1, ""));
 				 }
 			 }
 
@@ -2222,7 +2202,7 @@ namespace QuaveZa.Agent.Projects {
 				readFile = null;
 				readContent = null;
 				try {
-					file = new FileStream(filePath, FileMode.Open, FileAccess.Read);
+					file = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 					readFile = new StreamReader (file);
 					readContent = new BinaryReader (readFile.BaseStream);
 

@@ -328,7 +328,7 @@ namespace QuaveZa.Agent.Projects
                 {
                     // StreamReader detects the encoding from a byte order mark and otherwise reads
                     // UTF-8.
-                    trStream = new StreamReader(strFileName);
+                    trStream = new StreamReader(new FileStream(strFileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
                     m_strData = trStream.ReadToEnd();
                 }
                 catch (Exception exc)
@@ -450,9 +450,9 @@ namespace QuaveZa.Agent.Projects
                 // Save the contents of the file.
                 try
                 {
-                    // Passing false truncates any existing file, so a write that fails partway
+                    // FileMode.Create truncates any existing file, so a write that fails partway
                     // leaves it shortened.
-                    twStream = new StreamWriter(strFileName, false);
+                    twStream = new StreamWriter(new FileStream(strFileName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite));
                     // Null data, for example after Dispose, writes an empty file instead of
                     // throwing.
                     if (m_strData != null)
