@@ -39,6 +39,7 @@ namespace QuaveZa.Tests
             TextEffectTag ef = Add(pg, new TextEffectTag(pg), 1);
             ef.Text = "Two\nlines";
             ef.EffectType = PageTag.EffectTypes.TypeOn;
+            ef.VerticalAlignment = VerticalAlignments.Values.Bottom;
             ef.Font.Name = "Verdana"; ef.Font.Bold = true; ef.Font.Size = 20.5; ef.Font.Effect = QuaveZa.Agent.Projects.Font.FontEffects.DropShadow;
             ef.Font.OffsetHorizontal = 2; ef.Font.OffsetVertical = -3; ef.Font.FaceAlpha = 200; ef.Font.EffectAlpha = 100;
             Add(pg, new VideoTag(pg), 2).VideoStyle = VideoTag.VideoStyles.FullScreen;
@@ -55,7 +56,7 @@ namespace QuaveZa.Tests
             GPIOTag gp = Add(pg, new GPIOTag(pg), 9);
             gp.PinNumber = 3; gp.PinEnabled = false; gp.StateDuration = 500;
             Add(pg, new RS232Tag(pg), 10).Command = "PWR ON";
-            Add(pg, PageTag.Parse(pg, "<BUTTON> {0,0,1,1}{B up.png,dn.png,ov.png}{O \\PP\\2\\\\}Go"), 11);
+            Add(pg, PageTag.Parse(pg, "<BUTTON> {0,0,1,1}{B up.png,dn.png,ov.png}{O \\PP\\2\\\\}Go"), 11).FontNumber = 4;
             Add(pg, PageTag.Parse(pg, "<BT> {0,0,1,1}{F3}{D data.txt}Bug"), 12);
             Add(pg, new MenuTagAgent(pg), 13).CSVFileName = "menu.csv";
             Add(pg, PageTag.Parse(pg, "<XYZ 1,2> {0,0,1,1}{Q}"), 14);
@@ -78,6 +79,7 @@ namespace QuaveZa.Tests
             TextEffectTag efLoaded = (TextEffectTag)pgLoaded[0];
             Assert.Equal("Two\nlines", efLoaded.Text);
             Assert.Equal(PageTag.EffectTypes.TypeOn, efLoaded.EffectType);
+            Assert.Equal(VerticalAlignments.Values.Bottom, efLoaded.VerticalAlignment);
             Assert.Equal(new object[] { "Verdana", true, false, 20.5, QuaveZa.Agent.Projects.Font.FontEffects.DropShadow, 2, -3, 200, 100 },
                 new object[] { efLoaded.Font.Name, efLoaded.Font.Bold, efLoaded.Font.Italic, efLoaded.Font.Size, efLoaded.Font.Effect,
                     efLoaded.Font.OffsetHorizontal, efLoaded.Font.OffsetVertical, efLoaded.Font.FaceAlpha, efLoaded.Font.EffectAlpha });
@@ -96,8 +98,8 @@ namespace QuaveZa.Tests
             Assert.Equal(new object[] { false, 3, false, 500 }, new object[] { gpLoaded.AllPins, gpLoaded.PinNumber, gpLoaded.PinEnabled, gpLoaded.StateDuration });
             Assert.Equal("PWR ON", ((RS232Tag)pgLoaded[9]).Command);
             ButtonTag btnLoaded = (ButtonTag)pgLoaded[10];
-            Assert.Equal(new object[] { "up.png", "dn.png", "ov.png", "\\PP\\2\\\\", "Go" },
-                new object[] { btnLoaded.GraphicOut, btnLoaded.GraphicDown, btnLoaded.GraphicOver, btnLoaded.Operation, btnLoaded.TextLabel });
+            Assert.Equal(new object[] { "up.png", "dn.png", "ov.png", "\\PP\\2\\\\", "Go", 4 },
+                new object[] { btnLoaded.GraphicOut, btnLoaded.GraphicDown, btnLoaded.GraphicOver, btnLoaded.Operation, btnLoaded.TextLabel, btnLoaded.FontNumber });
             BTTag btLoaded = (BTTag)pgLoaded[11];
             Assert.Equal(new object[] { "data.txt", "Bug", 3 }, new object[] { btLoaded.dataFile, btLoaded.textLabel, btLoaded.FontNumber });
             Assert.Equal("menu.csv", ((MenuTagAgent)pgLoaded[12]).CSVFileName);

@@ -124,12 +124,17 @@ namespace QuaveZa.Agent.Projects
 
             int separatorIndex = -1;
             string fileName = string.Empty;
-            // When the bracket form is found, no count is read, so loopCount stays -1.
+            // When the bracket form has no "{n}" ahead of the "[", loopCount stays -1.
             int loopCount = -1;
 
             separatorIndex = data.IndexOf('[');
             if (separatorIndex > -1)
             {
+                string[] countParts = data.Substring(0, separatorIndex).Split('{', '}');
+                if (countParts.Length > 2 && !Int32.TryParse(countParts[1], out loopCount))
+                {
+                    loopCount = 0;
+                }
                 data = data.Substring(separatorIndex + 1);
 
                 separatorIndex = data.IndexOf(']');
@@ -337,8 +342,10 @@ namespace QuaveZa.Agent.Projects
                 }
 
                 // The stored data holds only the base name, so the first flip book extension is
-                // added back before the constructor.
-                fbdeEntry = new FlipBookDataEntry(prj, iEntryNum, strFileName + Project.FlipBookFileExtensions[0], iFBCount);
+                // added back before the constructor when the name does not have it.
+                if (!strFileName.EndsWith(Project.FlipBookFileExtensions[0], StringComparison.CurrentCultureIgnoreCase))
+                    strFileName += Project.FlipBookFileExtensions[0];
+                fbdeEntry = new FlipBookDataEntry(prj, iEntryNum, strFileName, iFBCount);
 
                 return fbdeEntry;
             }

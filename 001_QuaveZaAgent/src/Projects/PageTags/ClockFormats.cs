@@ -137,10 +137,8 @@ namespace QuaveZa.Agent.Projects.PageTags
                 // output.
                 case Values._140: 
                     return "M/d/yyyy";
-                // This pattern prints the date twice, first in numeric and then in long form, for
-                // example "3/4/2024 April 3, 2024" under a culture whose date separator is "/".
                 case Values._150: 
-                    return "d/M/yyyy MMMM d, yyyy";
+                    return "dddd, MMMM d, yyyy";
                 case Values._161: 
                     return "d/M/yyyy";
                 case Values._162: 

@@ -77,8 +77,7 @@ namespace QuaveZa.Agent.Projects.PageTags
 		// Public Properties ////////////////////////////
 		public float BoundsHeight
 		{
-			// The height is truncated to a whole number on read, unlike the other bound getters.
-			get { return ((int)m_rctBounds.Height); }
+			get { return (m_rctBounds.Height); }
 			set
 			{
 				// A locked tag silently ignores changes to its position and size. Font, colour and
@@ -202,9 +201,7 @@ namespace QuaveZa.Agent.Projects.PageTags
 			set 
 			{
 				m_iFontNum = value;
-				// Setting the font number sets the colour-data flag, not the font-data flag that
-				// the parser sets for "{Fn}".
-				m_bUsesColorData = true;
+				m_bUsesFontData = true;
 				if (!m_bInternalChange)
 					m_pg.MarkDataChanged();
 			}
@@ -452,6 +449,11 @@ namespace QuaveZa.Agent.Projects.PageTags
 										mVerticalAlignment = VerticalAlignments.Values.Middle;
 										alignmentVFound = true;
 									}
+									else if (VerticalAlignments.IsVerticalAlignment(VerticalAlignments.Values.Bottom, sResult))
+									{
+										mVerticalAlignment = VerticalAlignments.Values.Bottom;
+										alignmentVFound = true;
+									}
 									else
 									{
 										tmpBool = true;
@@ -552,9 +554,7 @@ namespace QuaveZa.Agent.Projects.PageTags
 				iIndexTwo = strFullTag.IndexOf(">");
 				if (iIndexOne == -1 || iIndexTwo == -1)
 					throw (new SyntaxErrorException("The tag \"" + strFullTag + "\" is not of valid syntax."));
-				// Unlike the constructor, the name is not trimmed here, so leading spaces inside
-				// the angle brackets make every prefix check fail and give UnknownTag.
-				strTagName = strFullTag.Substring(iIndexOne + 1, iIndexTwo - (iIndexOne + 1)).ToUpper();
+				strTagName = strFullTag.Substring(iIndexOne + 1, iIndexTwo - (iIndexOne + 1)).ToUpper().Trim();
 
 				// Prefix matching means the order of these checks matters. A tag name that begins
 				// with an earlier base name resolves to that type, so put longer or more specific

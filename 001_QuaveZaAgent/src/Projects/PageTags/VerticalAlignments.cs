@@ -37,8 +37,6 @@ namespace QuaveZa.Agent.Projects.PageTags
         /// <returns>the Vertical Alignment option for the given QuaveZa data string.</returns>
         public static Values Parse(string data)
         {
-            // Only Top and Middle are tested here, so "VB" falls through to the fallback and
-            // parses as Top even though ToQuaveZaRawDataString writes "{VB}" for Bottom.
             if (IsVerticalAlignment(Values.Top, data))
             {
                 return Values.Top;
@@ -46,6 +44,10 @@ namespace QuaveZa.Agent.Projects.PageTags
             else if (IsVerticalAlignment(Values.Middle, data))
             {
                 return Values.Middle;
+            }
+            else if (IsVerticalAlignment(Values.Bottom, data))
+            {
+                return Values.Bottom;
             }
             else
             {
@@ -82,13 +84,14 @@ namespace QuaveZa.Agent.Projects.PageTags
         /// <returns>the display string (which the user will see within the tags) representation of the given vertical alignment.</returns>
         public static string ToString(Values alignment)
         {
-            // Bottom has no case here, so it displays as "Unknown".
             switch (alignment)
             {
                 case Values.Top:
                     return "Top";
                 case Values.Middle:
                     return "Middle";
+                case Values.Bottom:
+                    return "Bottom";
                 default:
                     return "Unknown";
             }
