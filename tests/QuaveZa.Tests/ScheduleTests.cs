@@ -68,7 +68,7 @@ namespace QuaveZa.Tests
                 Assert.Equal("X       U,        ,       ,      ,000000,                    , ,<O> \\PS\\N\\\\", arrSaved[8]);
 
                 Assert.Equal("Display the page \"page1\" From 1/1/2024 thru 12/31/2024; from 8:00:00 AM thru 5:00:00 PM throughout the day.", sch[1].ToEnglishString());
-                Assert.Equal("Display the page2 page and ", sch[3].ToEnglishString());
+                Assert.Equal("Display the page2 page ", sch[3].ToEnglishString());
                 Assert.Equal("Display full screen video ", sch[5].ToEnglishString());
                 Assert.Equal("", sch[4].ToEnglishString());
 

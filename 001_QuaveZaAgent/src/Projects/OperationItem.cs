@@ -70,24 +70,22 @@ namespace QuaveZa.Agent.Projects
                     {
                         if ((cmd.code == Command.CommandCodes.Display_Page) || (cmd.code == Command.CommandCodes.Display_FullVideo))
                         {
-                            // strResult may still be null; concatenating null gives "", so "X and
-                            // " results when this is the first command.
-                            strResult = cmd.ToDescriptiveString() + " and " + strResult;
+                            // A command read before it follows after " and ".
+                            strResult = cmd.ToDescriptiveString() + (bFirst ? " and " + strResult : " ");
                             break;
                         }
 
                         if (!bFirst)
                         {
-                            strResult += cmd.ToDescriptiveString();
+                            strResult += cmd.ToDescriptiveString() + " ";
                             bFirst = true;
                         }
                         else
                             bSecond = true;
                     }
-                    // Both the first command and " ... " come straight before the base text with
-                    // no separator.
+                    // Each phrase ends with a space before the base text.
                     if (bSecond)
-                        strResult += " ... ";
+                        strResult += "... ";
                 }
                 strResult += base.ToEnglishString();
 

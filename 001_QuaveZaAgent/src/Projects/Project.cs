@@ -3367,7 +3367,6 @@ namespace QuaveZa.Agent.Projects {
 		public DirectoryInfo GetContentDirectory (ProjectContents eContent) {
 			try {
 				switch (eContent) {
-					// Fonts live under the root here, while FontDirectory places them under CF.
 					case ProjectContents.CF				: return new DirectoryInfo (ProjectPath + Path.DirectorySeparatorChar + PROJDIR_CF);
 					case ProjectContents.Pages			: return new DirectoryInfo (ProjectPath + Path.DirectorySeparatorChar + PROJDIR_CF + Path.DirectorySeparatorChar + PROJDIR_CF_PAGES);
 					case ProjectContents.Playlist		: return new DirectoryInfo (ProjectPath + Path.DirectorySeparatorChar + PROJDIR_CF + Path.DirectorySeparatorChar + PROJDIR_CF_PLAYLIST);
@@ -3378,7 +3377,7 @@ namespace QuaveZa.Agent.Projects {
 					case ProjectContents.FlipBooks		: return new DirectoryInfo (ProjectPath + Path.DirectorySeparatorChar + PROJDIR_CF + Path.DirectorySeparatorChar + PROJDIR_CF_FLIPBOOKS);
 					case ProjectContents.VideoClips		: return new DirectoryInfo (ProjectPath + Path.DirectorySeparatorChar + PROJDIR_CF + Path.DirectorySeparatorChar + PROJDIR_CF_VCLIPS);
 					case ProjectContents.Images			: return new DirectoryInfo (ProjectPath + Path.DirectorySeparatorChar + PROJDIR_IMAGES);
-					case ProjectContents.Fonts			: return new DirectoryInfo (ProjectPath + Path.DirectorySeparatorChar + PROJDIR_CF_FONTS);
+					case ProjectContents.Fonts			: return new DirectoryInfo (ProjectPath + Path.DirectorySeparatorChar + PROJDIR_CF + Path.DirectorySeparatorChar + PROJDIR_CF_FONTS);
 					case ProjectContents.Source			: return new DirectoryInfo (ProjectPath + Path.DirectorySeparatorChar + PROJDIR_HTML);
 					case ProjectContents.Thumbnails		: return new DirectoryInfo (ProjectPath + Path.DirectorySeparatorChar + PROJDIR_THUMBNAILS);
 					default								: return null;
@@ -3938,7 +3937,7 @@ namespace QuaveZa.Agent.Projects {
 				}
 
 				// start unpackaging header
-				resStart = ctvPackage.StartUnpackaging (RootDirectory, out ctvHeader);
+				resStart = ctvPackage.StartUnpackaging (strDestination, out ctvHeader);
 				// Failure_Aborted means the header handler stopped the package. The stored abort
 				// reason picks which failure code the caller sees.
 				if (resStart == QuaveZa.Agent.Packaging.Package.StartUnpackaging_Results.Failure_Aborted) {

@@ -203,13 +203,9 @@ namespace QuaveZa.Agent.Projects
                 strLine = tr.ReadLine();
                 astrInfo = strLine.Split('*');
 
-                // Split always returns at least one element, so the else branch never runs, and a
-                // non-numeric version throws and ends as Failure_IOError, not
-                // Failure_InvalidVersionInfo.
-                if (astrInfo.Length > 0)
-                    m_dVersion = double.Parse(astrInfo[0].Trim());
-                else
-                    m_dVersion = VERSION_LATEST;
+                // A non-numeric version ends the load as Failure_InvalidVersionInfo.
+                if (!double.TryParse(astrInfo[0].Trim(), out m_dVersion))
+                    return Load_Results.Failure_InvalidVersionInfo;
 
                 // The name keeps any leading space after '*', since only the version is trimmed.
                 if ((astrInfo.Length > 1) && (astrInfo[1].Length > 0))

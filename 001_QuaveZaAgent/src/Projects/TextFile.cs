@@ -271,8 +271,7 @@ namespace QuaveZa.Agent.Projects
         }
 
         /// <summary>
-        /// Only the stored name is updated; the watcher keeps its old filter, so changes to the
-        /// renamed file are not reported.
+        /// The stored name follows the rename, and the watcher is set up again for the new name.
         /// </summary>
         private void m_fsw_Renamed(object sender, RenamedEventArgs e)
         {
@@ -286,6 +285,7 @@ namespace QuaveZa.Agent.Projects
 
                 // Without this, a later Save() would recreate the file under its old name.
                 m_strFileName = e.FullPath;
+                ConfigureFileWatcher();
 
                 //////////////////////////
                 // Raise the renamed event.
@@ -419,7 +419,7 @@ namespace QuaveZa.Agent.Projects
             {
                 ///////////////////////////////////
                 // Make sure we have a file name to save to.
-                if (m_strFileName == null || m_strFileName.Equals(""))
+                if (strFileName == null || strFileName.Equals(""))
                     return Save_Results.Failure_MissingFileName;
 
                 ///////////////////////////////////

@@ -47,9 +47,8 @@ namespace QuaveZa.Agent.Projects.Thumbnails
 					return new System.Drawing.Bitmap(1, 1);
 				}
 			}
-			// Built from info.Name instead of FullName, so the BMP is looked up relative to the
-			// current directory.
-			fiBMP = new System.IO.FileInfo(String.Format("{0}.bmp", Utilities.FileSystem.GetBaseFileName(info.Name)));
+			// The BMP beside the page has the page's base name.
+			fiBMP = new System.IO.FileInfo(System.IO.Path.ChangeExtension(info.FullName, ".bmp"));
 			if (fiBMP.Exists == true)
 			{
 				try
