@@ -26,6 +26,7 @@ namespace QuaveZa.Tests
             cfg.WatchSetting(Keys.WindowWidth, (eKey, objValue) => eChanged = eKey);
             cfg.Set(Keys.Project_Name, "Demo = main");
             cfg.Set(Keys.WindowWidth, 800);
+            cfg.Set(Keys.Background, Color.FromArgb(10, 20, 30));
             Assert.Equal(Keys.WindowWidth, eChanged);
             Assert.True(cfg.Save(eFormat));
             Assert.False(File.Exists(strFile + ".tmp"));
@@ -34,7 +35,7 @@ namespace QuaveZa.Tests
             Assert.True(cfgLoaded.Load(eFormat));
             Assert.Equal("Demo = main", cfgLoaded.Get(Keys.Project_Name, ""));
             Assert.Equal(800, cfgLoaded.Get(Keys.WindowWidth, 0));
-            Assert.Equal(Color.Red.ToArgb(), cfgLoaded.Get(Keys.Background, Color.Red).ToArgb());
+            Assert.Equal(Color.FromArgb(10, 20, 30).ToArgb(), cfgLoaded.Get(Keys.Background, Color.Red).ToArgb());
         }
     }
 }

@@ -28,8 +28,7 @@ namespace QuaveZa.Tests
             RS232Library lib = new RS232Library();
             Assert.Equal(RS232Library.Load_Results.Success, lib.Load(strFile));
 
-            Assert.Null(lib["Projector"]);
-            DeviceCategory cat = lib["PROJECTOR"];
+            DeviceCategory cat = lib["Projector"];
             Assert.Equal("Projector", cat.Name);
             Command cmd = cat["Acme"]["PJ-100"]["Power"]["Input"];
             Assert.Equal("INPUT {x}\\r", cmd.Operation);
@@ -42,7 +41,7 @@ namespace QuaveZa.Tests
             Assert.False(var.IsValid("two"));
             Assert.Null(cat["Acme"]["PJ-100"]["Power"]["PowerOn"]["x"]);
 
-            Variable varRoute = lib["SWITCHER"]["Other"]["SW-4"]["Route"]["Route"]["x"];
+            Variable varRoute = lib["Switcher"]["Other"]["SW-4"]["Route"]["Route"]["x"];
             Assert.False(varRoute.IsValid("0"));
             Assert.True(varRoute.IsValid("100000"));
             int iCategories = 0;

@@ -61,7 +61,7 @@ namespace QuaveZa.Tests
                 RunProgram(new string[0], frm => strTitle = frm.Text);
                 Assert.StartsWith("QuaveZa Author", strTitle);
                 Assert.Equal(1252, MainForm.Settings.CodePage);
-                Assert.True(Program.RS232Library["PROJECTOR"].ContainsManufacturer("Generic"));
+                Assert.True(Program.RS232Library["Projector"].ContainsManufacturer("Generic"));
                 Assert.Contains("WINDOW_BOUNDS=10;20;640;480", File.ReadAllLines(strCfg));
             }
             finally

@@ -472,7 +472,7 @@ namespace QuaveZa.Agent.Configuration
                                 // An empty serializer result falls back to ToString, so a setting
                                 // can never be saved as empty through a converter.
                                 if (strSetting == string.Empty)
-                                    strSetting = objSetting.ToString();
+                                    strSetting = (objSetting is Color) ? ((Color)objSetting).ToArgb().ToString() : objSetting.ToString();
 
                                 // write option
                                 twWriter.WriteLine(string.Format("{0}={1}", setting.ToString(), strSetting));                                
@@ -486,8 +486,6 @@ namespace QuaveZa.Agent.Configuration
                                 }
                             }
                         }
-
-                        return true;
                     }
                     catch
                     {
@@ -506,11 +504,11 @@ namespace QuaveZa.Agent.Configuration
                             swWriter.Close();
                             swWriter.Dispose();
                         }
-
-                        // Runs even after a failed write, so a partial temp file can still replace
-                        // the real file.
-                        CommitFile(temporaryFile, mFileName, destinationFile);
                     }                    
+
+                    // Only a complete write replaces the real file.
+                    CommitFile(temporaryFile, mFileName, destinationFile);
+                    return true;
                 }
 
                 private void SaveToRegistry(string sValueName, string sValueData)
@@ -599,15 +597,13 @@ namespace QuaveZa.Agent.Configuration
                                 else
                                 {
                                     xwWriter.WriteStartAttribute("value");
-                                    xwWriter.WriteValue(objSetting.ToString());
+                                    xwWriter.WriteValue((objSetting is Color) ? ((Color)objSetting).ToArgb().ToString() : objSetting.ToString());
                                     xwWriter.WriteEndAttribute();
                                 }
                                 
                                 xwWriter.WriteEndElement();
                             }
                         }
-
-                        return true;
                     }
                     catch
                     {
@@ -626,9 +622,10 @@ namespace QuaveZa.Agent.Configuration
                             swWriter.Close();
                             swWriter.Dispose();
                         }
-
-                        CommitFile(temporaryFile, mFileName, destinationFile);
                     }
+
+                    CommitFile(temporaryFile, mFileName, destinationFile);
+                    return true;
                 }
 
                 /// <summary>

@@ -40,8 +40,7 @@ namespace QuaveZa.Agent.RS232
         /// <param name="cat">The device category element to add.</param>
         public void AddDeviceCategory(DeviceCategory cat)
         {
-            // Keys here are the names exactly as given, whereas Load stores upper-cased keys. A
-            // lookup must use the same form the entry was stored with.
+            // Keys are the names exactly as given, so a lookup uses the name's own case.
             if (ContainsDeviceCategory(cat.Name))
             {
                 m_tblCategories.Remove(cat.Name);
@@ -100,8 +99,7 @@ namespace QuaveZa.Agent.RS232
 
         #region Private Locals
         /// <summary>
-        /// Categories from Load are keyed by upper-cased name; categories from AddDeviceCategory
-        /// are keyed by their name unchanged.
+        /// Categories are keyed by their name unchanged.
         /// </summary>
         private Dictionary<string, DeviceCategory> m_tblCategories
             = new Dictionary<string, DeviceCategory>();
@@ -165,13 +163,8 @@ namespace QuaveZa.Agent.RS232
 
                         if (cat != null)
                         {
-                            // Dictionary.Add throws ArgumentException if two categories share a
-                            // name ignoring case, or if the library already holds that upper-cased
-                            // key from an earlier Load. “TV” and “tv” both map to key “TV”.
-                            m_tblCategories.Add(cat.Name.ToUpper(), cat);
+                            AddDeviceCategory(cat);
 
-                            // Categories keep their original-case Name property even though the
-                            // key is upper-cased.
                             ndFamily = ndFamily.NextSibling;
                         }
                         else

@@ -31,10 +31,9 @@ namespace QuaveZa.Agent.Util.UI
 				// Substring stays in range.
 				string strTemp = txt.Text.Substring(0, txt.SelectionStart);
 				int iLastCR = strTemp.LastIndexOf("\n");
-				// For a newline past index 0, "ab\ncd" with the caret at the end gives 5 - 2 + 1 -
-				// 1 = 3, the 1-based column after "d".
-				int iCol = strTemp.Length - iLastCR + 1;
-				if (iLastCR > 0) iCol--;
+				// "ab\ncd" with the caret at the end gives 5 - 2 = 3, the 1-based column after "d";
+				// with no newline iLastCR is -1, so "ab" gives 3.
+				int iCol = strTemp.Length - iLastCR;
 
 				return iCol;
 			}
