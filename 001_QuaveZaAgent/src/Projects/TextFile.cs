@@ -450,6 +450,10 @@ namespace QuaveZa.Agent.Projects
                 // Save the contents of the file.
                 try
                 {
+                    // The own watcher stops first, so it cannot reload the truncated file into the
+                    // data being written; ConfigureFileWatcher starts it again.
+                    if (m_fsw != null)
+                        m_fsw.EnableRaisingEvents = false;
                     // FileMode.Create truncates any existing file, so a write that fails partway
                     // leaves it shortened.
                     twStream = new StreamWriter(new FileStream(strFileName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite));
@@ -461,6 +465,7 @@ namespace QuaveZa.Agent.Projects
                 catch (Exception exc)
                 {
                     Utilities.CaptureException(exc, "TextFile::Save()-2");
+                    ConfigureFileWatcher();
                     return Save_Results.Failure_FileAccess;
                 }
 
