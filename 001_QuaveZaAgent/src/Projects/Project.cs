@@ -1297,17 +1297,16 @@ namespace QuaveZa.Agent.Projects {
 		#region File System Watcher event response functions
 
 		private void fswData_Changed (object sender, FileSystemEventArgs e) {
-			ActiveDataEntry[] arrOld = null;
+			string[] arrOld = null;
 			ActiveDataEntry[] arrNew = null;
-			Hashtable	tblEntries = null;
 
 			try {
 				if (e.ChangeType != WatcherChangeTypes.Changed) {
 					return;
 				}
 
-				// save old array
-				arrOld = (ActiveDataEntry[]) m_datEntry.Clone ();
+				// save old values (a replaced entry may be disposed before the comparison)
+				arrOld = Array.ConvertAll (m_datEntry, dat => (dat == null) ? null : dat.Value);
 
 				// load in new array
 				Project.LoadActiveData_Results res = Project.LoadActiveData_Results.Success;
@@ -1326,30 +1325,11 @@ namespace QuaveZa.Agent.Projects {
 				// check for changed fields
 				if (ActiveDataFieldChanged != null) {
 
-					// put all old entries into an easier to search array
-					tblEntries = new Hashtable ();
-					foreach (ActiveDataEntry dat in arrOld) {
-
-						// ignore empty entries
-						if (dat == null) {
-							continue;
-						}
-
-						// add current entry to table
-						if (!tblEntries.ContainsKey (dat.EntryNumber)) {
-							tblEntries.Add (dat.EntryNumber, dat);
-						}
-						else {
-							tblEntries [dat.EntryNumber] = dat;
-						}
-					}
-
 					// go through all active data entries
 					foreach (ActiveDataEntry dat in arrNew) {
 						// A field event fires only when an entry existed before and its value now
 						// differs. Entries with no old counterpart raise nothing.
-						if (tblEntries [dat.EntryNumber] != null &&
-							!dat.Value.Equals (((ActiveDataEntry) tblEntries [dat.EntryNumber]).Value)) {
+						if (arrOld [dat.EntryNumber - 1] != null && !dat.Value.Equals (arrOld [dat.EntryNumber - 1])) {
 
 							// notify field change
 							ActiveDataFieldChanged (this, dat);
@@ -2166,7 +2146,7 @@ namespace QuaveZa.Agent.Projects {
 			 // fill out any remaining entries
 			 if (datOut.Count < datOut.Capacity) {
 				 for (int i = datOut.Count; i < datOut.Capacity; i++) {
-					 datOut.Add (new ActiveDataEntry (this, i, ""));
+					 datOut.Add (new ActiveDataEntry (this, i + 1, ""));
 				 }
 			 }
 
@@ -2222,7 +2202,7 @@ namespace QuaveZa.Agent.Projects {
 				readFile = null;
 				readContent = null;
 				try {
-					file = new FileStream(filePath, FileMode.Open, FileAccess.Read);
+					file = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 					readFile = new StreamReader (file);
 					readContent = new BinaryReader (readFile.BaseStream);
 
@@ -3387,7 +3367,6 @@ namespace QuaveZa.Agent.Projects {
 		public DirectoryInfo GetContentDirectory (ProjectContents eContent) {
 			try {
 				switch (eContent) {
-					// Fonts live under the root here, while FontDirectory places them under CF.
 					case ProjectContents.CF				: return new DirectoryInfo (ProjectPath + Path.DirectorySeparatorChar + PROJDIR_CF);
 					case ProjectContents.Pages			: return new DirectoryInfo (ProjectPath + Path.DirectorySeparatorChar + PROJDIR_CF + Path.DirectorySeparatorChar + PROJDIR_CF_PAGES);
 					case ProjectContents.Playlist		: return new DirectoryInfo (ProjectPath + Path.DirectorySeparatorChar + PROJDIR_CF + Path.DirectorySeparatorChar + PROJDIR_CF_PLAYLIST);
@@ -3398,7 +3377,7 @@ namespace QuaveZa.Agent.Projects {
 					case ProjectContents.FlipBooks		: return new DirectoryInfo (ProjectPath + Path.DirectorySeparatorChar + PROJDIR_CF + Path.DirectorySeparatorChar + PROJDIR_CF_FLIPBOOKS);
 					case ProjectContents.VideoClips		: return new DirectoryInfo (ProjectPath + Path.DirectorySeparatorChar + PROJDIR_CF + Path.DirectorySeparatorChar + PROJDIR_CF_VCLIPS);
 					case ProjectContents.Images			: return new DirectoryInfo (ProjectPath + Path.DirectorySeparatorChar + PROJDIR_IMAGES);
-					case ProjectContents.Fonts			: return new DirectoryInfo (ProjectPath + Path.DirectorySeparatorChar + PROJDIR_CF_FONTS);
+					case ProjectContents.Fonts			: return new DirectoryInfo (ProjectPath + Path.DirectorySeparatorChar + PROJDIR_CF + Path.DirectorySeparatorChar + PROJDIR_CF_FONTS);
 					case ProjectContents.Source			: return new DirectoryInfo (ProjectPath + Path.DirectorySeparatorChar + PROJDIR_HTML);
 					case ProjectContents.Thumbnails		: return new DirectoryInfo (ProjectPath + Path.DirectorySeparatorChar + PROJDIR_THUMBNAILS);
 					default								: return null;
@@ -3958,7 +3937,7 @@ namespace QuaveZa.Agent.Projects {
 				}
 
 				// start unpackaging header
-				resStart = ctvPackage.StartUnpackaging (RootDirectory, out ctvHeader);
+				resStart = ctvPackage.StartUnpackaging (strDestination, out ctvHeader);
 				// Failure_Aborted means the header handler stopped the package. The stored abort
 				// reason picks which failure code the caller sees.
 				if (resStart == QuaveZa.Agent.Packaging.Package.StartUnpackaging_Results.Failure_Aborted) {

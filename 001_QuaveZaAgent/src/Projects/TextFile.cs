@@ -271,8 +271,7 @@ namespace QuaveZa.Agent.Projects
         }
 
         /// <summary>
-        /// Only the stored name is updated; the watcher keeps its old filter, so changes to the
-        /// renamed file are not reported.
+        /// The stored name follows the rename, and the watcher is set up again for the new name.
         /// </summary>
         private void m_fsw_Renamed(object sender, RenamedEventArgs e)
         {
@@ -286,6 +285,7 @@ namespace QuaveZa.Agent.Projects
 
                 // Without this, a later Save() would recreate the file under its old name.
                 m_strFileName = e.FullPath;
+                ConfigureFileWatcher();
 
                 //////////////////////////
                 // Raise the renamed event.
@@ -328,7 +328,7 @@ namespace QuaveZa.Agent.Projects
                 {
                     // StreamReader detects the encoding from a byte order mark and otherwise reads
                     // UTF-8.
-                    trStream = new StreamReader(strFileName);
+                    trStream = new StreamReader(new FileStream(strFileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
                     m_strData = trStream.ReadToEnd();
                 }
                 catch (Exception exc)
@@ -419,7 +419,7 @@ namespace QuaveZa.Agent.Projects
             {
                 ///////////////////////////////////
                 // Make sure we have a file name to save to.
-                if (m_strFileName == null || m_strFileName.Equals(""))
+                if (strFileName == null || strFileName.Equals(""))
                     return Save_Results.Failure_MissingFileName;
 
                 ///////////////////////////////////
@@ -450,9 +450,13 @@ namespace QuaveZa.Agent.Projects
                 // Save the contents of the file.
                 try
                 {
-                    // Passing false truncates any existing file, so a write that fails partway
+                    // The own watcher stops first, so it cannot reload the truncated file into the
+                    // data being written; ConfigureFileWatcher starts it again.
+                    if (m_fsw != null)
+                        m_fsw.EnableRaisingEvents = false;
+                    // FileMode.Create truncates any existing file, so a write that fails partway
                     // leaves it shortened.
-                    twStream = new StreamWriter(strFileName, false);
+                    twStream = new StreamWriter(new FileStream(strFileName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite));
                     // Null data, for example after Dispose, writes an empty file instead of
                     // throwing.
                     if (m_strData != null)
@@ -461,6 +465,7 @@ namespace QuaveZa.Agent.Projects
                 catch (Exception exc)
                 {
                     Utilities.CaptureException(exc, "TextFile::Save()-2");
+                    ConfigureFileWatcher();
                     return Save_Results.Failure_FileAccess;
                 }
 
