@@ -152,6 +152,14 @@ namespace QuaveZa.Tests
             }
         }
 
+        /// <summary>Lets the page's render thread and timers run until a condition holds (ten seconds at most).</summary>
+        internal static void Until(Func<bool> fncDone)
+        {
+            DateTime dtEnd = DateTime.Now.AddSeconds(10);
+            while (!fncDone() && DateTime.Now < dtEnd)
+                Wait(10);
+        }
+
         internal static RectangleF Bounds(Page pg, int iIndex)
         {
             return pg[iIndex].AgentTag.BoundsRectangle;
@@ -514,24 +522,25 @@ namespace QuaveZa.Tests
                 pgSaved.AddTag(new agent.TextEffectTag(pgSaved));
                 Assert.Equal(AgentPage.Save_Results.Success, pgSaved.Save(strOtherPage));
 
+                // The page's UI timer sets the title.
                 Page pg = frm.NewPage("NTSC");
-                PageDriver.Wait(400);
+                PageDriver.Until(() => pg.Text == "Untitled* - 100.0% - " + strProject);
                 Assert.Equal("Untitled* - 100.0% - " + strProject, pg.Text);
                 Assert.True(frm.SavePage(pg, Path.Combine(strProject, "CF", "pages", "Title.ctv")));
                 PageDriver.Menu(pg, "cmniViewZoom200");
-                PageDriver.Wait(400);
+                PageDriver.Until(() => pg.Text == "Title.ctv - 200.0% - " + strProject);
                 Assert.Equal("Title.ctv - 200.0% - " + strProject, pg.Text);
                 pg.AddTextTag();
-                PageDriver.Wait(400);
+                PageDriver.Until(() => pg.Text.StartsWith("Title.ctv*"));
                 Assert.StartsWith("Title.ctv*", pg.Text);
 
                 Page pgOther = frm.OpenPage(strOtherPage);
-                PageDriver.Wait(200);
+                PageDriver.Until(() => pgOther.Text.StartsWith("Other.ctv - "));
                 Assert.StartsWith("Other.ctv - ", pgOther.Text);
                 Assert.Equal(strOther, MainForm.Settings.CurrentProjectPath);
                 Assert.Same(pgOther, frm.CurrentCTVPage);
                 pg.Activate();
-                PageDriver.Wait(200);
+                PageDriver.Until(() => frm.CurrentCTVPage == pg);
                 Assert.Equal(strProject, MainForm.Settings.CurrentProjectPath);
                 Assert.Same(pg, frm.CurrentCTVPage);
                 Assert.Equal("QuaveZa Author - " + strProject, frm.Text);
