@@ -196,6 +196,26 @@ namespace QuaveZa.Tests
                 Assert.Equal(2, Modal.F<ComboBox>(tbx, "cmbEffectStyle").SelectedIndex);
             });
         }
+
+        [Fact]
+        public void ColourDialogsOpenWithTheTagsColoursSoOkKeepsThem()
+        {
+            PageDriver.Run((frm, strProject) =>
+            {
+                Page pg = frm.NewPage("NTSC");
+                agent.TextEffectTag tag = PageDriver.Bounded(new agent.TextEffectTag(pg.SourcePage), 100, 100, 200, 50);
+                tag.FontFaceColor = Color.Red;
+                tag.FontEffectColor = Color.Lime;
+                pg.AddTextTag(tag, false);
+                FontOptions tbx = Modal.F<FontOptions>(frm, "m_tbxFont");
+                Modal.Answering(() =>
+                {
+                    Modal.RaiseClick(Modal.F<Control>(tbx, "pnlFaceColor"));
+                    Modal.RaiseClick(Modal.F<Control>(tbx, "pnlEffectColor"));
+                }, f => Modal.Click(f, "btnOK"), f => Modal.Click(f, "btnOK"));
+                Assert.Equal(new[] { Color.Red.ToArgb(), Color.Lime.ToArgb() }, new[] { tag.FontFaceColor.ToArgb(), tag.FontEffectColor.ToArgb() });
+            });
+        }
         #endregion
 
         #region Job 3: bounds

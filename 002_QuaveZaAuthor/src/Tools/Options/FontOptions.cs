@@ -16,8 +16,8 @@ namespace QuaveZa.Author.Tools.Options
 		private Documents.Tags.PageTag m_tag;
 		
 		/// <summary>
-		/// These start black and are only updated after a pick in this panel. The dialog therefore
-		/// opens with the last colour chosen here, not with the tag's current colour.
+		/// The last colours picked in this panel (black at first). The dialogs open with the
+		/// swatch's colour, which is the tag's.
 		/// </summary>
 		private Color m_clrFace = Color.Black;
 		private Color m_clrEdge = Color.Black;
@@ -212,7 +212,7 @@ namespace QuaveZa.Author.Tools.Options
                 // This reloads from settings before each face colour pick. The edge colour pick
                 // below uses the in-memory array as it stands.
                 LoadCustomColorsFromSettings();
-                ColorSelection = new src.Dialogs.ColorSelection(CustomColors, m_clrFace);
+                ColorSelection = new src.Dialogs.ColorSelection(CustomColors, pnlFaceColor.BackColor);
                 DialogResult result = ColorSelection.ShowDialog(this.ParentForm);
                 // The custom colours from the dialog are saved before the result is checked, so
                 // changes to them are kept even when the user cancels.
@@ -259,7 +259,7 @@ namespace QuaveZa.Author.Tools.Options
 				if (IgnoreControlEvents == true) return;
 
 
-				ColorSelection = new src.Dialogs.ColorSelection(CustomColors, m_clrEdge);
+				ColorSelection = new src.Dialogs.ColorSelection(CustomColors, pnlEffectColor.BackColor);
 				if (ColorSelection.ShowDialog(this.ParentForm) == DialogResult.Cancel) return;
 
 				if (m_tag != null)
