@@ -1070,45 +1070,6 @@ namespace QuaveZa.Author.Documents.Tags
                                     g.DrawString(sText, fnt, bshFace, new RectangleF(
                                         fLeft, fTop + fPaddingTop,
                                         fRight - (fLeft + (Single)dOffsetX), szText.Height), fmt);
-
-                                    // Scaling runs inside the cell loop, and once bmp points at
-                                    // the scaled copy, later cells draw through g onto the
-                                    // full-size bitmap that is no longer the one published.
-                                    if (RenderQuality != Page.RenderQualities.Real)
-                                    {
-                                        Bitmap bmpScaled = null;
-                                        Graphics gScaled = null;
-                                        Int32 iScale = SCALEDOWN_FACTOR_REAL;
-                                        try
-                                        {
-                                            if (RenderQuality == Page.RenderQualities.High)
-                                            {
-                                                iScale = SCALEDOWN_FACTOR_HIGH;
-                                            }
-                                            else if (RenderQuality == Page.RenderQualities.Draft)
-                                            {
-                                                iScale = SCALEDOWN_FACTOR_DRAFT;
-                                            }
-
-                                            bmpScaled = new Bitmap(bmp.Width / iScale, bmp.Height / iScale);
-                                            gScaled = Graphics.FromImage(bmpScaled);
-                                            gScaled.DrawImage(bmp, new Rectangle(Point.Empty, bmpScaled.Size));
-                                            bmp = bmpScaled;
-                                        }
-                                        catch (System.Exception ex)
-                                        {
-                                            Utilities.CaptureException(ex, "PageTag::BuildMenuGraphics()-2");
-                                        }
-                                        finally
-                                        {
-                                            if (gScaled != null)
-                                            {
-                                                gScaled.Dispose();
-                                            }
-                                            bmpScaled = null;
-                                            gScaled = null;
-                                        }
-                                    }
                                 }
                                 catch (System.Exception ex)
                                 {
@@ -1120,6 +1081,42 @@ namespace QuaveZa.Author.Documents.Tags
                         }
 
                         iRow++;
+                    }
+                }
+
+                if (RenderQuality != Page.RenderQualities.Real)
+                {
+                    Bitmap bmpScaled = null;
+                    Graphics gScaled = null;
+                    Int32 iScale = SCALEDOWN_FACTOR_REAL;
+                    try
+                    {
+                        if (RenderQuality == Page.RenderQualities.High)
+                        {
+                            iScale = SCALEDOWN_FACTOR_HIGH;
+                        }
+                        else if (RenderQuality == Page.RenderQualities.Draft)
+                        {
+                            iScale = SCALEDOWN_FACTOR_DRAFT;
+                        }
+
+                        bmpScaled = new Bitmap(bmp.Width / iScale, bmp.Height / iScale);
+                        gScaled = Graphics.FromImage(bmpScaled);
+                        gScaled.DrawImage(bmp, new Rectangle(Point.Empty, bmpScaled.Size));
+                        bmp = bmpScaled;
+                    }
+                    catch (System.Exception ex)
+                    {
+                        Utilities.CaptureException(ex, "PageTag::BuildMenuGraphics()-2");
+                    }
+                    finally
+                    {
+                        if (gScaled != null)
+                        {
+                            gScaled.Dispose();
+                        }
+                        bmpScaled = null;
+                        gScaled = null;
                     }
                 }
             }
