@@ -299,14 +299,17 @@ namespace QuaveZa.Author.Documents.Tags
           {
           prj = this.Page.Project; 
           entData = prj.GetActiveData(this.Source_ActiveDataTag.StartEntry);
-          // The length is taken before "%nl%" is replaced, so iStop counts raw characters. A
-          // partly typed marker can therefore appear as literal text.
-          sTypedHalf = entData.Value.Substring(0, iStop).Replace("%nl%", "\r\n");
+          sTypedHalf = entData.Value;
           }
         else if(m_eDataSource == TextTag.DataSources.TextEffect)
           {
-          sTypedHalf = this.Source_TextEffectTag.Text.Substring(0, iStop).Replace("%nl%", "\r\n");
+          sTypedHalf = this.Source_TextEffectTag.Text;
           }
+        // iStop counts raw characters: a cut inside a "%nl%" marker stops before the marker.
+        int iMarker = sTypedHalf.IndexOf("%nl%", Math.Max(0, iStop - 3));
+        if(iMarker >= 0 && iMarker < iStop)
+          iStop = iMarker;
+        sTypedHalf = sTypedHalf.Substring(0, iStop).Replace("%nl%", "\r\n");
 
         BuildGraphics(sTypedHalf);
         }
