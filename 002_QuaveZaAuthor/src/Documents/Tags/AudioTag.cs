@@ -285,10 +285,10 @@ namespace QuaveZa.Author.Documents.Tags
                 {
                     m_iLooped++;
 
-                    // The clip is replayed only in SpecificCount style while m_iLooped <= LoopCount.
-                    // With LoopCount 2 it plays 3 times: the first play plus 2 repeats. Every
-                    // other style plays it once.
-                    if (AgentTag.LoopStyle == QuaveZa.Agent.Projects.PageTags.AudioTag.LoopStyles.SpecificCount && m_iLooped <= AgentTag.LoopCount)
+                    // The clip is replayed in LoopForever style, and in SpecificCount style while
+                    // m_iLooped <= LoopCount: with LoopCount 2 it plays 3 times, the first play
+                    // plus 2 repeats. NeverLoop plays it once.
+                    if (AgentTag.LoopStyle == QuaveZa.Agent.Projects.PageTags.AudioTag.LoopStyles.LoopForever || AgentTag.LoopStyle == QuaveZa.Agent.Projects.PageTags.AudioTag.LoopStyles.SpecificCount && m_iLooped <= AgentTag.LoopCount)
                     {
                         m_bRestartAudio = true;
                     }
