@@ -559,6 +559,22 @@ namespace QuaveZa.Tests
                 Assert.False(Modal.F<Control>(frm, "m_tbxBackground").Visible);
             });
         }
+
+        [Fact]
+        public void HierarchyListsAButtonTagAndSelectsIt()
+        {
+            PageDriver.Run((frm, strProject) =>
+            {
+                Page pg = frm.NewPage("NTSC");
+                PageDriver.Answer(DialogResult.None);
+                PageDriver.Click(frm, "tbbButton");
+                TreeView tvw = Modal.F<TreeView>(Modal.F<PageHierarchy>(frm, "m_tbxHierarchy"), "tvw");
+                Assert.Equal("Button", tvw.Nodes[1].Nodes.Cast<TreeNode>().Single().Text);
+                tvw.SelectedNode = tvw.Nodes[0];
+                tvw.SelectedNode = tvw.Nodes[1].Nodes[0];
+                Assert.Same(pg[0], pg.SelectedTag);
+            });
+        }
         #endregion
 
         #region Job 6: content browser

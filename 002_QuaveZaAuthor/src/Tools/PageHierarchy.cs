@@ -351,13 +351,15 @@ namespace QuaveZa.Author.Tools
                         {
                             nd = new TreeNode("Menu", 13, 13);
                         }
+                        else if (tag.GetType().Equals(typeof(ButtonTag)))
+                        {
+                            nd = new TreeNode("Button", 0, 0);
+                        }
                         else if (tag.GetType().Equals(typeof(UnknownTag)))
                         {
                             nd = new TreeNode("Unknown", 14, 14);
                         }
 
-                        // A tag type missing from the chain above leaves nd null; the exception is
-                        // caught per tag, so that tag is left out and the rest are still listed.
                         nd.Tag = tag;
                         if (Object.ReferenceEquals(selTag, tag))
                         {
