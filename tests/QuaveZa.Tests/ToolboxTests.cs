@@ -511,6 +511,19 @@ namespace QuaveZa.Tests
                 Assert.Equal(5, tagData.ActiveDataFieldBegin);
             });
         }
+
+        [Fact]
+        public void ANewMenuTagIsSelectedAndShowsItsToolbox()
+        {
+            PageDriver.Run((frm, strProject) =>
+            {
+                Page pg = frm.NewPage("NTSC");
+                PageDriver.Answer(DialogResult.None);
+                PageDriver.Click(frm, "mniInsertMenu");
+                Assert.Same(pg[0], pg.SelectedTag);
+                ToolboxDriver.TagToolbox<MenuOptions>(frm);
+            });
+        }
         #endregion
 
         #region Job 5: page hierarchy

@@ -306,6 +306,7 @@ namespace QuaveZa.Author.Documents
 
 				// Add it to the list
 				m_arrTags.Add(night_menutag);
+				SelectTag(night_menutag);
 
 				// Notify the parent form
 				if (TagAdded != null)
