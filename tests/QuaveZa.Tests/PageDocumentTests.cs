@@ -565,7 +565,8 @@ namespace QuaveZa.Tests
                 pg.FrameRendered += (dElapsed, dEstimate) => { lock (arrFrames) { arrFrames.Add(dElapsed); dEstimated = dEstimate; } };
                 pg.PreviewFinished += () => iFinished++;
 
-                pg.Restart();
+                // View › Render › Real-Time Preview starts the page from the beginning.
+                PageDriver.Menu(pg, "cmniViewRenderPreview");
                 Assert.True(pg.PlaybackPosition < 100);
                 Assert.True(pg.EstimatedDisplayTime > 0);
                 DateTime dtEnd = DateTime.Now.AddMilliseconds(pg.EstimatedDisplayTime + 3000);

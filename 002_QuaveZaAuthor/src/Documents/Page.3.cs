@@ -1035,6 +1035,7 @@ namespace QuaveZa.Author.Documents
             try
             {
                 TagRenderMode = TagRenderModes.Preview;
+                Restart();
 
                 // After switching to preview mode, the selected tag is no longer flagged as
                 // regenerating graphics.
