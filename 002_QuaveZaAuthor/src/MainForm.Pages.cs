@@ -295,10 +295,7 @@ namespace QuaveZa.Author
 				MessageBox.Show(this, "Folder Selected Must Have a CF subfolder in its path.", "Project Folder Not Selected.");
 				return false;
 			}
-			// The project it replaces keeps its folder watchers until disposed, unless a page still uses it.
-			if (m_prjCurrent != null && !Array.Exists(MdiChildren, frm => frm is Documents.Page && ((Documents.Page)frm).Project == m_prjCurrent))
-				m_prjCurrent.Dispose();
-			m_prjCurrent = prj;
+			UseProject(prj);
 			Settings.CurrentProjectPath = prj.ProjectPath;
 			Settings.SaveSettings();
 			Utilities.LoadProjectFolders(ref arrProjects);
@@ -307,6 +304,17 @@ namespace QuaveZa.Author
 			Utilities.SaveProjectFolders(arrProjects);
 			UpdateOnlyTitleBar();
 			return true;
+		}
+
+		/// <summary>
+		/// Makes a project the current one (New Page makes its pages there). The project it replaces
+		/// keeps its folder watchers until disposed, unless a page still uses it.
+		/// </summary>
+		private void UseProject(Project prj)
+		{
+			if (m_prjCurrent != null && !Array.Exists(MdiChildren, frm => frm is Documents.Page && ((Documents.Page)frm).Project == m_prjCurrent))
+				m_prjCurrent.Dispose();
+			m_prjCurrent = prj;
 		}
 		#endregion
 

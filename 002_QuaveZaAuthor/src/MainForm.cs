@@ -53,7 +53,13 @@ namespace QuaveZa.Author
 		internal Documents.Page CurrentCTVPage
 		{
 			get { return (m_pgCurrent != null && !m_pgCurrent.IsDisposed) ? m_pgCurrent : this.ActiveMdiChild as Documents.Page; }
-			set { m_pgCurrent = value; }
+			set
+			{
+				m_pgCurrent = value;
+				// An activated page's project is the current project.
+				if (value != null)
+					UseProject(value.Project);
+			}
 		}
 		#endregion
 

@@ -539,6 +539,9 @@ namespace QuaveZa.Tests
                 Assert.StartsWith("Other.ctv - ", pgOther.Text);
                 Assert.Equal(strOther, MainForm.Settings.CurrentProjectPath);
                 Assert.Same(pgOther, frm.CurrentCTVPage);
+                // New Page makes its page in the active page's project.
+                PageDriver.Click(frm, "tbbNew");
+                Assert.Equal(strOther, frm.CurrentCTVPage.Project.ProjectPath);
                 pg.Activate();
                 PageDriver.Until(() => frm.CurrentCTVPage == pg);
                 Assert.Equal(strProject, MainForm.Settings.CurrentProjectPath);
