@@ -118,7 +118,7 @@ namespace QuaveZa.Author.Tools
                     try
                     {
                         page = new Page();
-                        page.Load(this.m_prjCurrent.PagesDirectory + System.IO.Path.DirectorySeparatorChar + strFilename, null);
+                        page.Load(this.m_prjCurrent.PagesDirectory + System.IO.Path.DirectorySeparatorChar + strFilename, this.m_prjCurrent);
 
                         // The image is added before the item because the item takes Images.Count-1
                         // as its index. If the thumbnail fails, no item is added.
@@ -174,7 +174,7 @@ namespace QuaveZa.Author.Tools
                                     continue;
                                 // Schedules name pages without the page file's extension.
                                 string strPage = itm.Page.EndsWith(Project.PageFileExtensions[0], StringComparison.OrdinalIgnoreCase) ? itm.Page : itm.Page + Project.PageFileExtensions[0];
-                                if (page.Load(this.m_prjCurrent.PagesDirectory + System.IO.Path.DirectorySeparatorChar + strPage, null) == QuaveZa.Agent.Projects.Graphics.Graphic.Return.Success)
+                                if (page.Load(this.m_prjCurrent.PagesDirectory + System.IO.Path.DirectorySeparatorChar + strPage, this.m_prjCurrent) == QuaveZa.Agent.Projects.Graphics.Graphic.Return.Success)
                                     bmpFirst = page.BackgroundImage;
                             }
                         }
