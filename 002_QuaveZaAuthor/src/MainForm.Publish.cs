@@ -76,7 +76,7 @@ namespace QuaveZa.Author
 				if (tagCrawl != null && tagCrawl.DataSource == CrawlTag.DataSources.TextFile)
 					AddPublishFile(dicFiles, pg.Project, Project.ProjectContents.Text, tagCrawl.TextFile);
 				if (tagCrawl != null && tagCrawl.CrawlLogos)
-					AddPublishFile(dicFiles, pg.Project, Project.ProjectContents.Logos, tagCrawl.CrawlLogoFile);
+					AddPublishFile(dicFiles, pg.Project, Project.ProjectContents.Text, tagCrawl.CrawlLogoFile);
 				if (pg[i] is MenuTagAgent)
 					AddPublishFile(dicFiles, pg.Project, Project.ProjectContents.Text, ((MenuTagAgent)pg[i]).CSVFileName);
 				if (pg[i] is AudioTag)

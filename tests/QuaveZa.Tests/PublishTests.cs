@@ -41,7 +41,11 @@ namespace QuaveZa.Tests
                         pg.AddTag(tagAudio);
                         strPage = Path.Combine(strProject, "CF", "pages", "notice.ctv");
                         Assert.Equal(AgentPage.Save_Results.Success, pg.Save(strPage));
-                        frm.OpenPage(strPage);
+                        // A crawl showing logos by the association file it names from the project's text files.
+                        File.WriteAllText(Path.Combine(strProject, "CF", "text", "logos.txt"), "star.ctl");
+                        QuaveZa.Author.Documents.Page pgOpen = frm.OpenPage(strPage);
+                        agent.CrawlTag tagCrawl = new agent.CrawlTag(pgOpen.SourcePage) { CrawlLogos = true, CrawlLogoFile = "logos.txt" };
+                        pgOpen.AddCrawlTag(tagCrawl, false);
 
                         Modal.Answering(() => PageDriver.Click(frm, "tbbPublish"), f =>
                         {
@@ -54,6 +58,7 @@ namespace QuaveZa.Tests
                     Assert.Equal("page notice", du.Screen.Single());
                     Assert.Equal(bytPage, File.ReadAllBytes(Path.Combine(strCard, "PAGES", "notice.ctv")));
                     Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(strCard, "AUDIO", "bell.wav")));
+                    Assert.Equal("star.ctl", File.ReadAllText(Path.Combine(strCard, "TEXT", "logos.txt")));
                     Assert.Equal(new[] { "127.0.0.2: StartProcessing Failure_UnknownError (Failure_InvalidConnection)", "127.0.0.1: DISPLAY UNIT, Playlist_DisplayPage Success" },
                         lstMessages.Single().Split(new[] { Environment.NewLine }, StringSplitOptions.None));
                 }
