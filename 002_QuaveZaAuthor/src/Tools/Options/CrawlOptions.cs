@@ -400,7 +400,7 @@ namespace QuaveZa.Author.Tools.Options
 					cmbDataSource.SelectedIndex = (int)CrawlTag.DataSources.TextFile;
 					RefreshTextFileListing(tag.AgentTag.TextFile);
 					pnlTextFile.Visible = true;
-					pnlActiveData.Visible = false;
+					pnlADEntries.Visible = false;
 				}
 				else if (m_tag.AgentTag.DataSource == CrawlTag.DataSources.ActiveDataField)
 				{
@@ -408,7 +408,7 @@ namespace QuaveZa.Author.Tools.Options
 					checkBox_ActiveDataRange.Checked = m_tag.AgentTag.ActiveDataRangeEnabled;
 					spnActiveDataBegin.Value = tag.AgentTag.ActiveDataFieldBegin;
 					spnActiveDataEnd.Value = tag.AgentTag.ActiveDataFieldEnd;
-					pnlActiveData.Visible = true;
+					pnlADEntries.Visible = true;
 					pnlTextFile.Visible = false;
 					// This repeats the range toggle from Click_checkBox_ActiveDataRange, because
 					// setting Checked in code does not raise the Click event that handler listens
@@ -741,13 +741,13 @@ namespace QuaveZa.Author.Tools.Options
 						SelectTextFile(cmbTextFile.SelectedItem.ToString());
 					}
 					pnlTextFile.Visible = true;
-					pnlActiveData.Visible = false;
+					pnlADEntries.Visible = false;
 				}
 				else if (cmbDataSource.SelectedIndex == (int)CrawlTag.DataSources.ActiveDataField)
 				{
 					SelectActiveDataEntryBegin((int)spnActiveDataBegin.Value);
 
-					pnlActiveData.Visible = true;
+					pnlADEntries.Visible = true;
 					pnlTextFile.Visible = false;
 				}
 			}
