@@ -293,8 +293,8 @@ namespace QuaveZa.Tests
                 PageDriver.Menu(pg, "cmniViewDocumentActionSafe");
                 PageDriver.Drag(pg, 410, 120, 40, 120);
                 Assert.Equal(36, PageDriver.Bounds(pg, 0).X);
-                // On the small grid (lines every fifth of the page) both edges near a line snap.
-                PageDriver.Menu(pg, "cmniViewDocumentGridSmall");
+                // On the large grid (lines every fifth of the page, as drawn) both edges near a line snap.
+                PageDriver.Menu(pg, "cmniViewDocumentGridLarge");
                 PageDriver.Drag(pg, 46, 120, 160, 120);
                 Assert.Equal(new PointF(144, 96), PageDriver.Bounds(pg, 0).Location);
 

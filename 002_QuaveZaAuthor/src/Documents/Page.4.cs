@@ -741,12 +741,12 @@ namespace QuaveZa.Author.Documents
 
                 if (ViewGrid)
                 {
-                    // A larger grid means a smaller fraction: Large 0.05 gives lines every 5 % of
-                    // the page, Small 0.20 every 20 %.
+                    // The lines the grid draws (Grid.AREA_*): Large 0.20 gives lines every 20 % of
+                    // the page, Small 0.05 every 5 %.
                     switch (this.GridSize)
                     {
                         case QuaveZa.Agent.Projects.Page.GridSizes.Large:
-                            dGridIncriment = 0.05;
+                            dGridIncriment = 0.20;
                             break;
 
                         case QuaveZa.Agent.Projects.Page.GridSizes.Medium:
@@ -754,7 +754,7 @@ namespace QuaveZa.Author.Documents
                             break;
 
                         case QuaveZa.Agent.Projects.Page.GridSizes.Small:
-                            dGridIncriment = 0.20;
+                            dGridIncriment = 0.05;
                             break;
                     }
 
