@@ -426,6 +426,7 @@ namespace QuaveZa.Agent.Projects
                 else if (tag is GPIOTag) iResult |= COMPAT_GPIOTAGS;
                 else if (tag is RS232Tag) iResult |= COMPAT_RS232TAGS;
                 else if (tag is VideoClipTag) iResult |= COMPAT_VIDEOCLIPTAGS;
+                else if (tag is ActiveDataTag && Project.ActiveDataEntries[((ActiveDataTag)tag).StartEntry - 1].DataType == ActiveDataEntry.DataTypes.VideoClipFile) iResult |= COMPAT_VIDEOCLIPTAGS;
                 else if (tag is CrawlTag) iCrawls++;
             }
             if (m_sz.Width > iMaxWidth || m_sz.Height > iMaxHeight)
