@@ -64,7 +64,7 @@ namespace QuaveZa.Author
 		#region Methods
 		/// <summary>
 		/// The files to send, local path to device path: the page, then the project files its
-		/// tags name (crawl text and logo, menu CSV, audio, video clip).
+		/// tags name (crawl text and logo association file, menu CSV, audio, video clip).
 		/// </summary>
 		private static Dictionary<string, string> PublishFiles(Page pg, string strPage)
 		{
