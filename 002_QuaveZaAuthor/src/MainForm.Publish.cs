@@ -64,7 +64,7 @@ namespace QuaveZa.Author
 		#region Methods
 		/// <summary>
 		/// The files to send, local path to device path: the page, then the project files its
-		/// tags name (crawl text and logo, menu CSV, audio, video clip).
+		/// tags name (crawl text and logo association file, menu CSV, audio, video clip).
 		/// </summary>
 		private static Dictionary<string, string> PublishFiles(Page pg, string strPage)
 		{
@@ -76,7 +76,7 @@ namespace QuaveZa.Author
 				if (tagCrawl != null && tagCrawl.DataSource == CrawlTag.DataSources.TextFile)
 					AddPublishFile(dicFiles, pg.Project, Project.ProjectContents.Text, tagCrawl.TextFile);
 				if (tagCrawl != null && tagCrawl.CrawlLogos)
-					AddPublishFile(dicFiles, pg.Project, Project.ProjectContents.Logos, tagCrawl.CrawlLogoFile);
+					AddPublishFile(dicFiles, pg.Project, Project.ProjectContents.Text, tagCrawl.CrawlLogoFile);
 				if (pg[i] is MenuTagAgent)
 					AddPublishFile(dicFiles, pg.Project, Project.ProjectContents.Text, ((MenuTagAgent)pg[i]).CSVFileName);
 				if (pg[i] is AudioTag)

@@ -152,6 +152,14 @@ namespace QuaveZa.Tests
             }
         }
 
+        /// <summary>Lets the page's render thread and timers run until a condition holds (ten seconds at most).</summary>
+        internal static void Until(Func<bool> fncDone)
+        {
+            DateTime dtEnd = DateTime.Now.AddSeconds(10);
+            while (!fncDone() && DateTime.Now < dtEnd)
+                Wait(10);
+        }
+
         internal static RectangleF Bounds(Page pg, int iIndex)
         {
             return pg[iIndex].AgentTag.BoundsRectangle;
@@ -285,8 +293,8 @@ namespace QuaveZa.Tests
                 PageDriver.Menu(pg, "cmniViewDocumentActionSafe");
                 PageDriver.Drag(pg, 410, 120, 40, 120);
                 Assert.Equal(36, PageDriver.Bounds(pg, 0).X);
-                // On the small grid (lines every fifth of the page) both edges near a line snap.
-                PageDriver.Menu(pg, "cmniViewDocumentGridSmall");
+                // On the large grid (lines every fifth of the page, as drawn) both edges near a line snap.
+                PageDriver.Menu(pg, "cmniViewDocumentGridLarge");
                 PageDriver.Drag(pg, 46, 120, 160, 120);
                 Assert.Equal(new PointF(144, 96), PageDriver.Bounds(pg, 0).Location);
 
@@ -514,24 +522,28 @@ namespace QuaveZa.Tests
                 pgSaved.AddTag(new agent.TextEffectTag(pgSaved));
                 Assert.Equal(AgentPage.Save_Results.Success, pgSaved.Save(strOtherPage));
 
+                // The page's UI timer sets the title.
                 Page pg = frm.NewPage("NTSC");
-                PageDriver.Wait(400);
+                PageDriver.Until(() => pg.Text == "Untitled* - 100.0% - " + strProject);
                 Assert.Equal("Untitled* - 100.0% - " + strProject, pg.Text);
                 Assert.True(frm.SavePage(pg, Path.Combine(strProject, "CF", "pages", "Title.ctv")));
                 PageDriver.Menu(pg, "cmniViewZoom200");
-                PageDriver.Wait(400);
+                PageDriver.Until(() => pg.Text == "Title.ctv - 200.0% - " + strProject);
                 Assert.Equal("Title.ctv - 200.0% - " + strProject, pg.Text);
                 pg.AddTextTag();
-                PageDriver.Wait(400);
+                PageDriver.Until(() => pg.Text.StartsWith("Title.ctv*"));
                 Assert.StartsWith("Title.ctv*", pg.Text);
 
                 Page pgOther = frm.OpenPage(strOtherPage);
-                PageDriver.Wait(200);
+                PageDriver.Until(() => pgOther.Text.StartsWith("Other.ctv - "));
                 Assert.StartsWith("Other.ctv - ", pgOther.Text);
                 Assert.Equal(strOther, MainForm.Settings.CurrentProjectPath);
                 Assert.Same(pgOther, frm.CurrentCTVPage);
+                // New Page makes its page in the active page's project.
+                PageDriver.Click(frm, "tbbNew");
+                Assert.Equal(strOther, frm.CurrentCTVPage.Project.ProjectPath);
                 pg.Activate();
-                PageDriver.Wait(200);
+                PageDriver.Until(() => frm.CurrentCTVPage == pg);
                 Assert.Equal(strProject, MainForm.Settings.CurrentProjectPath);
                 Assert.Same(pg, frm.CurrentCTVPage);
                 Assert.Equal("QuaveZa Author - " + strProject, frm.Text);
@@ -556,7 +568,8 @@ namespace QuaveZa.Tests
                 pg.FrameRendered += (dElapsed, dEstimate) => { lock (arrFrames) { arrFrames.Add(dElapsed); dEstimated = dEstimate; } };
                 pg.PreviewFinished += () => iFinished++;
 
-                pg.Restart();
+                // View › Render › Real-Time Preview starts the page from the beginning.
+                PageDriver.Menu(pg, "cmniViewRenderPreview");
                 Assert.True(pg.PlaybackPosition < 100);
                 Assert.True(pg.EstimatedDisplayTime > 0);
                 DateTime dtEnd = DateTime.Now.AddMilliseconds(pg.EstimatedDisplayTime + 3000);

@@ -196,6 +196,26 @@ namespace QuaveZa.Tests
                 Assert.Equal(2, Modal.F<ComboBox>(tbx, "cmbEffectStyle").SelectedIndex);
             });
         }
+
+        [Fact]
+        public void ColourDialogsOpenWithTheTagsColoursSoOkKeepsThem()
+        {
+            PageDriver.Run((frm, strProject) =>
+            {
+                Page pg = frm.NewPage("NTSC");
+                agent.TextEffectTag tag = PageDriver.Bounded(new agent.TextEffectTag(pg.SourcePage), 100, 100, 200, 50);
+                tag.FontFaceColor = Color.Red;
+                tag.FontEffectColor = Color.Lime;
+                pg.AddTextTag(tag, false);
+                FontOptions tbx = Modal.F<FontOptions>(frm, "m_tbxFont");
+                Modal.Answering(() =>
+                {
+                    Modal.RaiseClick(Modal.F<Control>(tbx, "pnlFaceColor"));
+                    Modal.RaiseClick(Modal.F<Control>(tbx, "pnlEffectColor"));
+                }, f => Modal.Click(f, "btnOK"), f => Modal.Click(f, "btnOK"));
+                Assert.Equal(new[] { Color.Red.ToArgb(), Color.Lime.ToArgb() }, new[] { tag.FontFaceColor.ToArgb(), tag.FontEffectColor.ToArgb() });
+            });
+        }
         #endregion
 
         #region Job 3: bounds
@@ -491,6 +511,19 @@ namespace QuaveZa.Tests
                 Assert.Equal(5, tagData.ActiveDataFieldBegin);
             });
         }
+
+        [Fact]
+        public void ANewMenuTagIsSelectedAndShowsItsToolbox()
+        {
+            PageDriver.Run((frm, strProject) =>
+            {
+                Page pg = frm.NewPage("NTSC");
+                PageDriver.Answer(DialogResult.None);
+                PageDriver.Click(frm, "mniInsertMenu");
+                Assert.Same(pg[0], pg.SelectedTag);
+                ToolboxDriver.TagToolbox<MenuOptions>(frm);
+            });
+        }
         #endregion
 
         #region Job 5: page hierarchy
@@ -537,6 +570,22 @@ namespace QuaveZa.Tests
                 pg.Close();
                 Assert.Empty(tvw.Nodes);
                 Assert.False(Modal.F<Control>(frm, "m_tbxBackground").Visible);
+            });
+        }
+
+        [Fact]
+        public void HierarchyListsAButtonTagAndSelectsIt()
+        {
+            PageDriver.Run((frm, strProject) =>
+            {
+                Page pg = frm.NewPage("NTSC");
+                PageDriver.Answer(DialogResult.None);
+                PageDriver.Click(frm, "tbbButton");
+                TreeView tvw = Modal.F<TreeView>(Modal.F<PageHierarchy>(frm, "m_tbxHierarchy"), "tvw");
+                Assert.Equal("Button", tvw.Nodes[1].Nodes.Cast<TreeNode>().Single().Text);
+                tvw.SelectedNode = tvw.Nodes[0];
+                tvw.SelectedNode = tvw.Nodes[1].Nodes[0];
+                Assert.Same(pg[0], pg.SelectedTag);
             });
         }
         #endregion
