@@ -92,7 +92,7 @@ namespace QuaveZa.Author.Documents {
 					}//lock()
 				}//if()
 				m_gdSource = null;
-				m_pgOwner = null;
+				// The owner stays: a build thread still running locks its render lock when it ends.
 				m_vertGuide = null;
 				m_vbGuide = null;
 			} catch ( Exception exc ) {
