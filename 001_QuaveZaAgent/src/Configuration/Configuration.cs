@@ -588,7 +588,7 @@ namespace QuaveZa.Agent.Configuration
                                 // Sanity Check
                                 object objSetting = mSettings[setting];
                                 // Converters write the element body; other values become a value
-                                // attribute of their ToString text.
+                                // attribute of their ToString text (a Color its ToArgb number).
                                 if (objSetting is IXmlTypeConverter)
                                 {
                                     IXmlTypeConverter Converter = objSetting as IXmlTypeConverter;

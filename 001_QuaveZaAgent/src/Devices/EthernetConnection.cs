@@ -529,8 +529,7 @@ namespace QuaveZa.Agent.Devices
                 }
                 catch (Exception e)
                 {
-                    // Any other exception while reading, including a copy past the buffer end, is
-                    // reported as a read error.
+                    // Any other exception while reading is reported as a read error.
                     Utilities.Utilities.CaptureException(e, "EthernetConnection::ReadData()-1");
                     return IConnection_SharedTypes.ReadData_Results.Failure_ReadError;
                 }
