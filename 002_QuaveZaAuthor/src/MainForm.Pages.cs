@@ -18,7 +18,6 @@ namespace QuaveZa.Author
 	public partial class MainForm
 	{
 		#region Constants
-		private const string PAGE_EXTENSION = ".ctv";
 		private const string PAGE_FILTER = "Pages (*.ctv)|*.ctv";
 		/// <summary>New page formats: name, size in pixels and the picture of its aspect.</summary>
 		private static readonly string[] PAGEFORMAT_NAMES = { "NTSC", "PAL", "HD", "HD Portrait" };
@@ -111,7 +110,7 @@ namespace QuaveZa.Author
 			{
 				// The current project is the first of the project folder list.
 				string strCurrent = string.IsNullOrEmpty(Settings.CurrentProjectPath) ? Utilities.GetCurrentProjectFromTools() : Settings.CurrentProjectPath;
-				if (!string.IsNullOrEmpty(strCurrent) && Directory.Exists(Path.Combine(strCurrent, "CF")))
+				if (!string.IsNullOrEmpty(strCurrent) && Directory.Exists(Path.Combine(strCurrent, Project.PROJDIR_CF)))
 					OpenProject(strCurrent);
 
 				if (m_arrStartArgs != null && m_arrStartArgs.Length > 0 && File.Exists(m_arrStartArgs[0]))
@@ -200,8 +199,8 @@ namespace QuaveZa.Author
 
 			Project prj = m_prjCurrent;
 			DirectoryInfo indPages = new FileInfo(strFile).Directory;
-			if (indPages.Name.Equals("pages", StringComparison.OrdinalIgnoreCase) && indPages.Parent != null
-				&& indPages.Parent.Name.Equals("CF", StringComparison.OrdinalIgnoreCase) && indPages.Parent.Parent != null
+			if (indPages.Name.Equals(Project.PROJDIR_CF_PAGES, StringComparison.OrdinalIgnoreCase) && indPages.Parent != null
+				&& indPages.Parent.Name.Equals(Project.PROJDIR_CF, StringComparison.OrdinalIgnoreCase) && indPages.Parent.Parent != null
 				&& (prj == null || prj.ProjectPath != indPages.Parent.Parent.FullName))
 				prj = new Project(indPages.Parent.Parent.FullName);
 
@@ -263,10 +262,10 @@ namespace QuaveZa.Author
 				string strFolder = pg.SourcePage.FileName.Length > 0 ? Path.GetDirectoryName(pg.SourcePage.FileName)
 					: pg.Project != null ? pg.Project.PagesDirectory : Environment.CurrentDirectory;
 				dlg.Filter = PAGE_FILTER;
-				dlg.DefaultExt = PAGE_EXTENSION;
+				dlg.DefaultExt = Project.PageFileExtensions[0];
 				dlg.InitialDirectory = strFolder;
 				dlg.FileName = pg.SourcePage.FileName.Length > 0 ? Path.GetFileName(pg.SourcePage.FileName)
-					: Utilities.CreateNewFileName(strFolder + Path.DirectorySeparatorChar, "Page", PAGE_EXTENSION);
+					: Utilities.CreateNewFileName(strFolder + Path.DirectorySeparatorChar, "Page", Project.PageFileExtensions[0]);
 				if (dlg.ShowDialog(this) == DialogResult.OK)
 					SavePage(pg, dlg.FileName);
 			}
@@ -276,7 +275,9 @@ namespace QuaveZa.Author
 		{
 			if (m_pgCurrent == sender)
 				CurrentCTVPage = null;
-			UpdateOnlyTitleBar();
+			// The toolboxes go to another open page, if any.
+			if (m_pgToolboxes == sender)
+				JoinToolboxes(Array.Find(MdiChildren, frm => frm != sender && frm is Documents.Page) as Documents.Page);
 		}
 		#endregion
 
@@ -290,7 +291,7 @@ namespace QuaveZa.Author
 			List<string> arrProjects = new List<string>();
 
 			strPath = strPath.Replace('\\', Path.DirectorySeparatorChar);
-			if (!Directory.Exists(Path.Combine(strPath, "CF")) || !prj.Load(strPath))
+			if (!Directory.Exists(Path.Combine(strPath, Project.PROJDIR_CF)) || !prj.Load(strPath))
 			{
 				MessageBox.Show(this, "Folder Selected Must Have a CF subfolder in its path.", "Project Folder Not Selected.");
 				return false;

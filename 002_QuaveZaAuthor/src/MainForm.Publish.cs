@@ -35,10 +35,11 @@ namespace QuaveZa.Author
 			try
 			{
 				// The page goes out as saved: File › Save first (which asks a name for a new page).
-				if (m_pgCurrent == null)
+				Documents.Page pgDoc = CurrentCTVPage;
+				if (pgDoc == null)
 					return;
 				mniFileSave_Click(sender, e);
-				Page pg = m_pgCurrent.SourcePage;
+				Page pg = pgDoc.SourcePage;
 				if (pg.FileName.Length == 0 || pg.Changed)
 					return;
 				int iPort;

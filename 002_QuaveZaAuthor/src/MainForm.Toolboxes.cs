@@ -123,7 +123,6 @@ namespace QuaveZa.Author
 				m_pgToolboxes.TagAdded -= Page_TagListChanged;
 				m_pgToolboxes.TagDeleted -= Page_TagListChanged;
 				m_pgToolboxes.TagReordered -= Page_TagReordered;
-				m_pgToolboxes.FormClosed -= Page_FormClosedToolboxes;
 			}
 			m_pgToolboxes = pg;
 			m_bSelectingFromPage = true;
@@ -137,7 +136,6 @@ namespace QuaveZa.Author
 				pg.TagAdded += Page_TagListChanged;
 				pg.TagDeleted += Page_TagListChanged;
 				pg.TagReordered += Page_TagReordered;
-				pg.FormClosed += Page_FormClosedToolboxes;
 				m_tbxBackground.SetProperties(pg);
 				m_tbxBounds.SetPageBounds(pg.SourcePage.Size.Width, pg.SourcePage.Size.Height);
 				if (m_tbxContent.CurrentProject != pg.Project)
@@ -206,12 +204,11 @@ namespace QuaveZa.Author
 		}
 
 		/// <summary>
-		/// The page's selected tag, or null when none is selected or it has left the page (deleted).
+		/// The joined page's selected tag, or null when none is selected (a deleted tag is no longer selected).
 		/// </summary>
 		private PageTag ToolboxesSelectedTag()
 		{
-			PageTag tag = (m_pgToolboxes != null) ? m_pgToolboxes.SelectedTag : null;
-			return (tag != null && m_pgToolboxes.m_arrTags.Contains(tag)) ? tag : null;
+			return (m_pgToolboxes != null) ? m_pgToolboxes.SelectedTag : null;
 		}
 		#endregion
 
@@ -248,14 +245,6 @@ namespace QuaveZa.Author
 		private void Page_TagReordered(Documents.Page pg, PageTag tag, int iOldPosition, int iNewPosition)
 		{
 			RefreshHierarchy();
-		}
-
-		/// <summary>
-		/// The joined page closed: the toolboxes go to another open page, if any.
-		/// </summary>
-		private void Page_FormClosedToolboxes(object sender, FormClosedEventArgs e)
-		{
-			JoinToolboxes(Array.Find(MdiChildren, frm => frm != sender && frm is Documents.Page) as Documents.Page);
 		}
 
 		/// <summary>

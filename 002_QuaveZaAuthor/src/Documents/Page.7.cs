@@ -404,9 +404,13 @@ namespace QuaveZa.Author.Documents
 				gd.ZoomLevel = m_pg.ZoomLevel;
 			rlrHorizontal.ZoomLevel = m_pg.ZoomLevel;
 			rlrVertical.ZoomLevel = m_pg.ZoomLevel;
-			m_ovrActionSafe.ZoomLevel = m_pg.ZoomLevel;
-			m_ovrTitleSafe.ZoomLevel = m_pg.ZoomLevel;
-			m_ovrGrid.ZoomLevel = m_pg.ZoomLevel;
+			// A hidden overlay takes the zoom when it is shown (ViewActionSafeArea, ...).
+			if (m_pg.ActionSafeOverlay)
+				m_ovrActionSafe.ZoomLevel = m_pg.ZoomLevel;
+			if (m_pg.TitleSafeOverlay)
+				m_ovrTitleSafe.ZoomLevel = m_pg.ZoomLevel;
+			if (m_pg.GridOverlay)
+				m_ovrGrid.ZoomLevel = m_pg.ZoomLevel;
 			CenterDocument();
 			RequestGraphicsRegeneration(BuildGraphicsReasons.QualityChanged);
 		}

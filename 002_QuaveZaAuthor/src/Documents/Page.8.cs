@@ -15,17 +15,6 @@ namespace QuaveZa.Author.Documents
 		private const int RULER_THICKNESS = 20;
 
 		/// <summary>
-		/// A context menu item joined to its handler.
-		/// </summary>
-		private static ToolStripMenuItem MenuItem(string strText, Image img, EventHandler evh)
-		{
-			ToolStripMenuItem mni = new ToolStripMenuItem(strText, img);
-			if (evh != null)
-				mni.Click += evh;
-			return mni;
-		}
-
-		/// <summary>
 		/// A bounds spinner of the status bar.
 		/// </summary>
 		private static NumericUpDown Spinner(int iLeft, EventHandler evh)
@@ -48,54 +37,54 @@ namespace QuaveZa.Author.Documents
 			this.cmniIdentifier = new ToolStripMenuItem() { Enabled = false, Font = new System.Drawing.Font(SystemFonts.MenuFont, FontStyle.Bold) };
 			this.cmnuInsert = new ToolStripMenuItem("&Insert");
 			this.cmnuInsert.DropDownItems.AddRange(new ToolStripItem[] {
-				this.cmniInsertHorizontalGuide = MenuItem("&Horizontal Guide", Res.CMenuIcons_HorizontalGuide, this.cmniInsertHorizontalGuide_Click),
-				this.cmniInsertVerticalGuide = MenuItem("&Vertical Guide", Res.CMenuIcons_VerticalGuide, this.cmniInsertVerticalGuide_Click),
+				this.cmniInsertHorizontalGuide = new ToolStripMenuItem("&Horizontal Guide", Res.CMenuIcons_HorizontalGuide, this.cmniInsertHorizontalGuide_Click),
+				this.cmniInsertVerticalGuide = new ToolStripMenuItem("&Vertical Guide", Res.CMenuIcons_VerticalGuide, this.cmniInsertVerticalGuide_Click),
 				this.sepInsert1 = new ToolStripSeparator(),
-				this.cmniInsertTextEffectTag = MenuItem("&Text Effect Tag", Res.CMenuIcons_TextEffectTag, this.cmniInsertTextEffectTag_Click),
-				this.cmniInsertGraphicTag = MenuItem("&Graphic Tag", Res.CMenuIcons_ClipTag, this.cmniInsertGraphicTag_Click),
-				this.cmniInsertVideoTag = MenuItem("V&ideo Tag", Res.CMenuIcons_VideoTag, this.cmniInsertVideoTag_Click),
-				this.cmniInsertVideoClipTag = MenuItem("Video &Clip Tag", Res.CMenuIcons_VideoClip, this.cmniInsertVideoClipTag_Click),
-				this.cmniInsertAudioTag = MenuItem("&Audio Tag", Res.CMenuIcons_Audio, this.cmniInsertAudioTag_Click),
-				this.cmniInsertClockTag = MenuItem("C&lock Tag", Res.CMenuIcons_ClockTag, this.cmniInsertClockTag_Click),
-				this.cmniInsertCrawlTag = MenuItem("C&rawl Tag", Res.CMenuIcons_CrawlTag, this.cmniInsertCrawlTag_Click),
-				this.cmniInsertMENUTag = MenuItem("&Menu Tag", Res.CMenuIcons_Menu, this.cmniInsertMenuTag_Click),
-				this.cmniInsertButton = MenuItem("&Button Tag", Res.CMenuIcons_ButtonTag, this.cmniInsertButton_Click),
-				this.cmniInsertGPIOTag = MenuItem("G&PIO Tag", Res.CMenuIcons_GPIOTag, this.cmniInsertGPIOTag_Click),
-				this.cmniInsertRS232Tag = MenuItem("RS-&232 Tag", Res.CMenuIcons_RS232Tag, this.cmniInsertRS232Tag_Click),
+				this.cmniInsertTextEffectTag = new ToolStripMenuItem("&Text Effect Tag", Res.CMenuIcons_TextEffectTag, this.cmniInsertTextEffectTag_Click),
+				this.cmniInsertGraphicTag = new ToolStripMenuItem("&Graphic Tag", Res.CMenuIcons_ClipTag, this.cmniInsertGraphicTag_Click),
+				this.cmniInsertVideoTag = new ToolStripMenuItem("V&ideo Tag", Res.CMenuIcons_VideoTag, this.cmniInsertVideoTag_Click),
+				this.cmniInsertVideoClipTag = new ToolStripMenuItem("Video &Clip Tag", Res.CMenuIcons_VideoClip, this.cmniInsertVideoClipTag_Click),
+				this.cmniInsertAudioTag = new ToolStripMenuItem("&Audio Tag", Res.CMenuIcons_Audio, this.cmniInsertAudioTag_Click),
+				this.cmniInsertClockTag = new ToolStripMenuItem("C&lock Tag", Res.CMenuIcons_ClockTag, this.cmniInsertClockTag_Click),
+				this.cmniInsertCrawlTag = new ToolStripMenuItem("C&rawl Tag", Res.CMenuIcons_CrawlTag, this.cmniInsertCrawlTag_Click),
+				this.cmniInsertMENUTag = new ToolStripMenuItem("&Menu Tag", Res.CMenuIcons_Menu, this.cmniInsertMenuTag_Click),
+				this.cmniInsertButton = new ToolStripMenuItem("&Button Tag", Res.CMenuIcons_ButtonTag, this.cmniInsertButton_Click),
+				this.cmniInsertGPIOTag = new ToolStripMenuItem("G&PIO Tag", Res.CMenuIcons_GPIOTag, this.cmniInsertGPIOTag_Click),
+				this.cmniInsertRS232Tag = new ToolStripMenuItem("RS-&232 Tag", Res.CMenuIcons_RS232Tag, this.cmniInsertRS232Tag_Click),
 				this.sepInsert2 = new ToolStripSeparator(),
-				this.cmniInsertManual = MenuItem("Ma&nual Tag", Res.CMenuIcons_ManualTagCreation, this.cmniInsertManual_Click) });
+				this.cmniInsertManual = new ToolStripMenuItem("Ma&nual Tag", Res.CMenuIcons_ManualTagCreation, this.cmniInsertManual_Click) });
 			this.cmnuViewTag = new ToolStripMenuItem("&Tag");
 			this.cmnuViewTag.DropDownItems.AddRange(new ToolStripItem[] {
-				this.cmniViewTagName = MenuItem("&Names", Res.CMenuIcons_TagNames, this.cmniViewTagName_Click),
-				this.cmniViewTagBorder = MenuItem("&Borders", Res.CMenuIcons_TagBorders, this.cmniViewTagBorder_Click),
-				this.cmniViewTagBoundary = MenuItem("B&oundaries", Res.CMenuIcons_TagBoundaries, this.cmniViewTagBoundary_Click) });
+				this.cmniViewTagName = new ToolStripMenuItem("&Names", Res.CMenuIcons_TagNames, this.cmniViewTagName_Click),
+				this.cmniViewTagBorder = new ToolStripMenuItem("&Borders", Res.CMenuIcons_TagBorders, this.cmniViewTagBorder_Click),
+				this.cmniViewTagBoundary = new ToolStripMenuItem("B&oundaries", Res.CMenuIcons_TagBoundaries, this.cmniViewTagBoundary_Click) });
 			this.cmnuViewDocument = new ToolStripMenuItem("&Document");
 			this.cmnuViewDocument.DropDownItems.AddRange(new ToolStripItem[] {
-				this.cmniViewDocumentActionSafe = MenuItem("&Action Safe Area", Res.CMenuIcons_ActionSafe, this.cmniViewDocumentActionSafe_Click),
-				this.cmniViewDocumentTitleSafe = MenuItem("&Title Safe Area", Res.CMenuIcons_TitleSafe, this.cmniViewDocumentTitleSafe_Click),
-				this.cmniViewDocumentGuides = MenuItem("&Guides", Res.CMenuIcons_HorizontalGuide, this.cmniViewDocumentGuides_Click),
+				this.cmniViewDocumentActionSafe = new ToolStripMenuItem("&Action Safe Area", Res.CMenuIcons_ActionSafe, this.cmniViewDocumentActionSafe_Click),
+				this.cmniViewDocumentTitleSafe = new ToolStripMenuItem("&Title Safe Area", Res.CMenuIcons_TitleSafe, this.cmniViewDocumentTitleSafe_Click),
+				this.cmniViewDocumentGuides = new ToolStripMenuItem("&Guides", Res.CMenuIcons_HorizontalGuide, this.cmniViewDocumentGuides_Click),
 				this.sepViewDocumentGrid = new ToolStripSeparator(),
-				this.cmniViewDocumentGridLarge = MenuItem("&Large Grid", Res.CMenuIcons_ViewGridLarge, this.cmniViewDocumentGridLarge_Click),
-				this.cmniViewDocumentGridMedium = MenuItem("&Medium Grid", Res.CMenuIcons_ViewGridMedium, this.cmniViewDocumentGridMedium_Click),
-				this.cmniViewDocumentGridSmall = MenuItem("&Small Grid", Res.CMenuIcons_ViewGridSmall, this.cmniViewDocumentGridSmall_Click),
-				this.cmniViewDocumentGridNone = MenuItem("&No Grid", Res.CMenuIcons_ViewGridNone, this.cmniViewDocumentGridNone_Click) });
+				this.cmniViewDocumentGridLarge = new ToolStripMenuItem("&Large Grid", Res.CMenuIcons_ViewGridLarge, this.cmniViewDocumentGridLarge_Click),
+				this.cmniViewDocumentGridMedium = new ToolStripMenuItem("&Medium Grid", Res.CMenuIcons_ViewGridMedium, this.cmniViewDocumentGridMedium_Click),
+				this.cmniViewDocumentGridSmall = new ToolStripMenuItem("&Small Grid", Res.CMenuIcons_ViewGridSmall, this.cmniViewDocumentGridSmall_Click),
+				this.cmniViewDocumentGridNone = new ToolStripMenuItem("&No Grid", Res.CMenuIcons_ViewGridNone, this.cmniViewDocumentGridNone_Click) });
 			this.cmnuViewRender = new ToolStripMenuItem("&Render");
 			this.cmnuViewRender.DropDownItems.AddRange(new ToolStripItem[] {
-				this.cmniViewRenderWireframe = MenuItem("&Wireframe", Res.CMenuIcons_Wireframe, this.cmniViewRenderWireframe_Click),
-				this.cmniViewRenderSolid = MenuItem("&Solid", Res.CMenuIcons_SolidColor, this.cmniViewRenderSolid_Click),
-				this.cmniViewRenderIconic = MenuItem("&Iconic", Res.CMenuIcons_Iconic, this.cmniViewRenderIconic_Click),
-				this.cmniViewRenderPreview = MenuItem("&Real-Time Preview", Res.CMenuIcons_RealTimePreview, this.cmniViewRenderPreview_Click) });
+				this.cmniViewRenderWireframe = new ToolStripMenuItem("&Wireframe", Res.CMenuIcons_Wireframe, this.cmniViewRenderWireframe_Click),
+				this.cmniViewRenderSolid = new ToolStripMenuItem("&Solid", Res.CMenuIcons_SolidColor, this.cmniViewRenderSolid_Click),
+				this.cmniViewRenderIconic = new ToolStripMenuItem("&Iconic", Res.CMenuIcons_Iconic, this.cmniViewRenderIconic_Click),
+				this.cmniViewRenderPreview = new ToolStripMenuItem("&Real-Time Preview", Res.CMenuIcons_RealTimePreview, this.cmniViewRenderPreview_Click) });
 			this.cmnuViewZoom = new ToolStripMenuItem("&Zoom");
 			this.cmnuViewZoom.DropDownItems.AddRange(new ToolStripItem[] {
-				this.cmniViewZoomIn = MenuItem("Zoom &In", Res.CMenuIcons_ZoomIn, this.cmniViewZoomIn_Click),
-				this.cmniViewZoomOut = MenuItem("Zoom &Out", Res.CMenuIcons_ZoomOut, this.cmniViewZoomOut_Click),
-				this.cmniViewZoomToFit = MenuItem("Zoom to &Fit", Res.CMenuIcons_ZoomToFit, this.cmniViewZoomToFit_Click),
+				this.cmniViewZoomIn = new ToolStripMenuItem("Zoom &In", Res.CMenuIcons_ZoomIn, this.cmniViewZoomIn_Click),
+				this.cmniViewZoomOut = new ToolStripMenuItem("Zoom &Out", Res.CMenuIcons_ZoomOut, this.cmniViewZoomOut_Click),
+				this.cmniViewZoomToFit = new ToolStripMenuItem("Zoom to &Fit", Res.CMenuIcons_ZoomToFit, this.cmniViewZoomToFit_Click),
 				this.sepViewZoom = new ToolStripSeparator(),
-				this.cmniViewZoom25 = MenuItem("25%", null, this.cmniViewZoom25_Click),
-				this.cmniViewZoom50 = MenuItem("50%", null, this.cmniViewZoom50_Click),
-				this.cmniViewZoom100 = MenuItem("100%", Res.CMenuIcons_SizeNormal, this.cmniViewZoom100_Click),
-				this.cmniViewZoom200 = MenuItem("200%", null, this.cmniViewZoom200_Click),
-				this.cmniViewZoom400 = MenuItem("400%", null, this.cmniViewZoom400_Click) });
+				this.cmniViewZoom25 = new ToolStripMenuItem("25%", null, this.cmniViewZoom25_Click),
+				this.cmniViewZoom50 = new ToolStripMenuItem("50%", null, this.cmniViewZoom50_Click),
+				this.cmniViewZoom100 = new ToolStripMenuItem("100%", Res.CMenuIcons_SizeNormal, this.cmniViewZoom100_Click),
+				this.cmniViewZoom200 = new ToolStripMenuItem("200%", null, this.cmniViewZoom200_Click),
+				this.cmniViewZoom400 = new ToolStripMenuItem("400%", null, this.cmniViewZoom400_Click) });
 			this.cmnuView = new ToolStripMenuItem("&View");
 			this.cmnuView.DropDownItems.AddRange(new ToolStripItem[] { this.cmnuViewTag, this.cmnuViewDocument, this.cmnuViewRender, this.cmnuViewZoom });
 			this.cmnuBody.Items.AddRange(new ToolStripItem[] {
@@ -104,21 +93,21 @@ namespace QuaveZa.Author.Documents
 				this.cmnuInsert,
 				this.cmnuView,
 				this.toolStripSeparator1 = new ToolStripSeparator(),
-				this.cmniRotate = MenuItem("R&otate Graphics 90°", null, this.cmniRotate_Click),
+				this.cmniRotate = new ToolStripMenuItem("R&otate Graphics 90°", null, this.cmniRotate_Click),
 				this.sepDocument = new ToolStripSeparator(),
-				this.cmniDeleteGuide = MenuItem("&Delete Guide", Res.CMenuIcons_Delete, this.cmniDeleteGuide_Click),
+				this.cmniDeleteGuide = new ToolStripMenuItem("&Delete Guide", Res.CMenuIcons_Delete, this.cmniDeleteGuide_Click),
 				this.sepGuide = new ToolStripSeparator(),
-				this.cmniCutTag = MenuItem("Cu&t", Res.CMenuIcons_Cut, this.cmniCutTag_Click),
-				this.cmniCopyTag = MenuItem("&Copy", Res.CMenuIcons_Copy, this.cmniCopyTag_Click),
-				this.cmniPasteTag = MenuItem("&Paste", Res.CMenuIcons_Paste, this.cmniPasteTag_Click),
-				this.cmniDeleteTag = MenuItem("&Delete Tag", Res.CMenuIcons_Delete, this.cmniDeleteTag_Click),
+				this.cmniCutTag = new ToolStripMenuItem("Cu&t", Res.CMenuIcons_Cut, this.cmniCutTag_Click),
+				this.cmniCopyTag = new ToolStripMenuItem("&Copy", Res.CMenuIcons_Copy, this.cmniCopyTag_Click),
+				this.cmniPasteTag = new ToolStripMenuItem("&Paste", Res.CMenuIcons_Paste, this.cmniPasteTag_Click),
+				this.cmniDeleteTag = new ToolStripMenuItem("&Delete Tag", Res.CMenuIcons_Delete, this.cmniDeleteTag_Click),
 				this.sepTagEdit = new ToolStripSeparator(),
-				this.cmniLockTag = MenuItem("&Lock", Res.CMenuIcons_LockTag, this.cmniLockTag_Click),
+				this.cmniLockTag = new ToolStripMenuItem("&Lock", Res.CMenuIcons_LockTag, this.cmniLockTag_Click),
 				this.sepLock = new ToolStripSeparator(),
-				this.cmniBringFront = MenuItem("Bring to &Front", Res.CMenuIcons_BringToFront, this.cmniBringFront_Click),
-				this.cmniBringForward = MenuItem("Bring &Forward", Res.CMenuIcons_BringForward, this.cmniBringForward_Click),
-				this.cmniSendBackward = MenuItem("Send &Backward", Res.CMenuIcons_SendBackward, this.cmniSendBackward_Click),
-				this.cmniSendBack = MenuItem("Send to B&ack", Res.CMenuIcons_SendToBack, this.cmniSendBack_Click) });
+				this.cmniBringFront = new ToolStripMenuItem("Bring to &Front", Res.CMenuIcons_BringToFront, this.cmniBringFront_Click),
+				this.cmniBringForward = new ToolStripMenuItem("Bring &Forward", Res.CMenuIcons_BringForward, this.cmniBringForward_Click),
+				this.cmniSendBackward = new ToolStripMenuItem("Send &Backward", Res.CMenuIcons_SendBackward, this.cmniSendBackward_Click),
+				this.cmniSendBack = new ToolStripMenuItem("Send to B&ack", Res.CMenuIcons_SendToBack, this.cmniSendBack_Click) });
 			this.cmnuBody.Closed += new ToolStripDropDownClosedEventHandler(this.cmnuBody_Closed);
 
 			// Page panel inside the body

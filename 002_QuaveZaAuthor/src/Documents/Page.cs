@@ -702,6 +702,7 @@ namespace QuaveZa.Author.Documents
 
 			// Safely remove this tag from the collection to stop rendering, and dispose of the tag
 			m_arrTags.Remove(tag);
+			if(tag == m_tagSelected) DisposeSelectedTag();
 			m_pg.MarkDataChanged();
 
 			// Tell all spokesmodels to break their connection with this item
