@@ -27,8 +27,7 @@ namespace QuaveZa.Author.Tools.GraphicOptions
 
 		#region Properties
 		/// <summary>
-		/// The file of the graphic picked ("" for none or the page's own picture); setting it picks
-		/// the entry holding that file.
+		/// The file of the graphic picked ("" for none or the page's own picture).
 		/// </summary>
 		public string FileName
 		{
@@ -37,17 +36,9 @@ namespace QuaveZa.Author.Tools.GraphicOptions
 				GraphicItem itm = lstGraphics.SelectedItem as GraphicItem;
 				return (itm == null) ? "" : itm.FileName;
 			}
-			set
-			{
-				foreach (GraphicItem itm in lstGraphics.Items)
-				{
-					if (itm.FileName.Length > 0 && itm.FileName.Equals(value, StringComparison.OrdinalIgnoreCase))
-					{
-						lstGraphics.SelectedItem = itm;
-						return;
-					}
-				}
-			}
+			// Only NewGraphic's designer sets this, to "" before anything is listed; SetProperties
+			// picks the graphic.
+			set { }
 		}
 		#endregion
 

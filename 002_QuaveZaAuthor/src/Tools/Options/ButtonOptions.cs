@@ -157,12 +157,8 @@ namespace QuaveZa.Author.Tools.Options
 
         #region Windows Form Management
 
-        /// <summary>
-        /// The typing pause is over; operations keep no undo state, so the timer just stops.
-        /// </summary>
         private void tmrUndo_Tick(object sender, EventArgs e)
         {
-            tmrUndo.Enabled = false;
         }
 
         #endregion
@@ -210,7 +206,7 @@ namespace QuaveZa.Author.Tools.Options
         }
 
         /// <summary>
-        /// Stores the operations typed on the tag; in a toolbox the undo timer restarts.
+        /// Stores the operations typed on the tag.
         /// </summary>
         private void txtOperation_TextChanged(object sender, EventArgs e)
         {
@@ -220,11 +216,6 @@ namespace QuaveZa.Author.Tools.Options
                     return;
                 m_tag.AgentTag.Operation = txtOperation.Text;
                 m_tag.AgentTag.SourcePage.MarkDataChanged();
-                if (OptionMode == OptionModes.Toolbox)
-                {
-                    tmrUndo.Enabled = false;
-                    tmrUndo.Enabled = true;
-                }
             }
             catch (Exception ex)
             {

@@ -641,9 +641,9 @@ namespace QuaveZa.Author.Tools.Options
 							MessageBox.Show(this, "An unknown error has occured.  The text file could not be created.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						else
 						{
-							// The new file is put at the top of the list and selected, which goes
-							// through cmbTextFile_SelectedIndexChanged because events are not
-							// suppressed here.
+							// The new file is put at the top of the list, selected and stored on the
+							// tag; where the index change raises cmbTextFile_SelectedIndexChanged
+							// (events are not suppressed here), that stores it as well.
 							cmbTextFile.Items.Insert(0, strFileName);
 							cmbTextFile.SelectedIndex = 0;
 							SelectTextFile(strFileName); // Mono keeps index 0 when an item is inserted before it, so no change event comes.

@@ -17,8 +17,6 @@ namespace QuaveZa.Author.Tools.TextOptions
 	{
 		#region Member Variables
 		private TextTag m_tag;
-		private bool m_bRangeEnabled;
-		private int m_iEndEntry = ActiveDataEntry.ENTRYNUM_MIN;
 		private TabControl tabOptions;
 		private TabPage tbpText, tbpTransition, tbpRange, tbpOther;
 		private Label lblSource, lblEntry;
@@ -84,8 +82,8 @@ namespace QuaveZa.Author.Tools.TextOptions
 		/// </summary>
 		public bool RangeEnabled
 		{
-			get { return m_bRangeEnabled; }
-			set { m_bRangeEnabled = value; mRangeOptions.Enabled = value; }
+			get { return mRangeOptions.Enabled; }
+			set { mRangeOptions.Enabled = value; }
 		}
 
 		public int RangeLoopCount
@@ -106,10 +104,13 @@ namespace QuaveZa.Author.Tools.TextOptions
 			set { spnEntry.Value = Agent.Util.Math.Numbers.Bind(value, ActiveDataEntry.ENTRYNUM_MIN, ActiveDataEntry.ENTRYNUM_MAX); }
 		}
 
+		/// <summary>
+		/// The tag shows one entry, so the range ends where it starts.
+		/// </summary>
 		public int EndEntry
 		{
-			get { return m_iEndEntry; }
-			set { m_iEndEntry = value; }
+			get { return StartEntry; }
+			set { StartEntry = value; }
 		}
 
 		public bool SkipEmptyEntries
@@ -151,7 +152,6 @@ namespace QuaveZa.Author.Tools.TextOptions
 				DataSource = tag.IsTextEffect() ? TextTag.DataSources.TextEffect : TextTag.DataSources.ActiveDataField;
 				TextValue = tagText.Text.Replace("\n", Environment.NewLine);
 				StartEntry = tagData.StartEntry;
-				EndEntry = tagData.StartEntry;
 				Transition = tag.IsTextEffect() ? tagText.EffectType : tagData.EffectType;
 				TransitionSpeed = tag.IsTextEffect() ? tagText.EffectSpeed : tagData.EffectSpeed;
 
@@ -217,6 +217,23 @@ namespace QuaveZa.Author.Tools.TextOptions
 		}
 
 		/// <summary>
+		/// Writes the panel's transition and speed to the tag's current source.
+		/// </summary>
+		private void StoreTransition()
+		{
+			if (m_tag.IsTextEffect())
+			{
+				m_tag.Source_TextEffectTag.EffectType = Transition;
+				m_tag.Source_TextEffectTag.EffectSpeed = TransitionSpeed;
+			}
+			else
+			{
+				m_tag.Source_ActiveDataTag.EffectType = Transition;
+				m_tag.Source_ActiveDataTag.EffectSpeed = TransitionSpeed;
+			}
+		}
+
+		/// <summary>
 		/// Runs an edit of the tag unless the panel is loading or has no tag.
 		/// </summary>
 		private void Edit(Action act, string strFrom)
@@ -240,21 +257,10 @@ namespace QuaveZa.Author.Tools.TextOptions
 		{
 			Edit(() =>
 			{
-				PageTag.EffectTypes eType = Transition;
-				EffectSpeeds.Values eSpeed = TransitionSpeed;
 				m_tag.DataSource = DataSource;
 				ShowSource();
 				// The transition chosen stays with the text whatever its source.
-				if (m_tag.IsTextEffect())
-				{
-					m_tag.Source_TextEffectTag.EffectType = eType;
-					m_tag.Source_TextEffectTag.EffectSpeed = eSpeed;
-				}
-				else
-				{
-					m_tag.Source_ActiveDataTag.EffectType = eType;
-					m_tag.Source_ActiveDataTag.EffectSpeed = eSpeed;
-				}
+				StoreTransition();
 			}, "cmbSource_SelectedIndexChanged");
 		}
 
@@ -265,22 +271,17 @@ namespace QuaveZa.Author.Tools.TextOptions
 
 		private void spnEntry_ValueChanged(object sender, EventArgs e)
 		{
-			Edit(() => m_tag.Source_ActiveDataTag.StartEntry = EndEntry = StartEntry, "spnEntry_ValueChanged");
+			Edit(() => m_tag.Source_ActiveDataTag.StartEntry = StartEntry, "spnEntry_ValueChanged");
 		}
 
 		private void mTransitionOptions_TransitionChanged(PageTag.EffectTypes eType)
 		{
-			Edit(() =>
-			{
-				if (m_tag.IsTextEffect())
-					m_tag.Source_TextEffectTag.EffectType = eType;
-				else
-					m_tag.Source_ActiveDataTag.EffectType = eType;
-			}, "mTransitionOptions_TransitionChanged");
+			Edit(StoreTransition, "mTransitionOptions_TransitionChanged");
 		}
 
 		private void mTransitionOptions_TransitionSpeedChanged(EffectSpeeds.Values eSpeed)
 		{
+			// Only the speed: an effect number the list cannot show (shown as None) is kept.
 			Edit(() =>
 			{
 				if (m_tag.IsTextEffect())
