@@ -11,9 +11,8 @@ namespace QuaveZa.Tests
         [Fact]
         public void SetValuesReadBackAlsoAfterReopening()
         {
-            string strPath = ProjectTests.NewProjectPath();
-            new Project().Create(strPath);
-            using Project prj = new Project(strPath);
+            using Project prj = Fixture.NewProject(true);
+            string strPath = prj.RootDirectory;
             ActiveDataEntry datChanged = null;
             prj.ActiveDataFieldChanged += (p, dat) => datChanged = dat;
 
@@ -41,10 +40,10 @@ namespace QuaveZa.Tests
         [Fact]
         public void ValuesWrittenTwiceInARowWithTheWatchersRunningReadBackAndAnOutsideChangeIsReported()
         {
-            string strPath = ProjectTests.NewProjectPath();
-            new Project().Create(strPath);
+            Project prjWriting = Fixture.NewProject(true);
+            string strPath = prjWriting.RootDirectory;
             Project prjRead = new Project { RootDirectory = strPath };
-            using (Project prjWriting = new Project(strPath))
+            using (prjWriting)
                 for (int i = 0; i < 200; i++)
                 {
                     prjWriting.SetActiveData(1, "first " + i);

@@ -77,9 +77,8 @@ namespace QuaveZa.Tests
         [Fact]
         public void SavedSettingsLoadBackFromTheProjectFolder()
         {
-            string strPath = NewProjectPath();
-            Project prj = new Project();
-            prj.Create(strPath);
+            Project prj = Fixture.NewProject();
+            string strPath = prj.RootDirectory;
             prj.TargetDevice = Device.Models.SDI;
             prj.DataEncoding = Project.DataEncodings.Unicode;
             prj.ReconfigurationRequired = false;
@@ -96,9 +95,7 @@ namespace QuaveZa.Tests
         [Fact]
         public void ContentFilesAreAddedListedRenamedAndDeletedWithEvents()
         {
-            string strPath = NewProjectPath();
-            new Project().Create(strPath);
-            using Project prj = new Project(strPath);
+            using Project prj = Fixture.NewProject(true);
             string strSource = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(strSource);
             foreach (string strName in new[] { "a.wav", "b.txt", "c.ctl", "d.ctf", "e.ctv", "f.txt", "g.avi", "h.doc" })
@@ -170,8 +167,7 @@ namespace QuaveZa.Tests
             File.WriteAllText(strEditor, "#!/bin/sh\necho \"$1\" > \"" + strOut + "\"\n");
             Process.Start("chmod", "+x \"" + strEditor + "\"").WaitForExit();
 
-            Project prj = new Project();
-            prj.Create(NewProjectPath());
+            Project prj = Fixture.NewProject();
             ProcessStartInfo psi = new ProcessStartInfo(strEditor, "anim.ctf") { UseShellExecute = false };
             Assert.Equal(Project.EditFile_Results.Success, prj.EditFlipBook(psi));
             Assert.True(WaitFor(() => File.Exists(strOut) && File.ReadAllText(strOut) == "anim.ctf\n"));

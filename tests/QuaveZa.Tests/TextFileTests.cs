@@ -12,9 +12,7 @@ namespace QuaveZa.Tests
         [Fact]
         public void TextFileIsCreatedLoadedEditedAndSaved()
         {
-            string strPath = ProjectTests.NewProjectPath();
-            new Project().Create(strPath);
-            using Project prj = new Project(strPath);
+            using Project prj = Fixture.NewProject(true);
             Assert.Equal(Project.CreateTextFile_Results.Success, prj.CreateTextFile("news.txt"));
             Assert.Equal(Project.CreateTextFile_Results.Failure_FileAlreadyExists, prj.CreateTextFile("news.txt"));
 
@@ -38,9 +36,7 @@ namespace QuaveZa.Tests
         [Fact]
         public void ReferencesIndexListsThePagesWhoseCrawlsUseTheTextFile()
         {
-            string strPath = ProjectTests.NewProjectPath();
-            new Project().Create(strPath);
-            using Project prj = new Project(strPath);
+            using Project prj = Fixture.NewProject(true);
             prj.CreateTextFile("news.txt");
             foreach (string strPage in new[] { "a", "b", "c" })
             {
@@ -53,7 +49,7 @@ namespace QuaveZa.Tests
 
             string[] arrPages = prj.GenerateTextFileReferences(Path.Combine(prj.TextDirectory, "news.txt"));
             Assert.Equal(new[] { "pages\\a.ctv" }, arrPages);
-            string[] arrIndex = File.ReadAllLines(Path.Combine(strPath, "references.dat"));
+            string[] arrIndex = File.ReadAllLines(Path.Combine(prj.RootDirectory, "references.dat"));
             Assert.Equal("FILE=text\\news.txt", arrIndex[0]);
             Assert.StartsWith("MODIFIED=", arrIndex[1]);
             Assert.Equal(new[] { "REFERENCE=pages\\a.ctv", "" }, arrIndex.Skip(2));
