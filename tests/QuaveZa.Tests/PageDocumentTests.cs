@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using QuaveZa.Author;
 using QuaveZa.Author.Documents;
@@ -20,8 +19,6 @@ namespace QuaveZa.Tests
     /// </summary>
     internal static class PageDriver
     {
-        private const BindingFlags PRIVATE = BindingFlags.NonPublic | BindingFlags.Instance;
-
         /// <summary>
         /// Runs the program with a new project (a temp folder) open; the project folder list is put
         /// back afterwards.
@@ -81,7 +78,7 @@ namespace QuaveZa.Tests
         /// <summary>Raises a mouse event (Down, Move, Up, Wheel) on the page panel.</summary>
         internal static void Mouse(Page pg, string strEvent, MouseButtons eButton, int iX, int iY, int iDelta = 0)
         {
-            typeof(Control).GetMethod("OnMouse" + strEvent, PRIVATE).Invoke(Panel(pg), new object[] { new MouseEventArgs(eButton, 1, iX, iY, iDelta) });
+            Modal.Call(Panel(pg), "OnMouse" + strEvent, new MouseEventArgs(eButton, 1, iX, iY, iDelta));
         }
 
         /// <summary>Hovers over a point, presses the left button there, drags to another and lets go.</summary>
@@ -103,42 +100,26 @@ namespace QuaveZa.Tests
 
         internal static void Key(Page pg, Keys eKey)
         {
-            typeof(Control).GetMethod("OnPreviewKeyDown", PRIVATE).Invoke(Panel(pg), new object[] { new PreviewKeyDownEventArgs(eKey) });
+            Modal.Call(Panel(pg), "OnPreviewKeyDown", new PreviewKeyDownEventArgs(eKey));
         }
 
         /// <summary>
-        /// Answers the next modal window (a message box or dialog) once it shows: with a result, or
-        /// by its accepting button when eResult is None.
+        /// Answers a modal window (for Modal.Answering) by its accepting button, else by its first
+        /// button that gives OK.
         /// </summary>
-        internal static void Answer(DialogResult eResult)
+        internal static void Accept(Form frm)
         {
-            Timer tmr = new Timer { Interval = 50 };
-            tmr.Tick += (s, e) =>
+            IEnumerable<Button> Buttons(Control ctl)
             {
-                Form frm = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
-                if (frm == null)
-                    return;
-                tmr.Stop();
-                tmr.Dispose();
-                if (eResult != DialogResult.None)
-                    frm.DialogResult = eResult;
-                else if (frm.AcceptButton != null)
-                    frm.AcceptButton.PerformClick();
-                else
-                    Buttons(frm).First(b => b.DialogResult == DialogResult.OK).PerformClick();
-            };
-            tmr.Start();
-        }
-
-        private static IEnumerable<Button> Buttons(Control ctl)
-        {
-            foreach (Control c in ctl.Controls)
-            {
-                if (c is Button)
-                    yield return (Button)c;
-                foreach (Button b in Buttons(c))
-                    yield return b;
+                foreach (Control c in ctl.Controls)
+                {
+                    if (c is Button)
+                        yield return (Button)c;
+                    foreach (Button b in Buttons(c))
+                        yield return b;
+                }
             }
+            (frm.AcceptButton ?? Buttons(frm).First(b => b.DialogResult == DialogResult.OK)).PerformClick();
         }
 
         /// <summary>Lets the page's render thread and timers run for a while.</summary>
@@ -191,14 +172,10 @@ namespace QuaveZa.Tests
                 PageDriver.Click(frm, "mniInsertClock");
                 PageDriver.Click(frm, "tbbCrawl");
                 PageDriver.Click(frm, "mniInsertGPIO");
-                PageDriver.Answer(DialogResult.None);
-                PageDriver.Click(frm, "mniInsertGraphic");
-                PageDriver.Answer(DialogResult.None);
-                PageDriver.Click(frm, "mniInsertMenu");
-                PageDriver.Answer(DialogResult.None);
-                PageDriver.Click(frm, "tbbButton");
-                PageDriver.Answer(DialogResult.None);
-                PageDriver.Click(frm, "mniInsertManual");
+                Modal.Answering(() => PageDriver.Click(frm, "mniInsertGraphic"), PageDriver.Accept);
+                Modal.Answering(() => PageDriver.Click(frm, "mniInsertMenu"), PageDriver.Accept);
+                Modal.Answering(() => PageDriver.Click(frm, "tbbButton"), PageDriver.Accept);
+                Modal.Answering(() => PageDriver.Click(frm, "mniInsertManual"), PageDriver.Accept);
                 // The kinds whose New… dialogs are not in yet, as the page adds them configured.
                 pg.AddVideoTag(PageDriver.Bounded(new agent.VideoTag(src), 10, 10, 360, 240), false);
                 pg.AddVideoClipTag(PageDriver.Bounded(new agent.VideoClipTag(src), 20, 20, 360, 240), false);
@@ -206,20 +183,13 @@ namespace QuaveZa.Tests
                 Assert.Equal(12, pg.Length);
 
                 // Limits: one RS-232 tag (answering No keeps it), five clocks, ten video and clip tags.
-                PageDriver.Answer(DialogResult.No);
-                pg.AddRS232Tag(new agent.RS232Tag(src), false);
-                for (int i = 0; i < 5; i++)
-                {
-                    if (i == 4)
-                        PageDriver.Answer(DialogResult.OK);
+                Modal.Answering(() => pg.AddRS232Tag(new agent.RS232Tag(src), false), Modal.Answer(DialogResult.No));
+                for (int i = 0; i < 4; i++)
                     PageDriver.Click(frm, "tbbClock");
-                }
-                for (int i = 0; i < 9; i++)
-                {
-                    if (i == 8)
-                        PageDriver.Answer(DialogResult.OK);
+                Modal.Answering(() => PageDriver.Click(frm, "tbbClock"), Modal.Answer(DialogResult.OK));
+                for (int i = 0; i < 8; i++)
                     pg.AddVideoClipTag(PageDriver.Bounded(new agent.VideoClipTag(src), 30 + i, 30, 100, 100), false);
-                }
+                Modal.Answering(() => pg.AddVideoClipTag(PageDriver.Bounded(new agent.VideoClipTag(src), 38, 30, 100, 100), false), Modal.Answer(DialogResult.OK));
                 var arrKinds = Enumerable.Range(0, pg.Length).Select(i => pg[i].GetType().Name).ToList();
                 Assert.Equal(1, arrKinds.Count(s => s == "RS232Tag"));
                 Assert.Equal(5, arrKinds.Count(s => s == "ClockTag"));
@@ -228,8 +198,7 @@ namespace QuaveZa.Tests
                 pg.AddHorizontalGuide(100);
                 var arrSaved = Enumerable.Range(0, pg.Length).Select(i => pg[i].AgentTag.ToQuaveZaString()).OrderBy(s => s).ToList();
                 // File › Save of an untitled page asks where, offering a new name in the project's pages.
-                PageDriver.Answer(DialogResult.None);
-                PageDriver.Click(frm, "mniFileSave");
+                Modal.Answering(() => PageDriver.Click(frm, "mniFileSave"), PageDriver.Accept);
                 string strFile = src.FileName;
                 Assert.Equal(Path.Combine(strProject, "CF", "pages", "Page.ctv"), strFile, ignoreCase: true);
                 Assert.True(File.Exists(strFile));
@@ -355,11 +324,9 @@ namespace QuaveZa.Tests
                 pg.AddTextTag(100, 100, 200, 50);
                 int iDeleted = 0;
                 pg.TagDeleted += (p, t) => iDeleted++;
-                PageDriver.Answer(DialogResult.No);
-                PageDriver.Key(pg, Keys.Delete);
+                Modal.Answering(() => PageDriver.Key(pg, Keys.Delete), Modal.Answer(DialogResult.No));
                 Assert.Equal(1, pg.Length);
-                PageDriver.Answer(DialogResult.Yes);
-                PageDriver.Click(frm, "mniEditDelete");
+                Modal.Answering(() => PageDriver.Click(frm, "mniEditDelete"), Modal.Answer(DialogResult.Yes));
                 Assert.Equal(0, pg.Length);
                 Assert.Equal(1, iDeleted);
 
@@ -415,8 +382,7 @@ namespace QuaveZa.Tests
                 string strTag = arrTags[1].AgentTag.ToQuaveZaString();
                 PageDriver.Mouse(pg, "Down", MouseButtons.Left, 120, 120);
                 PageDriver.Mouse(pg, "Up", MouseButtons.Left, 120, 120);
-                PageDriver.Answer(DialogResult.Yes);
-                pg.ConvertToRawData();
+                Modal.Answering(() => pg.ConvertToRawData(), Modal.Answer(DialogResult.Yes));
                 Assert.Equal(3, pg.Length);
                 Assert.IsType<QuaveZa.Author.Documents.Tags.UnknownTag>(pg[2]);
                 Assert.Equal(strTag.Replace(" ", ""), pg[2].AgentTag.ToQuaveZaString().Replace(" ", ""));

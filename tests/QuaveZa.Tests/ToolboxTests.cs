@@ -518,8 +518,7 @@ namespace QuaveZa.Tests
             PageDriver.Run((frm, strProject) =>
             {
                 Page pg = frm.NewPage("NTSC");
-                PageDriver.Answer(DialogResult.None);
-                PageDriver.Click(frm, "mniInsertMenu");
+                Modal.Answering(() => PageDriver.Click(frm, "mniInsertMenu"), PageDriver.Accept);
                 Assert.Same(pg[0], pg.SelectedTag);
                 ToolboxDriver.TagToolbox<MenuOptions>(frm);
             });
@@ -579,8 +578,7 @@ namespace QuaveZa.Tests
             PageDriver.Run((frm, strProject) =>
             {
                 Page pg = frm.NewPage("NTSC");
-                PageDriver.Answer(DialogResult.None);
-                PageDriver.Click(frm, "tbbButton");
+                Modal.Answering(() => PageDriver.Click(frm, "tbbButton"), PageDriver.Accept);
                 TreeView tvw = Modal.F<TreeView>(Modal.F<PageHierarchy>(frm, "m_tbxHierarchy"), "tvw");
                 Assert.Equal("Button", tvw.Nodes[1].Nodes.Cast<TreeNode>().Single().Text);
                 tvw.SelectedNode = tvw.Nodes[0];
