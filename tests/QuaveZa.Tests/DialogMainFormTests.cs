@@ -34,8 +34,7 @@ namespace QuaveZa.Tests
         [Fact]
         public void NewProjectCreatesTheFolderTreeAndPlaylist()
         {
-            string strRoot = Path.Combine(Path.GetTempPath(), "dlg" + Path.GetRandomFileName());
-            Directory.CreateDirectory(strRoot);
+            string strRoot = FlipBookTests.TempFolder();
             Modal.Run(() =>
             {
                 for (int i = 0; i < 2; i++)
@@ -149,8 +148,7 @@ namespace QuaveZa.Tests
         [Fact]
         public void FileCopiedUnderANewName()
         {
-            string strFolder = Path.Combine(Path.GetTempPath(), "dlg" + Path.GetRandomFileName());
-            Directory.CreateDirectory(strFolder);
+            string strFolder = FlipBookTests.TempFolder();
             string strFile = Path.Combine(strFolder, "news.txt");
             File.WriteAllText(strFile, "news");
             string strCopied = null, strStatus = null;

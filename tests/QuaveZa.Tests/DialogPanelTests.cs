@@ -138,8 +138,7 @@ namespace QuaveZa.Tests
         public void AudioFileImportedOrPickedFromTheProject()
         {
             Project prj = Fixture.NewProject();
-            string strWave = Path.Combine(Path.GetTempPath(), "dlg" + Path.GetRandomFileName(), "bell.wav");
-            Directory.CreateDirectory(Path.GetDirectoryName(strWave));
+            string strWave = Path.Combine(FlipBookTests.TempFolder(), "bell.wav");
             File.WriteAllBytes(strWave, new byte[44]);
             List<string> lstMessages = new List<string>();
             Tags.AudioTag tag = null;
@@ -296,8 +295,7 @@ namespace QuaveZa.Tests
         public void VideoClipImportedAndPutIntoAnActiveDataEntry()
         {
             Project prj = Fixture.NewProject(true);
-            string strClip = Path.Combine(Path.GetTempPath(), "dlg" + Path.GetRandomFileName(), "intro.mpg");
-            Directory.CreateDirectory(Path.GetDirectoryName(strClip));
+            string strClip = Path.Combine(FlipBookTests.TempFolder(), "intro.mpg");
             File.WriteAllBytes(strClip, new byte[16]);
             // The project's folder watchers start in the background; a clip added before they
             // run would not reach its list of clips.
@@ -314,8 +312,7 @@ namespace QuaveZa.Tests
                 Modal.Click(f, "btnFileMore");
                 strFileChosen = Modal.F<ComboBox>(f, "cmbFile").Text;
                 // The project learns of the imported clip through its folder watcher.
-                for (int i = 0; i < 100 && !prj.VideoClipFiles_Detailed.Any(c => c.Name == "intro.mpg"); i++)
-                    System.Threading.Thread.Sleep(100);
+                Assert.True(ProjectTests.WaitFor(() => prj.VideoClipFiles_Detailed.Any(c => c.Name == "intro.mpg")));
                 Modal.F<RadioButton>(f, "optActiveData").Checked = true;
                 Modal.Click(f, "btnActiveDataMore");
                 Modal.Click(f, "btnCreate");

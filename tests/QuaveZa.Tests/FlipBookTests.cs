@@ -9,7 +9,7 @@ namespace QuaveZa.Tests
 {
     public class FlipBookTests
     {
-        private static string TempFolder()
+        internal static string TempFolder()
         {
             string strFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(strFolder);

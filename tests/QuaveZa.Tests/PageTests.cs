@@ -230,8 +230,7 @@ namespace QuaveZa.Tests
         [Fact]
         public void LoadTurnsABadTagLineIntoAnUnknownTagAndRefusesOtherFiles()
         {
-            string strDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(strDir);
+            string strDir = FlipBookTests.TempFolder();
             string strFont = "\nArial\nFalse\nFalse\n12\n0\n0\n0\n255\n255\n";
             string strFile = Path.Combine(strDir, "bad.ctv");
             File.WriteAllText(strFile, "{CTVPAGE}\nSize=640, 480\n{CTVPAGETAG}\nno brackets here" + strFont +

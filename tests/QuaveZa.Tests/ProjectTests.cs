@@ -96,8 +96,7 @@ namespace QuaveZa.Tests
         public void ContentFilesAreAddedListedRenamedAndDeletedWithEvents()
         {
             using Project prj = Fixture.NewProject(true);
-            string strSource = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(strSource);
+            string strSource = FlipBookTests.TempFolder();
             foreach (string strName in new[] { "a.wav", "b.txt", "c.ctl", "d.ctf", "e.ctv", "f.txt", "g.avi", "h.doc" })
                 File.WriteAllText(Path.Combine(strSource, strName), "x");
 
@@ -160,8 +159,7 @@ namespace QuaveZa.Tests
         [Fact]
         public void ExternalEditorsStartWithTheCallersStartInfo()
         {
-            string strDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(strDir);
+            string strDir = FlipBookTests.TempFolder();
             string strEditor = Path.Combine(strDir, "editor.sh");
             string strOut = Path.Combine(strDir, "edited");
             File.WriteAllText(strEditor, "#!/bin/sh\necho \"$1\" > \"" + strOut + "\"\n");

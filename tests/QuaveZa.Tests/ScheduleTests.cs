@@ -26,8 +26,7 @@ namespace QuaveZa.Tests
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
             try
             {
-                string strDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-                Directory.CreateDirectory(strDir);
+                string strDir = FlipBookTests.TempFolder();
                 string strFile = Path.Combine(strDir, "playlist.txt");
                 File.WriteAllLines(strFile, SAMPLE);
 

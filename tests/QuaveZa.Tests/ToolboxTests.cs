@@ -57,21 +57,6 @@ namespace QuaveZa.Tests
             return frm.OpenPage(strFile);
         }
 
-        /// <summary>A short silent PCM wave file.</summary>
-        internal static string TempWave(string strName)
-        {
-            string strFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(strFile);
-            strFile = Path.Combine(strFile, strName);
-            using (BinaryWriter bw = new BinaryWriter(File.Create(strFile)))
-            {
-                bw.Write(System.Text.Encoding.ASCII.GetBytes("RIFF")); bw.Write(36 + 800); bw.Write(System.Text.Encoding.ASCII.GetBytes("WAVEfmt "));
-                bw.Write(16); bw.Write((short)1); bw.Write((short)1); bw.Write(8000); bw.Write(8000); bw.Write((short)1); bw.Write((short)8);
-                bw.Write(System.Text.Encoding.ASCII.GetBytes("data")); bw.Write(800); bw.Write(new byte[800]);
-            }
-            return strFile;
-        }
-
         /// <summary>A blank picture file.</summary>
         internal static string TempImage(int iWidth, int iHeight)
         {
@@ -251,7 +236,9 @@ namespace QuaveZa.Tests
         [Fact]
         public void AudioClockGpioAndVideoToolboxesEditTheirTagsAndTheEditsAreSaved()
         {
-            string strWave = ToolboxDriver.TempWave("beep.wav");
+            // A short silent PCM wave file.
+            string strWave = WaveTests.WriteWave(1, 8000, 8, new byte[800]);
+            string strName = Path.GetFileName(strWave);
             PageDriver.Run((frm, strProject) =>
             {
                 Page pg = frm.NewPage("NTSC");
@@ -260,7 +247,7 @@ namespace QuaveZa.Tests
                 pg.AddAudioTag();
                 AudioOptions aud = ToolboxDriver.TagToolbox<AudioOptions>(frm);
                 Modal.F<ComboBox>(aud, "cmbSource").SelectedIndex = (int)agent.AudioTag.AudioEnabledStates.EnabledWithFile;
-                Modal.F<ComboBox>(aud, "cmbAudioFile").SelectedItem = "beep.wav";
+                Modal.F<ComboBox>(aud, "cmbAudioFile").SelectedItem = strName;
                 Modal.F<ComboBox>(aud, "cmbLoop").SelectedIndex = 1;
                 Modal.F<NumericUpDown>(aud, "spnLoop").Value = 3;
 
@@ -291,7 +278,7 @@ namespace QuaveZa.Tests
                 Page pgAgain = ToolboxDriver.Reopen(frm, pg);
                 agent.AudioTag tagAudio = pgAgain.SourcePage.Tags().OfType<agent.AudioTag>().Single();
                 Assert.Equal(agent.AudioTag.AudioEnabledStates.EnabledWithFile, tagAudio.AudioEnabledState);
-                Assert.Equal("beep.wav", tagAudio.AudioFile);
+                Assert.Equal(strName, tagAudio.AudioFile);
                 Assert.Equal(agent.AudioTag.LoopStyles.SpecificCount, tagAudio.LoopStyle);
                 Assert.Equal(3, tagAudio.LoopCount);
                 Assert.Equal(agent.ClockFormats.Values._30, pgAgain.SourcePage.Tags().OfType<agent.ClockTag>().Single().ClockFormat);
@@ -305,15 +292,13 @@ namespace QuaveZa.Tests
                 Assert.Equal(agent.VideoTag.TransparencyLevels.Percent_30, tagVideo.TransparencyLevel);
                 Assert.Equal(agent.VideoTag.TransparencyKeys.White, tagVideo.TransparencyKey);
             });
-            Directory.Delete(Path.GetDirectoryName(strWave), true);
+            File.Delete(strWave);
         }
 
         [Fact]
         public void ButtonMenuManualAndGraphicToolboxesEditTheirTagsAndTheEditsAreSaved()
         {
-            string strLogo = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(strLogo);
-            strLogo = Path.Combine(strLogo, "Star.ctl");
+            string strLogo = Path.Combine(FlipBookTests.TempFolder(), "Star.ctl");
             new QuaveZa.Agent.Projects.Graphics.Logo(new Bitmap(20, 10)).Save(strLogo);
             PageDriver.Run((frm, strProject) =>
             {

@@ -8,7 +8,7 @@ namespace QuaveZa.Tests
 {
     public class WaveTests
     {
-        private static string WriteWave(short shtChannels, int iRate, short shtBits, byte[] bytData)
+        internal static string WriteWave(short shtChannels, int iRate, short shtBits, byte[] bytData)
         {
             string strFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".wav");
             using (BinaryWriter bw = new BinaryWriter(File.Create(strFile)))
