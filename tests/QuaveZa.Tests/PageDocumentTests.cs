@@ -20,8 +20,8 @@ namespace QuaveZa.Tests
     internal static class PageDriver
     {
         /// <summary>
-        /// Runs the program with a new project (a temp folder) open; the project folder list is put
-        /// back afterwards.
+        /// Runs the program with a new project (a temp folder) open; the project folder list and the
+        /// program's settings file are put back afterwards.
         /// </summary>
         internal static void Run(Action<MainForm, string> act)
         {
@@ -35,6 +35,8 @@ namespace QuaveZa.Tests
         {
             string strList = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "QuaveZaTools", "ProjectFolders.txt");
             string strSaved = File.Exists(strList) ? File.ReadAllText(strList) : null;
+            string strCfg = Path.Combine(Application.StartupPath, ApplicationSettings.CONFIGFILE_NAME);
+            string strSavedCfg = File.Exists(strCfg) ? File.ReadAllText(strCfg) : null;
             string strRoot = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             string strProject = Path.Combine(strRoot, "Demo");
             // The folders as the program makes them (lower-case CF folders).
@@ -53,6 +55,10 @@ namespace QuaveZa.Tests
                     File.WriteAllText(strList, strSaved);
                 else
                     File.Delete(strList);
+                if (strSavedCfg != null)
+                    File.WriteAllText(strCfg, strSavedCfg);
+                else
+                    File.Delete(strCfg);
                 Directory.Delete(strRoot, true);
             }
         }

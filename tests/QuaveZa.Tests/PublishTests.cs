@@ -20,18 +20,16 @@ namespace QuaveZa.Tests
         {
             string strCard = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             string strCfg = Path.Combine(Application.StartupPath, ApplicationSettings.CONFIGFILE_NAME);
-            string strSaved = File.Exists(strCfg) ? File.ReadAllText(strCfg) : null;
             string strPage = null;
             byte[] bytPage = null;
             List<string> lstMessages = new List<string>();
             using (DisplayUnit du = new DisplayUnit(0, strCard))
             {
                 du.Start();
-                // 127.0.0.2 answers a ping, but no unit listens there.
-                File.WriteAllLines(strCfg, new[] { "PUBLISH_DEVICES=127.0.0.2;127.0.0.1", "PUBLISH_FOLLOWUPACTION=display", "PUBLISH_PORT=" + du.Port });
                 try
                 {
-                    PageDriver.Run((frm, strProject) =>
+                    // 127.0.0.2 answers a ping, but no unit listens there.
+                    PageDriver.Run(strProject => { File.WriteAllLines(strCfg, new[] { "PUBLISH_DEVICES=127.0.0.2;127.0.0.1", "PUBLISH_FOLLOWUPACTION=display", "PUBLISH_PORT=" + du.Port }); return new string[0]; }, (frm, strProject) =>
                     {
                         // A page of the project with an audio tag: the audio file goes with it.
                         File.WriteAllBytes(Path.Combine(strProject, "CF", "audio", "bell.wav"), new byte[] { 1, 2, 3 });
@@ -64,10 +62,6 @@ namespace QuaveZa.Tests
                 }
                 finally
                 {
-                    if (strSaved != null)
-                        File.WriteAllText(strCfg, strSaved);
-                    else
-                        File.Delete(strCfg);
                     Directory.Delete(strCard, true);
                 }
             }
