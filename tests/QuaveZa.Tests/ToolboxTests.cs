@@ -281,6 +281,14 @@ namespace QuaveZa.Tests
                 Assert.Equal(strName, tagAudio.AudioFile);
                 Assert.Equal(agent.AudioTag.LoopStyles.SpecificCount, tagAudio.LoopStyle);
                 Assert.Equal(3, tagAudio.LoopCount);
+                // Indefinitely loops forever, and the tag that loops forever is selected again with it shown.
+                QuaveZa.Author.Documents.Tags.PageTag ptAudio = Enumerable.Range(0, pgAgain.Length).Select(i => pgAgain[i]).Single(t => t.AgentTag == tagAudio);
+                pgAgain.SelectTag(ptAudio);
+                Modal.F<ComboBox>(ToolboxDriver.TagToolbox<AudioOptions>(frm), "cmbLoop").SelectedIndex = 2;
+                Assert.Equal(agent.AudioTag.LoopStyles.LoopForever, tagAudio.LoopStyle);
+                pgAgain.SelectTag(pgAgain[pgAgain[0] == ptAudio ? 1 : 0]);
+                pgAgain.SelectTag(ptAudio);
+                Assert.Equal("Indefinitely", Modal.F<ComboBox>(ToolboxDriver.TagToolbox<AudioOptions>(frm), "cmbLoop").SelectedItem);
                 Assert.Equal(agent.ClockFormats.Values._30, pgAgain.SourcePage.Tags().OfType<agent.ClockTag>().Single().ClockFormat);
                 agent.GPIOTag tagGpio = pgAgain.SourcePage.Tags().OfType<agent.GPIOTag>().Single();
                 Assert.False(tagGpio.AllPins);
@@ -477,6 +485,7 @@ namespace QuaveZa.Tests
 
                 pg.AddCrawlTag(20, 380, 600, 72);
                 crw = ToolboxDriver.TagToolbox<CrawlOptions>(frm);
+                Assert.Null(Modal.F<ComboBox>(crw, "comboBox_CrawlLogoAssociationFiles").SelectedItem);
                 Modal.F<ComboBox>(crw, "cmbDataSource").SelectedIndex = (int)agent.CrawlTag.DataSources.ActiveDataField;
                 Modal.F<NumericUpDown>(crw, "spnActiveDataBegin").Value = 5;
 

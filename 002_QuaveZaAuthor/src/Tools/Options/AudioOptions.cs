@@ -620,12 +620,13 @@ namespace QuaveZa.Author.Tools.Options
             this.cmbLoop.FormattingEnabled = true;
             this.cmbLoop.Items.AddRange(new object[] {
                 "Never",
-                "Variable"});
+                "Variable",
+                "Indefinitely"});
             this.cmbLoop.Location = new System.Drawing.Point(52, 28);
             this.cmbLoop.Name = "cmbLoop";
             this.cmbLoop.Size = new System.Drawing.Size(111, 21);
             this.cmbLoop.TabIndex = 18;
-            this.ttMain.SetToolTip(this.cmbLoop, "Looping options for the Audio tag.  The audio can either\r\nloop an arbitrary number of times, or not loop at all.");
+            this.ttMain.SetToolTip(this.cmbLoop, "Looping options for the Audio tag.  The audio can either\r\nloop indefinitely, an arbitrary number of times, or not \r\nloop at all.");
             this.cmbLoop.SelectedIndexChanged += new System.EventHandler(this.cmbLoop_SelectedIndexChanged);
             //
             // btnAudioFilePreview

@@ -453,7 +453,7 @@ namespace QuaveZa.Author.Tools.Options
 
 				this.textBox_Crawl_FieldName.Text = tag.AgentTag.FieldName;
 
-				RefreshLogoAssociationFileListing();
+				RefreshLogoAssociationFileListing(tag.AgentTag.CrawlLogoFile);
 
 				// The tag stores the total number of passes while the spinner shows repeats after
 				// the first pass, so a LoopCount of 4 shows as 3. Values below 2 are raised to 1
