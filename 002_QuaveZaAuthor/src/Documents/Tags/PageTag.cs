@@ -670,46 +670,7 @@ namespace QuaveZa.Author.Documents.Tags
                             rctText.Width += 1F;
                             g.DrawString(strText, fnt, bshFace, rctText, fmt);
 
-                            if (RenderQuality != Page.RenderQualities.Real)
-                            {
-                                Bitmap bmpScaled = null;
-                                Graphics gScaled = null;
-                                Int32 iScale = SCALEDOWN_FACTOR_REAL;
-                                try
-                                {
-                                    if (RenderQuality == Page.RenderQualities.High)
-                                    {
-                                        iScale = SCALEDOWN_FACTOR_HIGH;
-                                    }
-                                    else if (RenderQuality == Page.RenderQualities.Draft)
-                                    {
-                                        iScale = SCALEDOWN_FACTOR_DRAFT;
-                                    }
-
-                                    // Lower qualities shrink the tile by an integer factor, for
-                                    // example Draft turns a 400x100 tile into 100x25, to save
-                                    // texture memory and build time.
-                                    bmpScaled = new Bitmap(bmp.Width / iScale, bmp.Height / iScale);
-                                    gScaled = Graphics.FromImage(bmpScaled);
-                                    gScaled.DrawImage(bmp, new Rectangle(Point.Empty, bmpScaled.Size));
-                                    // The full-size bitmap is replaced without being disposed
-                                    // here; only the scaled one is disposed in finally.
-                                    bmp = bmpScaled;
-                                }
-                                catch (System.Exception ex)
-                                {
-                                    Utilities.CaptureException(ex, "PageTag::BuildGraphics()-2");
-                                }
-                                finally
-                                {
-                                    if (gScaled != null)
-                                    {
-                                        gScaled.Dispose();
-                                    }
-                                    bmpScaled = null;
-                                    gScaled = null;
-                                }
-                            }
+                            bmp = ScaleToRenderQuality(bmp, "PageTag::BuildGraphics()-2");
 
                             lock (Page.RenderLock)
                             {
@@ -809,6 +770,55 @@ namespace QuaveZa.Author.Documents.Tags
                 bmp = null;
                 fnt = null;
             }
+        }
+
+        /// <summary>
+        /// Returns bmp shrunk by the render quality's factor, or bmp itself at Real quality or when
+        /// scaling fails (the failure is logged under strWhere).
+        /// </summary>
+        private Bitmap ScaleToRenderQuality(Bitmap bmp, string strWhere)
+        {
+            if (RenderQuality != Page.RenderQualities.Real)
+            {
+                Bitmap bmpScaled = null;
+                Graphics gScaled = null;
+                Int32 iScale = SCALEDOWN_FACTOR_REAL;
+                try
+                {
+                    if (RenderQuality == Page.RenderQualities.High)
+                    {
+                        iScale = SCALEDOWN_FACTOR_HIGH;
+                    }
+                    else if (RenderQuality == Page.RenderQualities.Draft)
+                    {
+                        iScale = SCALEDOWN_FACTOR_DRAFT;
+                    }
+
+                    // Lower qualities shrink the tile by an integer factor, for
+                    // example Draft turns a 400x100 tile into 100x25, to save
+                    // texture memory and build time.
+                    bmpScaled = new Bitmap(bmp.Width / iScale, bmp.Height / iScale);
+                    gScaled = Graphics.FromImage(bmpScaled);
+                    gScaled.DrawImage(bmp, new Rectangle(Point.Empty, bmpScaled.Size));
+                    // The full-size bitmap is replaced without being disposed
+                    // here; only the scaled one is disposed in finally.
+                    bmp = bmpScaled;
+                }
+                catch (System.Exception ex)
+                {
+                    Utilities.CaptureException(ex, strWhere);
+                }
+                finally
+                {
+                    if (gScaled != null)
+                    {
+                        gScaled.Dispose();
+                    }
+                    bmpScaled = null;
+                    gScaled = null;
+                }
+            }
+            return bmp;
         }
 
         /// <summary>
@@ -1084,41 +1094,7 @@ namespace QuaveZa.Author.Documents.Tags
                     }
                 }
 
-                if (RenderQuality != Page.RenderQualities.Real)
-                {
-                    Bitmap bmpScaled = null;
-                    Graphics gScaled = null;
-                    Int32 iScale = SCALEDOWN_FACTOR_REAL;
-                    try
-                    {
-                        if (RenderQuality == Page.RenderQualities.High)
-                        {
-                            iScale = SCALEDOWN_FACTOR_HIGH;
-                        }
-                        else if (RenderQuality == Page.RenderQualities.Draft)
-                        {
-                            iScale = SCALEDOWN_FACTOR_DRAFT;
-                        }
-
-                        bmpScaled = new Bitmap(bmp.Width / iScale, bmp.Height / iScale);
-                        gScaled = Graphics.FromImage(bmpScaled);
-                        gScaled.DrawImage(bmp, new Rectangle(Point.Empty, bmpScaled.Size));
-                        bmp = bmpScaled;
-                    }
-                    catch (System.Exception ex)
-                    {
-                        Utilities.CaptureException(ex, "PageTag::BuildMenuGraphics()-2");
-                    }
-                    finally
-                    {
-                        if (gScaled != null)
-                        {
-                            gScaled.Dispose();
-                        }
-                        bmpScaled = null;
-                        gScaled = null;
-                    }
-                }
+                bmp = ScaleToRenderQuality(bmp, "PageTag::BuildMenuGraphics()-2");
             }
             catch (System.Exception ex)
             {
