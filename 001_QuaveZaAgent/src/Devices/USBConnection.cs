@@ -248,6 +248,11 @@ namespace QuaveZa.Agent.Devices
 
                         bytRead = objRDT.m_bytRead;
                         iBytes = objRDT.m_iBytesRead;
+                        if (iBytes <= 0)
+                        {
+                            bytData = null;
+                            return IConnection_SharedTypes.ReadData_Results.Failure_ReadError;
+                        }
                         // The worker has already finished by this point. This only makes sure the
                         // thread object is ended before the next pass.
                         thrdRead.Abort();
@@ -339,6 +344,10 @@ namespace QuaveZa.Agent.Devices
                             return IConnection_SharedTypes.WriteData_Results.Failure_TimeOut;
                         }
 
+                        if (objWDT.m_iBytesSent <= 0)
+                        {
+                            return IConnection_SharedTypes.WriteData_Results.Failure_WriteError;
+                        }
                         // Advances by what the driver reported for this pass.
                         iTotalBytesSent += objWDT.m_iBytesSent;
                         thrdWrite.Abort();
@@ -373,8 +382,9 @@ namespace QuaveZa.Agent.Devices
 
             if (IsConnectionOpen == false) return IConnection_SharedTypes.CloseConnection_Results.Failure_ConnectionNotOpen;
 
-            // The handle value is dropped here. After this, IsConnectionOpen is false and
-            // OpenConnection can run again.
+            // The handle is closed and its value dropped here. After this, IsConnectionOpen is
+            // false and OpenConnection can run again.
+            Kernel32.CloseHandle(m_uiHandle);
             m_uiHandle = 0;
             m_bOpenConnection = false;
 
