@@ -190,7 +190,7 @@ namespace QuaveZa.Agent.External
 		[DllImport("gdi32.dll")]
 		public static extern bool GetTextExtentPoint32(IntPtr hdc, string lpString, int cbString, IntPtr lpSize);
 
-		[DllImport("gdi32.dll")]
+		[DllImport("gdi32.dll", EntryPoint = "GetTextExtentPointI")]
 		public static extern bool GetTextExtentPointW(IntPtr hdc, IntPtr pgiIn, int cgi, IntPtr lpSize);
 
 		[DllImport("gdi32.dll")]
