@@ -549,6 +549,7 @@ namespace QuaveZa.Agent.Packaging
 					m_fos = null;
 				}
 
+				m_bPackaging = false;
 				return EndPackaging_Results.Success;
 			}
 			catch (Exception e) { Utilities.Utilities.CaptureException(e, "Package::EndPackaging()"); }
