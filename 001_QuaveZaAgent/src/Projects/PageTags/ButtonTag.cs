@@ -175,8 +175,9 @@ namespace QuaveZa.Agent.Projects.PageTags
 			catch(Exception e)
 			{
 				// Syntax and type errors thrown above are only logged here. The constructor
-				// therefore never throws, and the tag keeps whatever fields were set before the
-				// failure.
+				// therefore never throws; the tag keeps whatever fields were set before the
+				// failure and is marked malformed.
+				m_bTagMalformed = true;
 				QuaveZa.Agent.Utilities.Utilities.CaptureException(e, "ButtonTag::ButtonTag()-3");
 			}
 			
