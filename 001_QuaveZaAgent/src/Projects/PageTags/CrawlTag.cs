@@ -330,6 +330,15 @@ namespace QuaveZa.Agent.Projects.PageTags
                                     {
                                         ActiveDataFieldBegin = iTemp;
                                     }
+                                    else if ((strTemp2.IndexOf('-') >= 0) && Int32.TryParse(strTemp2.Substring(0, strTemp2.IndexOf('-')).Trim(), out iTemp))
+                                    {
+                                        ActiveDataFieldBegin = iTemp;
+                                        if (Int32.TryParse(strTemp2.Substring(strTemp2.IndexOf('-') + 1).Trim(), out iTemp))
+                                        {
+                                            ActiveDataFieldEnd = iTemp;
+                                        }
+                                        ActiveDataRangeEnabled = true;
+                                    }
                                 }
                                 catch (Exception ex)
                                 {
@@ -389,6 +398,7 @@ namespace QuaveZa.Agent.Projects.PageTags
                     catch (Exception ex)
                     {
                         Utilities.Utilities.CaptureException(ex, "CrawlTag::CrawlTag()-3");
+                        strAdditionalParameters = (posRight >= 0) ? strAdditionalParameters.Substring(posRight + 1) : "";
                     }
                     finally
                     {
@@ -441,6 +451,10 @@ namespace QuaveZa.Agent.Projects.PageTags
                 // Clone the class variables
                 cltReturnTag.m_eDataSource = this.m_eDataSource;
                 cltReturnTag.m_iActiveDataFieldBegin = this.m_iActiveDataFieldBegin;
+                cltReturnTag.m_iActiveDataFieldEnd = this.m_iActiveDataFieldEnd;
+                cltReturnTag.ActiveDataRangeEnabled = this.ActiveDataRangeEnabled;
+                cltReturnTag.FieldName = this.FieldName;
+                cltReturnTag.m_bPriority = this.m_bPriority;
                 cltReturnTag.m_strTextFile = this.m_strTextFile;
                 cltReturnTag.m_bTextFileExists = this.m_bTextFileExists;
                 cltReturnTag.m_eCrawlSpeed = this.m_eCrawlSpeed;
