@@ -312,9 +312,8 @@ namespace QuaveZa.Agent.Projects.PageTags
         }
 
         /// <summary>
-        /// The arrays are assigned by reference, not copied, so the clone and the original share
-        /// column positions, row positions and justifications: editing one changes the other. The
-        /// font object is shared in the same way.
+        /// The column position, row position and justification arrays are copied, so editing the
+        /// clone does not change the original. The font object is shared, not copied.
         /// </summary>
         public override object Clone()
         {
@@ -347,12 +346,12 @@ namespace QuaveZa.Agent.Projects.PageTags
 
                 clonedAgent.MenuRows = this.MenuRows;
                 clonedAgent.MenuCols = this.MenuCols;
-                clonedAgent.MenuColumnPositions = this.MenuColumnPositions;
+                clonedAgent.MenuColumnPositions = (float[])this.MenuColumnPositions.Clone();
                 clonedAgent.MenuColumnPositionsMouseDown = this.MenuColumnPositionsMouseDown;
-                clonedAgent.MenuRowPositions = this.MenuRowPositions;
+                clonedAgent.MenuRowPositions = (float[])this.MenuRowPositions.Clone();
                 clonedAgent.ResizeMenuColumn = this.ResizeMenuColumn;
                 clonedAgent.ColumnSelected = this.ColumnSelected;
-                clonedAgent.MenuColumnJustifications = this.MenuColumnJustifications;
+                clonedAgent.MenuColumnJustifications = (int[])this.MenuColumnJustifications.Clone();
                 clonedAgent.MenuDisplayGridLines = this.MenuDisplayGridLines;
                 clonedAgent.CSVFileName = this.CSVFileName;
                 clonedAgent.CSVFileText = this.CSVFileText;
