@@ -100,7 +100,7 @@ namespace QuaveZa.Agent.Projects.PageTags
 
                         // Once IsMalformed is set, this and every later pass take the else branch,
                         // which clears the command and empties the remainder so the loop exits.
-                        if ((iTagStart != iTagEnd) && !IsMalformed)
+                        if ((iTagStart < iTagEnd) && !IsMalformed)
                         {
                             // Valid internal tag
                             m_strCommand = strRemainingParams.Substring(iTagStart + 1, iTagEnd - (iTagStart + 1)).Trim();
