@@ -205,8 +205,8 @@ namespace QuaveZa.Agent.Projects.PageTags
                         // Get the index of the end of the first group
                         iEnd = strTemp.IndexOf("}");
 
-                        // if only one bracket is defined, then this is a malformed tag
-                        if (((iBegin == -1) != (iEnd == -1)))
+                        // if only one bracket is defined, or they are out of order, then this is a malformed tag
+                        if (((iBegin == -1) != (iEnd == -1)) || (iEnd < iBegin))
                             m_bTagMalformed = true;
 
                         // evaluate this group accordingly
