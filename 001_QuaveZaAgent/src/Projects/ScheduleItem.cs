@@ -226,11 +226,15 @@ namespace QuaveZa.Agent.Projects
                     schItem.EndDate = Util.Math.Numbers.Bind(schItem.EndDate, DateTime.MinValue, DateTime.MaxValue);
                 }
 
+                // Was the start time excluded?;
+                if (aItems.Length > 2)
+                {
+                    schItem.ExcludeTime = ((string)aItems.GetValue(2)).ToUpper().StartsWith("X");
+                }
+
                 // Was the starting time specified?
                 if (aItems.Length > 2 && ((string)aItems.GetValue(2)).Trim().Length > 1)
                 {
-                    // Was the start time excluded?;
-                    schItem.ExcludeTime = ((string)aItems.GetValue(2)).ToUpper().StartsWith("X");
                     // Times are pinned to 1 Jan 2000 so only the hour, minute and second matter;
                     // text after the flag is HHmmss.
                     schItem.StartTime = new DateTime(2000, 1, 1, Int32.Parse(((string)aItems.GetValue(2)).Substring(1, 2)), Int32.Parse(((string)aItems.GetValue(2)).Substring(3, 2)), Int32.Parse(((string)aItems.GetValue(2)).Substring(5, 2)));
