@@ -226,8 +226,8 @@ namespace QuaveZa.Agent.RS232
 
             Command cmd = new Command(grpParent, strName, strOp, strDesc);
 
-            // Finds the first child element named exactly “variable”. Variables listed after a
-            // non-variable sibling (for example an XML comment) are not read.
+            // Finds the first child element named exactly “variable”. Non-variable siblings
+            // (for example an XML comment) are skipped.
             XmlNode ndVar = nd["variable"];
 
             if (ndVar != null)
@@ -236,8 +236,7 @@ namespace QuaveZa.Agent.RS232
                 {
                     Variable var = Variable.ParseNode(cmd, ndVar);
 
-                    // A null result means the sibling is not a variable element, and parsing of
-                    // this command’s variables stops there.
+                    // A null result means the sibling is not a variable element, and it is skipped.
                     if (var != null)
                     {
                         cmd.AddVariable(var);
@@ -247,7 +246,7 @@ namespace QuaveZa.Agent.RS232
                     }
                     else
                     {
-                        ndVar = null;
+                        ndVar = ndVar.NextSibling;
                     }
                 }
                 while (ndVar != null);
