@@ -195,7 +195,7 @@ namespace QuaveZa.Agent.RS232
                 do
                 {
                     // Returns null for any sibling not named commandgroup, including comment and
-                    // whitespace nodes, which ends the walk.
+                    // whitespace nodes, which are skipped.
                     CommandGroup grp = CommandGroup.ParseNode(mdl, ndGroup);
 
                     if (grp != null)
@@ -206,7 +206,7 @@ namespace QuaveZa.Agent.RS232
                     }
                     else
                     {
-                        ndGroup = null;
+                        ndGroup = ndGroup.NextSibling;
                     }
 
                 }
