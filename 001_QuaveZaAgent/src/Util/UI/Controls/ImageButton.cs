@@ -216,12 +216,13 @@ namespace QuaveZa.Agent.Util.UI.Controls
                 if (this.Enabled)
                 {
                     // Windows Forms captures the mouse on MouseDown, so MouseUp reaches pic even
-                    // when the button is released outside it. The click is raised for any mouse
-                    // button, wherever the pointer is released.
-                    pic.Image = m_imgOver;
+                    // when the button is released outside it. The click is raised only for the
+                    // left button released with the pointer inside pic.
+                    bool inside = pic.ClientRectangle.Contains(e.X, e.Y);
+                    pic.Image = inside ? m_imgOver : m_imgOut;
 
                     // The event is null when it has no subscribers.
-                    if (this.ButtonClick != null)
+                    if (inside && e.Button == MouseButtons.Left && this.ButtonClick != null)
                     {
                         // Exceptions thrown by handlers are caught and logged below, not passed to
                         // the caller.
