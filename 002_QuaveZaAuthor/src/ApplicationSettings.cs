@@ -293,12 +293,12 @@ namespace QuaveZa.Author
 			strSetting											= base["WINDOW_BOUNDS"];
 			strSetting_Split									= strSetting.Split( new char[] { ';' } );
 
-			// Missing parts default to 0, so an empty setting yields a 0x0 rectangle rather than
-			// the 800x600 default.
+			// A missing position defaults to 0, and a missing width or height keeps the current
+			// size, so an empty setting keeps the 800x600 default.
 			int														x					= 0;	if(strSetting_Split.Length > 0) {	int.TryParse(strSetting_Split[0], out x);}
 			int														y					= 0;	if(strSetting_Split.Length > 1) { int.TryParse(strSetting_Split[1], out y);}
-			int														width				= 0;	if(strSetting_Split.Length > 2) { int.TryParse(strSetting_Split[2], out width); }
-			int														height				= 0;	if(strSetting_Split.Length > 3) { int.TryParse(strSetting_Split[3], out height); }
+			int														width				= m_rctWindow_Bounds.Width;	if(strSetting_Split.Length > 2) { int.TryParse(strSetting_Split[2], out width); }
+			int														height				= m_rctWindow_Bounds.Height;	if(strSetting_Split.Length > 3) { int.TryParse(strSetting_Split[3], out height); }
 
 			// Bounds
 			m_rctWindow_Bounds									= new Rectangle(x, y, width, height);
