@@ -624,7 +624,7 @@ namespace QuaveZa.Author.src.Dialogs
                 if (bOld)
                 {
                     m_clrOld = clr;
-                    textBox_picOld.BackColor = clr;
+                    textBox_picOld.BackColor = Color.FromArgb(255, clr.R, clr.G, clr.B);
                     // Setting the spinners here fires only their empty ValueChanged handlers.
                     // Recalculation hangs off Click and KeyDown, so this does not loop back into
                     // UpdateColor.
@@ -1179,7 +1179,7 @@ namespace QuaveZa.Author.src.Dialogs
                 else
                 {
                     m_clrNew = clr;
-                    textBox_picNew.BackColor = clr;
+                    textBox_picNew.BackColor = Color.FromArgb(255, clr.R, clr.G, clr.B);
                 }
             }
             catch (Exception exc)
