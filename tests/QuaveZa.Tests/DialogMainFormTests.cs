@@ -35,14 +35,23 @@ namespace QuaveZa.Tests
         public void NewProjectCreatesTheFolderTreeAndPlaylist()
         {
             string strRoot = FlipBookTests.TempFolder();
+            DialogResult drEmptyName = DialogResult.Cancel, drCreated = DialogResult.None;
             Modal.Run(() =>
             {
-                for (int i = 0; i < 2; i++)
-                    using (var dlg = new QuaveZa.Author.src.Dialogs.FormCreate_PC_Project("", true, new List<string> { strRoot }))
-                        dlg.ShowDialog();
+                using (var dlg = new QuaveZa.Author.src.Dialogs.FormCreate_PC_Project("", true, new List<string> { strRoot }))
+                    drCreated = dlg.ShowDialog();
             },
-            f => Modal.Click(f, "button_Create"),
-            f => { Modal.F<TextBox>(f, "textBox_QuaveZa_Project_Name").Text = "Demo"; Modal.Click(f, "button_Create"); });
+            f =>
+            {
+                Modal.Click(f, "button_Create");
+                drEmptyName = f.DialogResult;
+                Modal.F<TextBox>(f, "textBox_QuaveZa_Project_Name").Text = "Demo";
+                Modal.Click(f, "button_Create");
+            });
+
+            // Create with no name keeps the dialog open; with a name it closes with OK.
+            Assert.Equal(DialogResult.None, drEmptyName);
+            Assert.Equal(DialogResult.OK, drCreated);
 
             string strProject = Path.Combine(strRoot, "Demo");
             Assert.Equal(new[] { strProject }, Directory.GetDirectories(strRoot));

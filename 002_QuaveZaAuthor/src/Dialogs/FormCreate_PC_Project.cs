@@ -119,6 +119,7 @@ namespace QuaveZa.Author.src.Dialogs
                     File.SetCreationTime(msProjectCreated + "\\CF\\playlist\\playlist.txt", oldDate);
                     File.SetLastAccessTime(msProjectCreated + "\\CF\\playlist\\playlist.txt", oldDate);
                     File.SetLastWriteTime(msProjectCreated + "\\CF\\playlist\\playlist.txt", oldDate);
+                    if (bOK) base.DialogResult = System.Windows.Forms.DialogResult.OK;
                 }
             }
             catch (Exception ex)
@@ -281,7 +282,7 @@ namespace QuaveZa.Author.src.Dialogs
             button_Cancel.Text = "Cancel";
             button_Cancel.UseVisualStyleBackColor = true;
             button_Cancel.Click += button_Cancel_Click;
-            button_Create.DialogResult = System.Windows.Forms.DialogResult.OK;
+            button_Create.DialogResult = System.Windows.Forms.DialogResult.None;
             button_Create.Location = new Point(67, 121);
             button_Create.Name = "button_Create";
             button_Create.Size = new Size(87, 23);
