@@ -92,7 +92,7 @@ namespace QuaveZa.Author.Documents {
 					}//lock()
 				}//if()
 				m_gdSource = null;
-				// The owner stays: a build thread still running locks its render lock when it ends.
+				m_pgOwner = null;
 				m_vertGuide = null;
 				m_vbGuide = null;
 			} catch ( Exception exc ) {
@@ -122,6 +122,7 @@ namespace QuaveZa.Author.Documents {
 			VertexBuffer vbNew = null;
 			VertexBuffer vbOld = null;
 			int iRenderColor = 0;
+			Page pgOwner = m_pgOwner;
 			try {
 				m_bRegeneratingGraphics = true;
 				if ( ZoomLevel < 0.4 ) {
@@ -191,7 +192,7 @@ namespace QuaveZa.Author.Documents {
 			} catch ( Exception exc ) {
 				Utilities.CaptureException( exc, "Guide::BuildGraphics()" );
 			} finally {
-				lock ( m_pgOwner.RenderLock ) {
+				if ( pgOwner != null ) lock ( pgOwner.RenderLock ) {
 					if ( vbOld != null ) {
 						vbOld.Dispose();
 					}//if()
@@ -204,8 +205,9 @@ namespace QuaveZa.Author.Documents {
 				vbNew = null;
 				vbOld = null;
 				gs = null;
-				// Clearing both flags here drops any request made while this build was running
-				// unless the again flag still holds it.
+				// A request made while this build was running is carried into the again flag
+				// before both flags are cleared.
+				m_bRegenerateGraphicsAgain |= m_bRegenerateGraphics;
 				m_bRegeneratingGraphics = false;
 				m_bRegenerateGraphics = false;
 			}//try
