@@ -323,11 +323,10 @@ namespace QuaveZa.Author.Documents
 			{
 				try
 				{
-					// When m_pg is set but has no Project, the value is discarded and null is
-					// stored, so this setter can attach a project only to a page that already has
-					// one. If m_pg is null, the dereference throws and the catch block captures
-					// it.
-					if(m_pg != null && m_pg.Project != null)
+					// When m_pg is set, the value is stored on it, whether or not it already
+					// has a project. If m_pg is null, the dereference throws and the catch block
+					// captures it.
+					if(m_pg != null)
 					{
 						m_pg.Project = value;
 					}
