@@ -225,6 +225,9 @@ namespace QuaveZa.Author.Documents.Tags
 
 		public override void Dispose()
 		{
+			if (m_tagAgent.GetType().Equals(typeof(QuaveZa.Agent.Projects.PageTags.CrawlTag)))
+				AgentTag.DataChanged -= new QuaveZa.Agent.Projects.PageTags.CrawlTag.DataChanged_Delegate(m_tagSource_DataChanged);
+
 			base.Dispose();
 		}
 
