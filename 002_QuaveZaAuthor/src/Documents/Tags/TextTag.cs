@@ -613,7 +613,7 @@ namespace QuaveZa.Author.Documents.Tags
           (eEffectType == EffectTypes.EnterTop_ExitBottom))
           {
           // Per-Pixel motion
-          dMoveAmount = (int) this.Source_TextEffectTag.EffectSpeed * TextTag.PREVIEW_MOVEMENT_BASEPIXELSPERSEC;
+          dMoveAmount = (int) eSpeed * TextTag.PREVIEW_MOVEMENT_BASEPIXELSPERSEC;
           // The distance is proportional to total elapsed preview time, not to the frame delta. At
           // speed value 2 after 1500 ms it is 120 * 1.5 = 180 px.
           dMoveAmount *= (dMilliElapsed / 1000);
@@ -632,6 +632,8 @@ namespace QuaveZa.Author.Documents.Tags
           ptTopLeft.Y = 0; 
         else if(this.AgentTag.VerticalAlignment == VerticalAlignments.Values.Middle) 
           ptTopLeft.Y = (this.AgentTag.BoundsHeight - m_szRender.Height) / 2;
+        else if(this.AgentTag.VerticalAlignment == VerticalAlignments.Values.Bottom) 
+          ptTopLeft.Y = this.AgentTag.BoundsHeight - m_szRender.Height;
 
         m_ptOffset = ptTopLeft; 
 
