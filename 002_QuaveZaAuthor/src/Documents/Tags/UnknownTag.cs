@@ -51,6 +51,7 @@ namespace QuaveZa.Author.Documents.Tags
                 {
                     RefreshGraphics_Body();
                     RefreshGraphics_TagName();
+                    RefreshGraphics_Icons();
                 }
             }
             catch (Exception ex)
