@@ -47,7 +47,7 @@ namespace QuaveZa.Author.Documents.Tags
         public override void Dispose()
         {
             try
-            { base.Dispose(); }
+            { DisposeGraphics_RealTimePreview(); }
             catch (Exception ex)
             { Utilities.CaptureException(ex, "VideoTag::Dispose()"); }
             base.Dispose();
