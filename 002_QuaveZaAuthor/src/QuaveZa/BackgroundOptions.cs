@@ -231,7 +231,9 @@ namespace QuaveZa
  
                     // record the change
                     HistoryItem hi = new HistoryItem();
-                    hi.Before = m_pg.GetBackgroundHistoryState();
+                    hi.Before = (tmrGradientAngle.Tag is HistoryItem)
+                        ? ((HistoryItem)(tmrGradientAngle.Tag)).Before
+                        : m_pg.GetBackgroundHistoryState();
                     m_pg.SourcePage.BackgroundGradientAngle = (Int32)(spnAngle.Value);
                     hi.After = m_pg.GetBackgroundHistoryState();
  
