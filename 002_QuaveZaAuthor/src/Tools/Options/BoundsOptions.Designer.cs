@@ -115,12 +115,12 @@ namespace QuaveZa.Author.Tools.Options
                 spnX.Minimum = 0;
                 spnX.Maximum = iWidth - 1;
                 spnWidth.Minimum = 1;
-                spnWidth.Maximum = iWidth - 1;
+                spnWidth.Maximum = iWidth;
 
                 spnY.Minimum = 0;
                 spnY.Maximum = iHeight - 1;
                 spnHeight.Minimum = 1;
-                spnHeight.Maximum = iHeight - 1;
+                spnHeight.Maximum = iHeight;
             }
             catch (Exception ex)
             {
