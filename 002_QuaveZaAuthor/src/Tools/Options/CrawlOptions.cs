@@ -736,6 +736,7 @@ namespace QuaveZa.Author.Tools.Options
 			{
 				if (cmbDataSource.SelectedIndex == (int)CrawlTag.DataSources.TextFile)
 				{
+					m_tag.AgentTag.DataSource = CrawlTag.DataSources.TextFile;
 					if (cmbTextFile.SelectedItem != null)
 					{
 						SelectTextFile(cmbTextFile.SelectedItem.ToString());
@@ -745,6 +746,7 @@ namespace QuaveZa.Author.Tools.Options
 				}
 				else if (cmbDataSource.SelectedIndex == (int)CrawlTag.DataSources.ActiveDataField)
 				{
+					m_tag.AgentTag.DataSource = CrawlTag.DataSources.ActiveDataField;
 					SelectActiveDataEntryBegin((int)spnActiveDataBegin.Value);
 
 					pnlADEntries.Visible = true;
