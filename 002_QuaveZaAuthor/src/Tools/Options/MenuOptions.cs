@@ -419,6 +419,10 @@ namespace QuaveZa.Author.Tools.Options
         {
             try
             {
+                if (IgnoreControlEvents)
+                {
+                    return;
+                }
                 m_tag.DisplayTestString = checkBox_MenuDisplayTestData.Checked;
                 // With "<new>" there is no file, so the old CSV text is cleared to stop it from
                 // mixing with the test data.
