@@ -309,8 +309,14 @@ namespace QuaveZa.Author.Tools.TextOptions
                 // character into "( )", so the key event then reports a space.
                 this.USB_KBIO_TriggerKey = f.TriggerKey;
                 this.USB_KBIO_TriggerAction = f.TriggerAction;
-                this.Add_USB_KBIO_Trigger_Key_Changed(this.USB_KBIO_TriggerKey);
-                this.Add_USB_KBIO_Trigger_Action_Changed(this.USB_KBIO_TriggerAction);
+                if (Add_USB_KBIO_Trigger_Key_Changed != null)
+                {
+                    this.Add_USB_KBIO_Trigger_Key_Changed(this.USB_KBIO_TriggerKey);
+                }
+                if (Add_USB_KBIO_Trigger_Action_Changed != null)
+                {
+                    this.Add_USB_KBIO_Trigger_Action_Changed(this.USB_KBIO_TriggerAction);
+                }
             }
         }
 
