@@ -2020,6 +2020,7 @@ namespace QuaveZa.Author
                         {
                             network[i] = (Byte)(ip[i] & mask[i]);
                         }
+                        return new System.Net.IPAddress(network);
                     }
                 }
             }
