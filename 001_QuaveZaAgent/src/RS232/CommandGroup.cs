@@ -199,9 +199,8 @@ namespace QuaveZa.Agent.RS232
 
             if (ndCommand != null)
             {
-                // Walks siblings in document order and stops at the first sibling that is not a
-                // command element. That includes an XML comment or other element placed between
-                // commands: everything after it is silently dropped.
+                // Walks siblings in document order; a sibling that is not a command element, such
+                // as an XML comment, is skipped.
                 do
                 {
                     Command cmd = Command.ParseNode(cmdgrp, ndCommand);
@@ -217,7 +216,7 @@ namespace QuaveZa.Agent.RS232
                     }
                     else
                     {
-                        ndCommand = null;
+                        ndCommand = ndCommand.NextSibling;
                     }
                 }
                 while (ndCommand != null);

@@ -180,7 +180,7 @@ namespace QuaveZa.Agent.RS232
             {
                 do
                 {
-                    // Null at the first non-manufacturer sibling, which ends the walk.
+                    // Null for a non-manufacturer sibling, which is skipped.
                     Manufacturer mfc = Manufacturer.ParseNode(dev, ndManufacturer);
 
                     if (mfc != null)
@@ -192,7 +192,7 @@ namespace QuaveZa.Agent.RS232
                     }
                     else
                     {
-                        ndManufacturer = null;
+                        ndManufacturer = ndManufacturer.NextSibling;
                     }
                 }
                 while (ndManufacturer != null);

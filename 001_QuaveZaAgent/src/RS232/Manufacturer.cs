@@ -197,8 +197,7 @@ namespace QuaveZa.Agent.RS232
                 {
                     HardwareModel mfc = HardwareModel.ParseNode(mdl, ndModel);
 
-                    // A null result marks the first non-model sibling; models after it are not
-                    // read.
+                    // A null result marks a non-model sibling, which is skipped.
                     if (mfc != null)
                     {
                         // A duplicate model name replaces the earlier model.
@@ -208,7 +207,7 @@ namespace QuaveZa.Agent.RS232
                     }
                     else
                     {
-                        ndModel = null;
+                        ndModel = ndModel.NextSibling;
                     }
                 }
                 while (ndModel != null);

@@ -151,8 +151,8 @@ namespace QuaveZa.Agent.RS232
 
             if (ndLibrary != null)
             {
-                // Only the first exact-case devicecategory child starts the walk; categories after
-                // any other sibling node are skipped.
+                // Only the first exact-case devicecategory child starts the walk; any other
+                // sibling node is skipped.
                 XmlNode ndFamily = ndLibrary["devicecategory"];
 
                 if (ndFamily != null)
@@ -169,7 +169,7 @@ namespace QuaveZa.Agent.RS232
                         }
                         else
                         {
-                            ndFamily = null;
+                            ndFamily = ndFamily.NextSibling;
                         }
                     }
                     while (ndFamily != null);
