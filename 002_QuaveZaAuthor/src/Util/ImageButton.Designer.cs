@@ -201,7 +201,8 @@ namespace QuaveZa.Author.Util
 					m_bMouseDown = false;
 					ShowImage();
 
-					if (ButtonClick != null)
+					// Only a left-button release over the control is a click.
+					if (ButtonClick != null && e.Button == MouseButtons.Left && ((Control)sender).ClientRectangle.Contains(e.Location))
 						ButtonClick(this);
 				}
 			}
