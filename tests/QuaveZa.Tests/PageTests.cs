@@ -60,6 +60,7 @@ namespace QuaveZa.Tests
             Add(pg, PageTag.Parse(pg, "<BT> {0,0,1,1}{F3}{D data.txt}Bug"), 12);
             Add(pg, new MenuTagAgent(pg), 13).CSVFileName = "menu.csv";
             Add(pg, PageTag.Parse(pg, "<XYZ 1,2> {0,0,1,1}{Q}"), 14);
+            Add(pg, PageTag.Parse(pg, "<CRAWL> {0,0,1,1}{F2}{C FF0000,00FF00}{JL}{F}{AD 3-7}"), 15);
 
             string strFile = Path.Combine(prj.PagesDirectory, "all.ctv");
             Assert.Equal(Page.Save_Results.Success, pg.Save(strFile));
@@ -104,6 +105,9 @@ namespace QuaveZa.Tests
             Assert.Equal(new object[] { "data.txt", "Bug", 3 }, new object[] { btLoaded.dataFile, btLoaded.textLabel, btLoaded.FontNumber });
             Assert.Equal("menu.csv", ((MenuTagAgent)pgLoaded[12]).CSVFileName);
             Assert.Equal("XYZ", pgLoaded[13].TagName);
+            CrawlTag crwRange = (CrawlTag)pgLoaded[14];
+            Assert.Equal(new object[] { CrawlTag.DataSources.ActiveDataField, 3, 7, true },
+                new object[] { crwRange.DataSource, crwRange.ActiveDataFieldBegin, crwRange.ActiveDataFieldEnd, crwRange.ActiveDataRangeEnabled });
 
             Assert.Equal(new Size(720, 576), pgLoaded.Size);
             Assert.Equal(Page.BackgroundStyles.Gradient, pgLoaded.BackgroundStyle);

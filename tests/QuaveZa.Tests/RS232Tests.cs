@@ -10,14 +10,16 @@ namespace QuaveZa.Tests
             "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<rs232library>\n" +
             "  <devicecategory name=\"Projector\">\n    <manufacturer name=\"Acme\">\n      <hardwaremodel name=\"PJ-100\">\n" +
             "        <commandgroup name=\"Power\">\n" +
-            "          <command name=\"PowerOn\" cmd=\"PWR ON\\r\" desc=\"Turn the projector on\"/>\n" +
+            "          <command name=\"PowerOn\" cmd=\"PWR ON\\r\" desc=\"Turn the projector on\"/>\n          <!-- inputs -->\n" +
             "          <command name=\"Input\" cmd=\"INPUT {x}\\r\" desc=\"Select input\">\n" +
             "            <variable name=\"x\" type=\"int\" rule=\"[1-4]\" desc=\"Input number 1..4\"/>\n" +
-            "          </command>\n        </commandgroup>\n      </hardwaremodel>\n    </manufacturer>\n  </devicecategory>\n" +
+            "          </command>\n        </commandgroup>\n      </hardwaremodel>\n    </manufacturer>\n  </devicecategory>\n  <!-- switchers -->\n" +
             "  <devicecategory name=\"Switcher\">\n    <manufacturer name=\"Other\">\n      <hardwaremodel name=\"SW-4\">\n" +
             "        <commandgroup name=\"Route\">\n          <command name=\"Route\" cmd=\"R{x}\" desc=\"Route input\">\n" +
-            "            <variable name=\"x\" type=\"int\" rule=\"(0-?)\" desc=\"any positive\"/>\n" +
-            "          </command>\n        </commandgroup>\n      </hardwaremodel>\n    </manufacturer>\n  </devicecategory>\n" +
+            "            <variable name=\"x\" type=\"int\" rule=\"(0-?)\" desc=\"any positive\"/>\n            <!-- output -->\n" +
+            "            <variable name=\"y\" type=\"int\" rule=\"[1-4]\" desc=\"Output number\"/>\n" +
+            "          </command>\n        </commandgroup>\n        <!-- muting -->\n" +
+            "        <commandgroup name=\"Mute\">\n          <command name=\"Mute\" cmd=\"M\" desc=\"Mute\"/>\n        </commandgroup>\n      </hardwaremodel>\n    </manufacturer>\n  </devicecategory>\n" +
             "</rs232library>\n";
 
         [Fact]
@@ -44,6 +46,9 @@ namespace QuaveZa.Tests
             Variable varRoute = lib["Switcher"]["Other"]["SW-4"]["Route"]["Route"]["x"];
             Assert.False(varRoute.IsValid("0"));
             Assert.True(varRoute.IsValid("100000"));
+            // XML comments between elements skip nothing that follows them.
+            Assert.NotNull(lib["Switcher"]["Other"]["SW-4"]["Route"]["Route"]["y"]);
+            Assert.NotNull(lib["Switcher"]["Other"]["SW-4"]["Mute"]["Mute"]);
             int iCategories = 0;
             foreach (DeviceCategory c in lib)
                 iCategories++;

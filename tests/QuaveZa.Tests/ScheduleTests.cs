@@ -44,7 +44,7 @@ namespace QuaveZa.Tests
                 Assert.Equal(new DateTime(2000, 1, 1, 17, 0, 0), sch[0].EndTime);
                 Assert.Equal(10, sch[0].DisplayTime);
 
-                sch.AddItem(new PageItem { Page = "page3", DisplayTime = 3723 });
+                sch.AddItem(new PageItem { Page = "page3", DisplayTime = 3723, ExcludeTime = true, EndTime = new DateTime(2000, 1, 1, 9, 0, 0) });
                 sch.AddItem(new TransitionItem { Transition = TransitionItem.Transitions.Cut }, 0);
                 sch.AddItem(new OperationItem { Commands = "\\PS\\N\\\\", UseDays = true, Days = ScheduleItem.ActiveDays.Sunday, ExcludeDate = true });
                 sch.AddItem(new FullVideoItem());
@@ -58,6 +58,7 @@ namespace QuaveZa.Tests
                 Assert.Equal(10, schCopy.Length);
                 Assert.IsType<TransitionItem>(schCopy[0]);
                 Assert.Equal(3723, Assert.IsType<PageItem>(schCopy[6]).DisplayTime);
+                Assert.True(schCopy[6].ExcludeTime);
                 Assert.Equal(ScheduleItem.ActiveDays.Sunday, Assert.IsType<OperationItem>(schCopy[7]).Days);
                 Assert.IsType<FullVideoItem>(schCopy[8]);
                 Assert.IsType<BlankItem>(schCopy[9]);
