@@ -76,7 +76,7 @@ namespace QuaveZa.Author.Tools.Options
         /// <summary>
         /// Method: Dispose
         /// </summary>
-        protected new void Dispose(bool disposing)
+        protected override void Dispose(bool disposing)
         {
             // The preview buffer is released on both dispose paths.
             if (m_buf != null) m_buf.Dispose();

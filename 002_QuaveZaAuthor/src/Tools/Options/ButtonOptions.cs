@@ -38,7 +38,7 @@ namespace QuaveZa.Author.Tools.Options
             }
         }
 
-        protected new void Dispose(bool disposing)
+        protected override void Dispose(bool disposing)
         {
             try
             {

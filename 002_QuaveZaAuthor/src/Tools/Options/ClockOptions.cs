@@ -108,7 +108,7 @@ namespace QuaveZa.Author.Tools.Options
 
         #endregion
 
-        protected void Dispose(bool bDisposing)
+        protected override void Dispose(bool bDisposing)
         {
             if (bDisposing && components != null)
             {

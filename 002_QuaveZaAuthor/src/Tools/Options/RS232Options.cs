@@ -108,7 +108,7 @@ namespace QuaveZa.Author.Tools.Options
 	        return;
         }
 
-        protected void Dispose(bool disposing)
+        protected override void Dispose(bool disposing)
         {
             try
             {

@@ -67,7 +67,7 @@ namespace QuaveZa.Author.Tools.Options
             IgnoreControlEvents = iStore;
         }
 
-        protected void Dispose(bool disposing)
+        protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))
             {
