@@ -255,13 +255,13 @@ namespace QuaveZa.Author.Documents
 		{
 			// The local tag is disposed on cancel; once added to m_arrTags it stays alive and is
 			// owned by the list.
-			QuaveZa.Author.Documents.Tags.MenuTag night_menutag = null;
+			QuaveZa.Author.Documents.Tags.MenuTag asTag = null;
 			bool bCanceled = false;
 
 			try
 			{
 				// Create the local object
-				night_menutag = new QuaveZa.Author.Documents.Tags.MenuTag(m_devGraphics, m_devAudio,
+				asTag = new QuaveZa.Author.Documents.Tags.MenuTag(m_devGraphics, m_devAudio,
 					this, MenuTagAgent);
 
 				// Show a dialog if requested
@@ -270,7 +270,7 @@ namespace QuaveZa.Author.Documents
 					NewMenu dlgNewMenu = null;
 					try
 					{
-						dlgNewMenu = new NewMenu(night_menutag);
+						dlgNewMenu = new NewMenu(asTag);
 						// On cancel the return still runs the outer finally, which disposes the
 						// tag, and the tag is never added or announced.
 						if (dlgNewMenu.ShowDialog(this.Parent) == DialogResult.Cancel)
@@ -305,12 +305,12 @@ namespace QuaveZa.Author.Documents
 				}
 
 				// Add it to the list
-				m_arrTags.Add(night_menutag);
-				SelectTag(night_menutag);
+				m_arrTags.Add(asTag);
+				SelectTag(asTag);
 
 				// Notify the parent form
 				if (TagAdded != null)
-					TagAdded(this, (QuaveZa.Author.Documents.Tags.MenuTag)night_menutag);
+					TagAdded(this, asTag);
 			}
 			catch (Exception exc)
 			{
@@ -318,8 +318,8 @@ namespace QuaveZa.Author.Documents
 			}
 			finally
 			{
-				if(bCanceled && night_menutag != null) night_menutag.Dispose();
-				night_menutag = null;
+				if(bCanceled && asTag != null) asTag.Dispose();
+				asTag = null;
 			}
 		}
 
