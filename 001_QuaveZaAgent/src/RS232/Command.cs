@@ -239,15 +239,11 @@ namespace QuaveZa.Agent.RS232
                     // A null result means the sibling is not a variable element, and it is skipped.
                     if (var != null)
                     {
+                        // Duplicates by name overwrite earlier ones via AddVariable.
                         cmd.AddVariable(var);
-                        // Advances to the next sibling in document order; duplicates by name
-                        // overwrite earlier ones via AddVariable.
-                        ndVar = ndVar.NextSibling;
                     }
-                    else
-                    {
-                        ndVar = ndVar.NextSibling;
-                    }
+                    // Advances to the next sibling in document order.
+                    ndVar = ndVar.NextSibling;
                 }
                 while (ndVar != null);
             }

@@ -210,14 +210,10 @@ namespace QuaveZa.Agent.RS232
                         // A later command with the same name replaces an earlier one, so the last
                         // definition in the file wins.
                         cmdgrp.AddCommand(cmd);
-                        // The do/while guarantees ndCommand is non-null here. NextSibling is null
-                        // after the last child, which ends the loop.
-                        ndCommand = ndCommand.NextSibling;
                     }
-                    else
-                    {
-                        ndCommand = ndCommand.NextSibling;
-                    }
+                    // The do/while guarantees ndCommand is non-null here. NextSibling is null
+                    // after the last child, which ends the loop.
+                    ndCommand = ndCommand.NextSibling;
                 }
                 while (ndCommand != null);
             }

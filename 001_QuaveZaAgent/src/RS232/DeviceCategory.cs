@@ -187,13 +187,8 @@ namespace QuaveZa.Agent.RS232
                     {
                         // A duplicate manufacturer name replaces the earlier one.
                         dev.AddManufacturer(mfc);
-
-                        ndManufacturer = ndManufacturer.NextSibling;
                     }
-                    else
-                    {
-                        ndManufacturer = ndManufacturer.NextSibling;
-                    }
+                    ndManufacturer = ndManufacturer.NextSibling;
                 }
                 while (ndManufacturer != null);
             }

@@ -202,13 +202,8 @@ namespace QuaveZa.Agent.RS232
                     {
                         // Duplicate group names within one model collapse to the last one read.
                         mdl.AddCommandGroup(grp);
-                        ndGroup = ndGroup.NextSibling;
                     }
-                    else
-                    {
-                        ndGroup = ndGroup.NextSibling;
-                    }
-
+                    ndGroup = ndGroup.NextSibling;
                 }
                 while (ndGroup != null);
             }

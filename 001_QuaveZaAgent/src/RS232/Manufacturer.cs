@@ -202,13 +202,8 @@ namespace QuaveZa.Agent.RS232
                     {
                         // A duplicate model name replaces the earlier model.
                         mdl.AddHardwareModel(mfc);
-
-                        ndModel = ndModel.NextSibling;
                     }
-                    else
-                    {
-                        ndModel = ndModel.NextSibling;
-                    }
+                    ndModel = ndModel.NextSibling;
                 }
                 while (ndModel != null);
             }

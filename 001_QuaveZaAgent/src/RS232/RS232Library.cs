@@ -164,13 +164,8 @@ namespace QuaveZa.Agent.RS232
                         if (cat != null)
                         {
                             AddDeviceCategory(cat);
-
-                            ndFamily = ndFamily.NextSibling;
                         }
-                        else
-                        {
-                            ndFamily = ndFamily.NextSibling;
-                        }
+                        ndFamily = ndFamily.NextSibling;
                     }
                     while (ndFamily != null);
                 }
