@@ -226,8 +226,8 @@ namespace QuaveZa.Agent.RS232
 
             Command cmd = new Command(grpParent, strName, strOp, strDesc);
 
-            // Finds the first child element named exactly “variable”. Variables listed after a
-            // non-variable sibling (for example an XML comment) are not read.
+            // Finds the first child element named exactly “variable”. Non-variable siblings
+            // (for example an XML comment) are skipped.
             XmlNode ndVar = nd["variable"];
 
             if (ndVar != null)
@@ -236,19 +236,14 @@ namespace QuaveZa.Agent.RS232
                 {
                     Variable var = Variable.ParseNode(cmd, ndVar);
 
-                    // A null result means the sibling is not a variable element, and parsing of
-                    // this command’s variables stops there.
+                    // A null result means the sibling is not a variable element, and it is skipped.
                     if (var != null)
                     {
+                        // Duplicates by name overwrite earlier ones via AddVariable.
                         cmd.AddVariable(var);
-                        // Advances to the next sibling in document order; duplicates by name
-                        // overwrite earlier ones via AddVariable.
-                        ndVar = ndVar.NextSibling;
                     }
-                    else
-                    {
-                        ndVar = null;
-                    }
+                    // Advances to the next sibling in document order.
+                    ndVar = ndVar.NextSibling;
                 }
                 while (ndVar != null);
             }

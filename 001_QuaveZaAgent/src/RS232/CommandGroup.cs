@@ -199,9 +199,8 @@ namespace QuaveZa.Agent.RS232
 
             if (ndCommand != null)
             {
-                // Walks siblings in document order and stops at the first sibling that is not a
-                // command element. That includes an XML comment or other element placed between
-                // commands: everything after it is silently dropped.
+                // Walks siblings in document order; a sibling that is not a command element, such
+                // as an XML comment, is skipped.
                 do
                 {
                     Command cmd = Command.ParseNode(cmdgrp, ndCommand);
@@ -211,14 +210,10 @@ namespace QuaveZa.Agent.RS232
                         // A later command with the same name replaces an earlier one, so the last
                         // definition in the file wins.
                         cmdgrp.AddCommand(cmd);
-                        // The do/while guarantees ndCommand is non-null here. NextSibling is null
-                        // after the last child, which ends the loop.
-                        ndCommand = ndCommand.NextSibling;
                     }
-                    else
-                    {
-                        ndCommand = null;
-                    }
+                    // The do/while guarantees ndCommand is non-null here. NextSibling is null
+                    // after the last child, which ends the loop.
+                    ndCommand = ndCommand.NextSibling;
                 }
                 while (ndCommand != null);
             }

@@ -180,20 +180,15 @@ namespace QuaveZa.Agent.RS232
             {
                 do
                 {
-                    // Null at the first non-manufacturer sibling, which ends the walk.
+                    // Null for a non-manufacturer sibling, which is skipped.
                     Manufacturer mfc = Manufacturer.ParseNode(dev, ndManufacturer);
 
                     if (mfc != null)
                     {
                         // A duplicate manufacturer name replaces the earlier one.
                         dev.AddManufacturer(mfc);
-
-                        ndManufacturer = ndManufacturer.NextSibling;
                     }
-                    else
-                    {
-                        ndManufacturer = null;
-                    }
+                    ndManufacturer = ndManufacturer.NextSibling;
                 }
                 while (ndManufacturer != null);
             }

@@ -195,20 +195,15 @@ namespace QuaveZa.Agent.RS232
                 do
                 {
                     // Returns null for any sibling not named commandgroup, including comment and
-                    // whitespace nodes, which ends the walk.
+                    // whitespace nodes, which are skipped.
                     CommandGroup grp = CommandGroup.ParseNode(mdl, ndGroup);
 
                     if (grp != null)
                     {
                         // Duplicate group names within one model collapse to the last one read.
                         mdl.AddCommandGroup(grp);
-                        ndGroup = ndGroup.NextSibling;
                     }
-                    else
-                    {
-                        ndGroup = null;
-                    }
-
+                    ndGroup = ndGroup.NextSibling;
                 }
                 while (ndGroup != null);
             }
