@@ -16,7 +16,7 @@ namespace QuaveZa.Agent.Projects.Graphics
 		/// is the byte order the palette entries are read in.
 		/// </summary>
 		[StructLayout(LayoutKind.Explicit, Size=4)]
-			public class RGBQUAD
+			public struct RGBQUAD
 		{
 			[FieldOffset(0)] public byte							bytBlue;
 
@@ -59,13 +59,13 @@ namespace QuaveZa.Agent.Projects.Graphics
 
 		/// <summary>
 		/// Width and height are written by the library through the out parameters. The palette
-		/// argument receives palette entries for formats that have them.
+		/// argument is an array of 256 entries, which receives the palette for formats that have one.
 		/// </summary>
 		[DllImport("_ISource30.dll", CharSet = CharSet.Auto)]
 		public static extern uint _IS3ReadBMP([MarshalAs(UnmanagedType.U4)] uint uiHandle, 
             [MarshalAs(UnmanagedType.U4)] out uint uiWidth, [MarshalAs(UnmanagedType.U4)] out uint uiHeight, 
             [MarshalAs(UnmanagedType.U4)] uint uiBpp, 
-            [MarshalAs(UnmanagedType.LPStruct)] RGBQUAD rgbPalette, [MarshalAs(UnmanagedType.U4)] uint uiFlags);
+            [Out] RGBQUAD[] rgbPalette, [MarshalAs(UnmanagedType.U4)] uint uiFlags);
 
 		[DllImport("_ISource30.dll", CharSet = CharSet.Auto)]
 		public static extern uint _IS3ReadJPG([MarshalAs(UnmanagedType.U4)] uint uiHandle, 
@@ -82,25 +82,25 @@ namespace QuaveZa.Agent.Projects.Graphics
             [MarshalAs(UnmanagedType.U4)] out uint uiHeight, [MarshalAs(UnmanagedType.U4)] out uint uiLoop, 
             [MarshalAs(UnmanagedType.U4)] out uint uiBackground, 
             [MarshalAs(UnmanagedType.U4)] out uint uiTransparency, 
-            [MarshalAs(UnmanagedType.LPStruct)] RGBQUAD rgbPalette, [MarshalAs(UnmanagedType.U4)] uint uiFlags);
+            [Out] RGBQUAD[] rgbPalette, [MarshalAs(UnmanagedType.U4)] uint uiFlags);
 
 		[DllImport("_ISource30.dll", CharSet = CharSet.Auto)]
 		public static extern uint _IS3ReadPCX([MarshalAs(UnmanagedType.U4)] uint uiHandle, 
             [MarshalAs(UnmanagedType.U4)] out uint uiWidth, [MarshalAs(UnmanagedType.U4)] out uint uiHeight, 
             [MarshalAs(UnmanagedType.U4)] uint uiBpp, 
-            [MarshalAs(UnmanagedType.LPStruct)] RGBQUAD rgbPalette, [MarshalAs(UnmanagedType.U4)] uint uiFlags);
+            [Out] RGBQUAD[] rgbPalette, [MarshalAs(UnmanagedType.U4)] uint uiFlags);
 
 		[DllImport("_ISource30.dll", CharSet = CharSet.Auto)]
 		public static extern uint _IS3ReadPNG([MarshalAs(UnmanagedType.U4)] uint uiHandle, 
             [MarshalAs(UnmanagedType.U4)] out uint uiWidth, [MarshalAs(UnmanagedType.U4)] out uint uiHeight, 
             [MarshalAs(UnmanagedType.U4)] uint uiBpp, 
-            [MarshalAs(UnmanagedType.LPStruct)] RGBQUAD rgbPalette, [MarshalAs(UnmanagedType.U4)] uint uiFlags);
+            [Out] RGBQUAD[] rgbPalette, [MarshalAs(UnmanagedType.U4)] uint uiFlags);
 
 		[DllImport("_ISource30.dll", CharSet = CharSet.Auto)]
 		public static extern uint _IS3ReadTGA([MarshalAs(UnmanagedType.U4)] uint uiHandle, 
             [MarshalAs(UnmanagedType.U4)] out uint uiWidth, [MarshalAs(UnmanagedType.U4)] out uint uiHeight, 
             [MarshalAs(UnmanagedType.U4)] uint uiBpp, 
-            [MarshalAs(UnmanagedType.LPStruct)] RGBQUAD rgbPalette, [MarshalAs(UnmanagedType.U4)] uint uiFlags);
+            [Out] RGBQUAD[] rgbPalette, [MarshalAs(UnmanagedType.U4)] uint uiFlags);
 
 		/// <summary>
 		/// Only this reader takes a frame index, for picking one page of a multi-page TIFF.
@@ -109,7 +109,7 @@ namespace QuaveZa.Agent.Projects.Graphics
 		public static extern uint _IS3ReadTIFF([MarshalAs(UnmanagedType.U4)] uint uiHandle, 
             [MarshalAs(UnmanagedType.U4)] out uint uiWidth, [MarshalAs(UnmanagedType.U4)] out uint uiHeight, 
             [MarshalAs(UnmanagedType.U4)] uint uiBpp, 
-            [MarshalAs(UnmanagedType.LPStruct)] RGBQUAD rgbPalette, 
+            [Out] RGBQUAD[] rgbPalette, 
             [MarshalAs(UnmanagedType.U4)] uint uiFrameIndex, [MarshalAs(UnmanagedType.U4)] uint uiFlags);
 
 
