@@ -46,6 +46,9 @@ namespace QuaveZa.Tests
             Variable varRoute = lib["Switcher"]["Other"]["SW-4"]["Route"]["Route"]["x"];
             Assert.False(varRoute.IsValid("0"));
             Assert.True(varRoute.IsValid("100000"));
+            // A rule that cannot be read, such as one with no range, accepts nothing.
+            varRoute.Rule = "[5]";
+            Assert.False(varRoute.IsValid("5"));
             // XML comments between elements skip nothing that follows them.
             Assert.NotNull(lib["Switcher"]["Other"]["SW-4"]["Route"]["Route"]["y"]);
             Assert.NotNull(lib["Switcher"]["Other"]["SW-4"]["Mute"]["Mute"]);

@@ -10,5 +10,11 @@ namespace QuaveZa.Agent.RS232.Rules
         /// Keeps the rejected body text.
         /// </summary>
         internal InvalidRule(string strBody) : base(strBody) { }
+
+        public override bool IsValid(string strValue)
+        {
+            // Rejects every value, as the class describes.
+            return false;
+        }
     }
 }
