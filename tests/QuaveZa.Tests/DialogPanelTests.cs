@@ -157,6 +157,10 @@ namespace QuaveZa.Tests
                 lstFiles.Add(tag.AgentTag.AudioFile);
                 Modal.Call(opt, "btnAudioFileMore_Click", opt, EventArgs.Empty);
                 lstFiles.Add(tag.AgentTag.AudioFile);
+                // A tag whose page has no project loads for a blind edit, showing its own file.
+                agent.AudioTag agentBlind = new agent.AudioTag(new QuaveZa.Agent.Projects.Page()) { AudioEnabledState = agent.AudioTag.AudioEnabledStates.EnabledWithFile, AudioFile = "far.wav" };
+                opt.SetProperties(new Tags.AudioTag(null, null, pg, agentBlind));
+                lstFiles.Add(Modal.F<ComboBox>(opt, "cmbAudioFile").Text);
             },
             f =>
             {
@@ -171,7 +175,7 @@ namespace QuaveZa.Tests
 
             Assert.Equal(new[] { "No File" }, lstMessages);
             Assert.Contains("bell.wav", prj.AudioFiles);
-            Assert.Equal(new[] { "bell.wav", "intro.wav", "bell.wav" }, lstFiles);
+            Assert.Equal(new[] { "bell.wav", "intro.wav", "bell.wav", "far.wav" }, lstFiles);
         }
 
         [Fact]

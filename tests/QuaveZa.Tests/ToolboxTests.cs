@@ -250,6 +250,13 @@ namespace QuaveZa.Tests
                 Modal.F<ComboBox>(aud, "cmbAudioFile").SelectedItem = strName;
                 Modal.F<ComboBox>(aud, "cmbLoop").SelectedIndex = 1;
                 Modal.F<NumericUpDown>(aud, "spnLoop").Value = 3;
+                // Turning the audio off releases the clip that the preview had loaded.
+                PageDriver.Until(() => Modal.F<Microsoft.DirectX.DirectSound.Buffer>(pg[0], "m_buf") != null);
+                Microsoft.DirectX.DirectSound.Buffer buf = Modal.F<Microsoft.DirectX.DirectSound.Buffer>(pg[0], "m_buf");
+                Modal.F<ComboBox>(aud, "cmbSource").SelectedIndex = (int)agent.AudioTag.AudioEnabledStates.Disabled;
+                PageDriver.Until(() => buf.Disposed);
+                Assert.True(buf.Disposed);
+                Modal.F<ComboBox>(aud, "cmbSource").SelectedIndex = (int)agent.AudioTag.AudioEnabledStates.EnabledWithFile;
 
                 pg.AddClockTag(20, 20, 200, 40);
                 ClockOptions clk = ToolboxDriver.TagToolbox<ClockOptions>(frm);

@@ -140,6 +140,12 @@ namespace QuaveZa.Author.Documents.Tags
                 // If the method is off, don't bother building all this junk.
                 if (AgentTag.AudioEnabledState == agent.AudioTag.AudioEnabledStates.Disabled)
                 {
+                    // A clip loaded before is released, so the Restart below has nothing to play.
+                    lock (Page.RenderLock)
+                    {
+                        bufOld = m_buf;
+                        m_buf = null;
+                    }
                     return;
                 }
 

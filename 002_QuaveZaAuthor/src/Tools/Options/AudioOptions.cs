@@ -243,9 +243,13 @@ namespace QuaveZa.Author.Tools.Options
                     cmbSource.SelectedIndex = (int)m_tag.AgentTag.AudioEnabledState;
                     cmbAudioFile.Items.Clear();
                     cmbAudioFile.Items.Add("<Select File>");
-                    foreach (string sFile in m_tag.AgentTag.SourcePage.Project.AudioFiles)
+                    // A blind edit, with no project, has no project files to list.
+                    if (m_tag.AgentTag.SourcePage.Project != null)
                     {
-                        cmbAudioFile.Items.Add(sFile);
+                        foreach (string sFile in m_tag.AgentTag.SourcePage.Project.AudioFiles)
+                        {
+                            cmbAudioFile.Items.Add(sFile);
+                        }
                     }
                     string sAudioFileName = tag.AgentTag.AudioFile;
                     // FindString matches the first item that starts with the text, ignoring case.
@@ -497,6 +501,12 @@ namespace QuaveZa.Author.Tools.Options
             // The file panel is shown only for No Change and Enabled With File, the two states
             // that carry a file.
             pnlFile.Visible = (eState != AgentAudioTag.AudioEnabledStates.Disabled && eState != AgentAudioTag.AudioEnabledStates.EnabledWithoutFile);
+            // The preview is rebuilt for the new source, so a clip loaded before stops when the
+            // audio is turned off.
+            if (!IgnoreControlEvents)
+            {
+                m_tag.RequestAudioRegeneration();
+            }
         }
 
         /// <summary>
