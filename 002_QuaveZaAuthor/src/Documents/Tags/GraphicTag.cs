@@ -799,7 +799,8 @@ namespace QuaveZa.Author.Documents.Tags
 			try
 			{	//get the primary graphic asset
 				gph = this.AgentTag.SourcePage.GetClip(this.Source_ClipTag.PictureId);
-				if (gph == null) { return; }
+				// Only a logo is drawn here; a flip-book keeps its textures until the requested rebuild.
+				if (gph == null || !gph.GetType().Equals(typeof(Logo))) { return; }
 				if (gph.GetType().Equals(typeof(Logo)))
 				{ ctl = (Logo)gph;
 				  szTexture = new SizeF(ctl.Width, ctl.Height);
