@@ -22,9 +22,8 @@ namespace QuaveZa.Stubs
     public class DisplayUnit : IDisposable
     {
         #region Constants
-        /// <summary>The unit answers as an HD-150 (model code 150) running application version 4.30.</summary>
+        /// <summary>The unit answers as an HD-150 (model code 150).</summary>
         public const int MODEL = 150;
-        public const string VERSION = "VER 4.30";
         public const uint UNITID = 1;
         /// <summary>Card size in bytes. Free space is this size less the files kept.</summary>
         public const uint DRIVESIZE = 1u << 30;
@@ -45,6 +44,8 @@ namespace QuaveZa.Stubs
         public string Folder { get { return m_strFolder; } }
         /// <summary>The unit's name (\ID\S\ sets it, \ID\G\ reads it).</summary>
         public string Name { get; private set; } = "DISPLAY UNIT";
+        /// <summary>The application version the unit reports; units before 2.21 have no login.</summary>
+        public string Version { get; set; } = "VER 4.30";
         /// <summary>Active data entries by number (\AC\).</summary>
         public Dictionary<int, string> ActiveData { get; } = new Dictionary<int, string>();
         /// <summary>What it was told to show, in order: "page x", "full video", "playlist n", "restart", "pause", "resume", "marker n".</summary>
@@ -165,7 +166,7 @@ namespace QuaveZa.Stubs
             switch (f[0])
             {
                 case "TP": Reply(s, MODEL); break;
-                case "GV": m_bytResponse = m_bytResponse.Concat(Encoding.ASCII.GetBytes(VERSION)).ToArray(); break;
+                case "GV": m_bytResponse = m_bytResponse.Concat(Encoding.ASCII.GetBytes(Version)).ToArray(); break;
                 case "GN": Reply(s, m_bytResponse.Length); break;
                 case "GD":
                     Reply(s, Slice(m_bytResponse, 0, int.Parse(strArg)));

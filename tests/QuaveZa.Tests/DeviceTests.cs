@@ -49,6 +49,14 @@ namespace QuaveZa.Tests
             Assert.Equal("DISPLAY UNIT", m_dev.Name);
             Assert.Equal(DisplayUnit.DRIVESIZE, m_dev.DriveSize);
             Assert.Equal(DisplayUnit.DRIVESIZE - 1000, m_dev.FreeSpace);
+
+            // A unit too old for a login is read all the same.
+            m_du.Version = "VER 2.10";
+            Device devOld = new Device(new EthernetConnection("127.0.0.1", m_du.Port));
+            Assert.Equal(Device.Initialize_Results.Success, devOld.Initialize());
+            devOld.Dispose();
+            Assert.False(devOld.isAuthenticated);
+            Assert.Equal("DISPLAY UNIT", devOld.Name);
         }
 
         [Fact]

@@ -1055,10 +1055,9 @@ namespace QuaveZa.Agent.Devices
 						}
 					}
 
-					// Model, ID, name and space are read only when the device reports a logged-in
-					// state. When authentication is unsupported, m_bAuthenticated stays false and
-					// these keep their defaults, such as "Unknown Device".
-					if (m_bAuthenticated)
+					// Model, ID, name and space are read once the device is logged in or needs no
+					// login, which includes a device or connection without authentication.
+					if (m_bAuthenticated || !m_bRequiresAuthentication)
 					{
 						// Initialize
 						System_GetModel(out m_eModel);
