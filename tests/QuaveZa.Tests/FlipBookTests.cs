@@ -51,6 +51,9 @@ namespace QuaveZa.Tests
             Assert.Equal(FlipBook.Load_Results.Failure_Cancelled, ctfCancel.LoadAnimation(strFile));
             ctfCancel.FileHeaderLoad_Finished -= dlgCancel;
             Assert.Equal(FlipBook.Load_Results.Success, ctfCancel.LoadAnimation(strFile));
+            // a second load replaces the frames instead of adding to them
+            Assert.Equal(FlipBook.Load_Results.Success, ctfCancel.LoadAnimation(strFile));
+            Assert.Equal(new long[] { 2, 350 }, new long[] { ctfCancel.FrameCount, ctfCancel.AnimationTime });
 
             // a cut-short file is refused
             byte[] bytFile = File.ReadAllBytes(strFile);

@@ -248,6 +248,13 @@ namespace QuaveZa.Agent.Projects.Graphics
 					return eResult;
 				}
 
+				// A load replaces the frames held, so a second load, or one after a failed load,
+				// does not add to them.
+				for (int iFrame = (this.m_arrFrames == null ? 0 : this.FrameCount); iFrame > 0; iFrame--)
+				{
+					this.RemoveFrame(iFrame);
+				}
+
 				// bytCope is pinned for the duration of the load, and the finally block releases
 				// it.
 				gch = GCHandle.Alloc(bytCope, GCHandleType.Pinned);
