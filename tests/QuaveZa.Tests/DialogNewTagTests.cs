@@ -42,6 +42,8 @@ namespace QuaveZa.Tests
             f =>
             {
                 var opt = ((QuaveZa.Author.Dialogs.NewMenu)f).menuOptions1;
+                // The options sit below the instructions, not under them.
+                Assert.True(opt.Top >= Modal.F<Label>(f, "lblInstr").Bottom);
                 opt.numericUpDown_MenuRows.Value = 3;
                 opt.numericUpDown_MenuColumns.Value = 2;
                 Modal.Click(f, "btnCreate");

@@ -153,9 +153,9 @@ namespace QuaveZa.Author.Dialogs
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.ClientSize = new System.Drawing.Size(571, 158);
 			this.ControlBox = false;
+			this.Controls.Add(this.menuOptions1);
 			this.Controls.Add(this.pnlActions);
 			this.Controls.Add(this.lblInstr);
-			this.Controls.Add(this.menuOptions1);
 			this.Font = new System.Drawing.Font("Microsoft Sans Serif", 7.5F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
 			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
