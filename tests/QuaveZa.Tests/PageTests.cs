@@ -106,8 +106,9 @@ namespace QuaveZa.Tests
             Assert.Equal("menu.csv", ((MenuTagAgent)pgLoaded[12]).CSVFileName);
             Assert.Equal("XYZ", pgLoaded[13].TagName);
             CrawlTag crwRange = (CrawlTag)pgLoaded[14];
-            Assert.Equal(new object[] { CrawlTag.DataSources.ActiveDataField, 3, 7, true },
-                new object[] { crwRange.DataSource, crwRange.ActiveDataFieldBegin, crwRange.ActiveDataFieldEnd, crwRange.ActiveDataRangeEnabled });
+            // With no R token it does not loop, and still does not after the save.
+            Assert.Equal(new object[] { CrawlTag.DataSources.ActiveDataField, 3, 7, true, CrawlTag.LoopStyles.Disabled },
+                new object[] { crwRange.DataSource, crwRange.ActiveDataFieldBegin, crwRange.ActiveDataFieldEnd, crwRange.ActiveDataRangeEnabled, crwRange.LoopStyle });
 
             Assert.Equal(new Size(720, 576), pgLoaded.Size);
             Assert.Equal(Page.BackgroundStyles.Gradient, pgLoaded.BackgroundStyle);

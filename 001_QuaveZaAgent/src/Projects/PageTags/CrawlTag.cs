@@ -79,7 +79,8 @@ namespace QuaveZa.Agent.Projects.PageTags
         private bool m_bTextFileExists;
         private SoftMaskStyles m_eSoftMaskStyle = SoftMaskStyles.Disabled;
         /// <summary>
-        /// A newly created tag loops indefinitely unless an R token or a setter changes it.
+        /// A newly created tag loops indefinitely unless a setter changes it; a parsed tag loops
+        /// only as its R token says.
         /// </summary>
         private LoopStyles m_eLoopStyle = LoopStyles.Indefinite;
         private int m_iLoopCount = 0;
@@ -228,6 +229,9 @@ namespace QuaveZa.Agent.Projects.PageTags
                 base.m_bInternalChange = true;
 
                 this.SetCommonConstructorInformation(pg);
+
+                // A disabled loop is saved with no R token, so a tag read without one does not loop.
+                m_eLoopStyle = LoopStyles.Disabled;
 
                 // Find the Left ( '<' ) and Right( '>' ) parentheses
                 posLeft = strFullTag.IndexOf("<");
