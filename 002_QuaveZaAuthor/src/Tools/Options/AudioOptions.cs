@@ -501,9 +501,8 @@ namespace QuaveZa.Author.Tools.Options
             // The file panel is shown only for No Change and Enabled With File, the two states
             // that carry a file.
             pnlFile.Visible = (eState != AgentAudioTag.AudioEnabledStates.Disabled && eState != AgentAudioTag.AudioEnabledStates.EnabledWithoutFile);
-            // The preview is rebuilt for the new source, so a clip loaded before stops when the
-            // audio is turned off.
-            if (!IgnoreControlEvents)
+            // Turning the audio off rebuilds the preview, which releases a clip loaded before.
+            if (!IgnoreControlEvents && eState == AgentAudioTag.AudioEnabledStates.Disabled)
             {
                 m_tag.RequestAudioRegeneration();
             }
