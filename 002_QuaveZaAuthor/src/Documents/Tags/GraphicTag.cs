@@ -799,12 +799,13 @@ namespace QuaveZa.Author.Documents.Tags
 			try
 			{	//get the primary graphic asset
 				gph = this.AgentTag.SourcePage.GetClip(this.Source_ClipTag.PictureId);
-				// Only a logo is drawn here; a flip-book keeps its textures until the requested rebuild.
-				if (gph == null || !gph.GetType().Equals(typeof(Logo))) { return; }
+				if (gph == null) { return; }
 				if (gph.GetType().Equals(typeof(Logo)))
 				{ ctl = (Logo)gph;
 				  szTexture = new SizeF(ctl.Width, ctl.Height);
 				}
+				// Only a logo is drawn here; a flip-book keeps its textures until the requested rebuild.
+				else { return; }
 				//generate a texture from a cloned bitmap
 				bmpImage = (Bitmap)ctl.Image.Clone();
 				bmpMaster = new Bitmap(ctl.Width, ctl.Height);
