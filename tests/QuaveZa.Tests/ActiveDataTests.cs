@@ -35,6 +35,13 @@ namespace QuaveZa.Tests
             Assert.Equal("anim.ctf", datFlip.FileName);
             Assert.Equal(ActiveDataEntry.DataTypes.VideoClipFile, prjReopened.GetActiveData(36).DataType);
             Assert.Equal("~%[intro.avi]", prjReopened.GetActiveData(36).Value);
+
+            // Unicode mode: a full 256-character entry keeps to its slot and reads back whole
+            prj.DataEncoding = Project.DataEncodings.Unicode;
+            prj.SetActiveData(65, new string('\u20AC', 256));
+            prj.SetActiveData(66, "next");
+            ActiveDataEntry[] arrUnicode = prj.LoadActiveData(3, out _);
+            Assert.Equal(new[] { new string('\u20AC', 256), "next" }, new[] { arrUnicode[0].Value, arrUnicode[1].Value });
         }
 
         [Fact]

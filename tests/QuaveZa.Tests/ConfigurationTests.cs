@@ -36,6 +36,10 @@ namespace QuaveZa.Tests
             Assert.Equal("Demo = main", cfgLoaded.Get(Keys.Project_Name, ""));
             Assert.Equal(800, cfgLoaded.Get(Keys.WindowWidth, 0));
             Assert.Equal(Color.FromArgb(10, 20, 30).ToArgb(), cfgLoaded.Get(Keys.Background, Color.Red).ToArgb());
+
+            // a setting stored as null reads as its default
+            cfgLoaded.Set(Keys.Project_Name, null);
+            Assert.Equal("none", cfgLoaded.Get(Keys.Project_Name, "none"));
         }
     }
 }

@@ -108,6 +108,9 @@ namespace QuaveZa.Tests
                     // No handler to give credentials: processing fails instead of waiting forever.
                     Assert.Equal(Device.StartProcessing_Results.Failure_CouldNotInitialize, dev.StartProcessing());
                     Assert.Equal("Unknown Device", dev.Name);
+                    Task<bool> tskRefresh = Task.Run(() => dev.Authentication_RefreshStatus());
+                    Assert.True(tskRefresh.Wait(10000), "the status refresh did not return");
+                    Assert.False(tskRefresh.Result);
 
                     dev.Authentication_ProvideCredentials += (Device d, out bool bCancel) =>
                     {

@@ -60,6 +60,8 @@ namespace QuaveZa.Tests
             System.Array.Resize(ref bytFile, bytFile.Length - 20);
             File.WriteAllBytes(strFile, bytFile);
             Assert.Equal(FlipBook.Load_Results.Failure_FileFormat, new FlipBook().LoadAnimation(strFile));
+            // a missing file opens as a flip book with no frames
+            Assert.Equal(0, new FlipBook(strFile + ".missing").FrameCount);
         }
 
         [Fact]

@@ -128,6 +128,10 @@ namespace QuaveZa.Agent.Configuration
                         objValue = mSettings[setting];
                     }
 
+                    // A setting stored as null reads as the default.
+                    if (objValue == null)
+                        return defaultValue;
+
                     // Exact type match only; a subclass instance still goes through conversion.
                     if (objValue.GetType().Equals(typeof(SettingType)))
                         return (SettingType)objValue;

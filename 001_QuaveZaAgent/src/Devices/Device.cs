@@ -3082,8 +3082,8 @@ namespace QuaveZa.Agent.Devices
 
 		/// <summary>
 		/// Returns true only when authentication is required and a login succeeded. Returns false
-		/// when authentication is not required, or when the handler cancels. Like Initialize, this
-		/// loops until a handler logs in or sets bCancel.
+		/// when authentication is not required, when the handler cancels, or when no handler is
+		/// attached. Like Initialize, this loops until a handler logs in or sets bCancel.
 		/// </summary>
 		public bool Authentication_RefreshStatus()
 		{
@@ -3104,7 +3104,7 @@ namespace QuaveZa.Agent.Devices
 							Authentication_ProvideCredentials(this, out bCancel);
 						}
 
-						if (bCancel)
+						if (bCancel || Authentication_ProvideCredentials == null)
 						{
 							return false;
 						}

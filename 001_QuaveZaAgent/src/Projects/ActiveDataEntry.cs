@@ -481,9 +481,9 @@ namespace QuaveZa.Agent.Projects
 				}
 				else if (this.m_prj.DataEncoding == Project.DataEncodings.Unicode)
 				{
-					// The string is cut and padded to 256 characters before encoding, so the byte
-					// count follows the system default code page.
-					bwWriter.Write(Encoding.Default.GetBytes(this.m_strData.Substring(0,
+					// The string is cut and padded to 256 characters before encoding, so its
+					// UTF-16 bytes fill the 512-byte slot.
+					bwWriter.Write(Encoding.Unicode.GetBytes(this.m_strData.Substring(0,
 						(this.m_strData.Length > ActiveDataEntry.CHARLENGTH_UNICODE)
 						? ActiveDataEntry.CHARLENGTH_UNICODE : this.m_strData.Length).PadRight(ActiveDataEntry.CHARLENGTH_UNICODE, '\0')));
 				}

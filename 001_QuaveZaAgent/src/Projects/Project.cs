@@ -2184,11 +2184,11 @@ namespace QuaveZa.Agent.Projects {
 			}
 			// set data encoding object
 			encoding = null;
-			// ASCII mode decodes with UTF-8, and Unicode mode uses the system default code page.
+			// ASCII mode decodes with UTF-8, and Unicode mode with UTF-16.
 			if (m_eDataEncoding == DataEncodings.ASCII) {
 				encoding = Encoding.UTF8;
 			} else {
-				encoding = Encoding.Default;
+				encoding = Encoding.Unicode;
 			}
 
 			// open file

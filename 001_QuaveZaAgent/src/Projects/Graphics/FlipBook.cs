@@ -94,12 +94,11 @@ namespace QuaveZa.Agent.Projects.Graphics
 		/// </summary>
 		/// <param name="strFileName"></param>
 		public FlipBook(string strFileName)
+			: this()
 		{
 			try
 			{
-				// This constructor does not chain to the default constructor. The frame list is
-				// created lazily by AddFrame, and a failed load is only logged, leaving the frame
-				// list null.
+				// A failed load is only logged, leaving the frame list empty.
 				this.LoadAnimation(strFileName);
 			}
 
