@@ -250,12 +250,13 @@ namespace QuaveZa.Tests
                 Assert.Equal(3, grd.Columns.Count);
                 for (int i = 0; i < 6; i++)
                     grd.Rows[i / 3].Cells[i % 3].Value = ((char)('a' + i)).ToString();
+                grd.Rows[1].Cells[2].Value = "f,1,2";
                 Modal.Click(f, "button_Save");
             },
             f =>
             {
                 DataGridView grd = Modal.F<DataGridView>(f, "dataGridView_CSV");
-                Assert.Equal("f", grd.Rows[1].Cells[2].Value);
+                Assert.Equal("f,1,2", grd.Rows[1].Cells[2].Value);
                 Modal.F<NumericUpDown>(f, "numericUpDown_MenuRows").Value = 3;
                 Modal.F<NumericUpDown>(f, "numericUpDown_MenuColumns").Value = 2;
                 grd.Rows[2].Cells[0].Value = "g, h";

@@ -330,11 +330,15 @@ namespace QuaveZa.Tests
                 pg.AddTextTag(100, 100, 200, 50);
                 int iDeleted = 0;
                 pg.TagDeleted += (p, t) => iDeleted++;
+                object tagFirst = pg[0];
                 Modal.Answering(() => PageDriver.Key(pg, Keys.Delete), Modal.Answer(DialogResult.No));
                 Assert.Equal(1, pg.Length);
                 Modal.Answering(() => PageDriver.Click(frm, "mniEditDelete"), Modal.Answer(DialogResult.Yes));
                 Assert.Equal(0, pg.Length);
                 Assert.Equal(1, iDeleted);
+                // The graphics device holds no handler of the deleted tag.
+                foreach (string strEvent in new[] { "DeviceLost", "DeviceReset" })
+                    Assert.DoesNotContain(tagFirst, (Modal.F<EventHandler>(pg.GraphicsDevice, strEvent)?.GetInvocationList() ?? new Delegate[0]).Select(d => d.Target));
 
                 pg.AddTextTag(100, 100, 200, 50);
                 string strTag = pg[0].AgentTag.ToQuaveZaString();

@@ -247,6 +247,10 @@ namespace QuaveZa.Tests
                 pg.AddAudioTag();
                 AudioOptions aud = ToolboxDriver.TagToolbox<AudioOptions>(frm);
                 Modal.F<ComboBox>(aud, "cmbSource").SelectedIndex = (int)agent.AudioTag.AudioEnabledStates.EnabledWithFile;
+                // A preview with no file picked plays nothing.
+                Modal.F<ComboBox>(aud, "cmbAudioFile").SelectedItem = "<Select File>";
+                Modal.Call(aud, "btnAudioFilePreview_Click", aud, EventArgs.Empty);
+                Assert.Null(Modal.F<Microsoft.DirectX.DirectSound.Buffer>(aud, "m_buf"));
                 Modal.F<ComboBox>(aud, "cmbAudioFile").SelectedItem = strName;
                 Modal.F<ComboBox>(aud, "cmbLoop").SelectedIndex = 1;
                 Modal.F<NumericUpDown>(aud, "spnLoop").Value = 3;
@@ -343,6 +347,14 @@ namespace QuaveZa.Tests
                 Modal.F<ComboBox>(mnu, "comboBox_Menu_SourceFileName").SelectedItem = "menu.csv";
                 Modal.F<RadioButton>(mnu, "radioButton_Menu_Column_Right_Justify").Checked = true;
                 Modal.F<CheckBox>(mnu, "checkBox_DisplayGridLines").Checked = true;
+                // A menu build that cannot make its bitmap (no width) still ends, so later edits draw.
+                QuaveZa.Author.Documents.Tags.PageTag ptMenu = pg.SelectedTag;
+                PageDriver.Until(() => !ptMenu.RegeneratingGraphics);
+                tagNewMenu.BoundsWidth = 0;
+                ptMenu.RegeneratingGraphics = true;
+                Modal.Call(ptMenu, "BuildGraphics");
+                Assert.False(ptMenu.RegeneratingGraphics);
+                tagNewMenu.BoundsWidth = 300;
 
                 // Manual tag: name picked, parameters typed.
                 pg.AddUnknownTag(PageDriver.Bounded(new agent.UnknownTag(pg.SourcePage, "<AUDIO 1>"), 20, 250, 100, 30), false);
@@ -372,6 +384,11 @@ namespace QuaveZa.Tests
                 Assert.True(tagGraphic.IsActiveData());
                 Assert.Equal(7, tagGraphic.Source_ActiveDataTag.StartEntry);
                 Assert.Equal(new RectangleF(400, 50, 120, 60), tagGraphic.AgentTag.BoundsRectangle);
+                // Aligned to the bottom, the 20x10 logo (as its build sizes it) sits on the tag's lower edge.
+                typeof(QuaveZa.Author.Documents.Tags.GraphicTag).GetField("m_szGraphic", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(tagGraphic, new SizeF(20, 10));
+                tagGraphic.AgentTag.VerticalAlignment = QuaveZa.Agent.Projects.PageTags.VerticalAlignments.Values.Bottom;
+                tagGraphic.Update(0);
+                Assert.Equal(50f, Modal.F<PointF>(tagGraphic, "m_ptOffset").Y);
             });
             Directory.Delete(Path.GetDirectoryName(strLogo), true);
         }

@@ -668,6 +668,7 @@ namespace QuaveZa.Author.Documents.Tags
 				else if (this.AgentTag.HorizontalAlignment == HorizontalAlignments.Values.Right) { ptBasePos.X = this.AgentTag.BoundsWidth - m_szGraphic.Width; }
 				if (this.AgentTag.VerticalAlignment == VerticalAlignments.Values.Top) { ptBasePos.Y = 0.0f; }
 				else if (this.AgentTag.VerticalAlignment == VerticalAlignments.Values.Middle) { ptBasePos.Y = (this.AgentTag.BoundsHeight - m_szGraphic.Height) / 2.0f; }
+				else if (this.AgentTag.VerticalAlignment == VerticalAlignments.Values.Bottom) { ptBasePos.Y = this.AgentTag.BoundsHeight - m_szGraphic.Height; }
 				//have to do effect timing logic here that works for all non-repeating animations
 				m_ptOffset = ptBasePos;
 				switch (this.Source_ActiveDataTag.EffectType)

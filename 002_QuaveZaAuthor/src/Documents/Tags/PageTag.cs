@@ -457,6 +457,11 @@ namespace QuaveZa.Author.Documents.Tags
                 }
 
                 m_spr = null;
+                if (m_devGraphics != null)
+                {
+                    m_devGraphics.DeviceLost -= m_dlgDeviceLost;
+                    m_devGraphics.DeviceReset -= m_dlgDeviceReset;
+                }
                 m_devGraphics = null;
                 
                 m_pg = null;
@@ -1106,11 +1111,19 @@ namespace QuaveZa.Author.Documents.Tags
                 {
                     // The texture is created in finally so a failure in the middle of a cell still
                     // publishes whatever was drawn, and the swap under RenderLock keeps the
-                    // renderer from seeing a half-replaced array.
-                    arrTexNew[0, 0] = Texture.FromBitmap(m_devGraphics, bmp, Usage.None, Pool.Managed);
-                    arrTexOld = m_tex;
-                    m_tex = arrTexNew;
-                    m_szRender = szRender;
+                    // renderer from seeing a half-replaced array. With no bitmap or no device the
+                    // old textures stay, and the flags below are still reset.
+                    try
+                    {
+                        arrTexNew[0, 0] = Texture.FromBitmap(m_devGraphics, bmp, Usage.None, Pool.Managed);
+                        arrTexOld = m_tex;
+                        m_tex = arrTexNew;
+                        m_szRender = szRender;
+                    }
+                    catch (System.Exception ex)
+                    {
+                        Utilities.CaptureException(ex, "PageTag::BuildMenuGraphics()-5");
+                    }
                 }
 
                 RegeneratingGraphics = false;
@@ -1965,7 +1978,7 @@ namespace QuaveZa.Author.Documents.Tags
                     }
                     else
                     {
-                        part += col;
+                        part += col + ',';
                     }
                 }
 

@@ -105,8 +105,8 @@ namespace QuaveZa.Author.Tools.Options
             if (m_tag == null) return PreviewFile_Results.Failure_TagNotDefined;
             if (m_tag.Page == null) return PreviewFile_Results.Failure_PageNotDefined;
             if (m_tag.Page.AudioDevice == null) return PreviewFile_Results.Failure_AudioDeviceNotDefined;
-            // An index of -1 means nothing is selected.
-            if (cmbAudioFile.SelectedIndex == -1) return PreviewFile_Results.Failure_AudioFileNotSelected;
+            // An index of -1, or the "<Select File>" entry, means nothing is selected.
+            if (cmbAudioFile.SelectedIndex == -1 || cmbAudioFile.SelectedItem.ToString() == "<Select File>") return PreviewFile_Results.Failure_AudioFileNotSelected;
             // The list holds bare file names, so the full path joins them to the project's audio
             // directory; for example "Audio" + '\' + "intro.wav" gives "Audio\intro.wav".
             sFileName = m_tag.Page.Project.AudioDirectory + Path.DirectorySeparatorChar + cmbAudioFile.SelectedItem.ToString();
