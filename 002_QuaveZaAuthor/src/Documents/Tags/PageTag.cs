@@ -1970,16 +1970,9 @@ namespace QuaveZa.Author.Documents.Tags
                 }
                 else if (bStringStart == true)
                 {
-                    // An empty piece inside a quote comes from two commas in a row, so one comma
-                    // is put back.
-                    if (col.Length == 0)
-                    {
-                        part += ",";
-                    }
-                    else
-                    {
-                        part += col + ',';
-                    }
+                    // A piece inside a quote gets back the comma lost by Split, an empty one
+                    // included (it comes from two commas in a row).
+                    part += col + ',';
                 }
 
                 else
